@@ -1,0 +1,467 @@
+using System.Net.Sockets;
+
+namespace Robot
+{
+	#region 能力枚举
+	// 底层数据类型
+
+	public enum SkillType
+	{
+		NullType = 0,
+        /// <summary>
+        /// ZhuDongType is the only active skill type; types 2 to 6 are passives, each fired by the
+        /// event named in its comment.
+        /// </summary>
+        ZhuDongType = 1,        //主动技能:可反击(单体/群体) 技能CD：2回合
+        TypeBeiDong_Enter = 2, //入场被动：入场触发
+        TypeBeiDong_Attack = 3, //攻击时被动：攻击时触发（free）
+        TypeBeiDong_Damage = 4, //受击时被动：受击时触发（free）
+        TypeBeiDong_Dead = 5, //死亡时被动：死亡时触发
+        TypePassive = 6, //永久类被动：出现在战斗中就一直触发
+	}
+
+	public enum SkillDamageType
+	{
+		NullType = 0,
+		AttackType = 1,
+		MigicType = 2,
+	}
+	public enum SkillAttackType
+	{
+        AllType = 0,      //友方或敌方
+        FriendType = 1,   //友方
+        TargetType = 2,   //敌方
+    }
+
+	public enum SkillDistanceType
+	{
+		NullType = 0,
+		Distance_Attack = 1,
+		Distance_Range = 2,
+	}
+
+	public enum SkillShowType
+	{
+		NullType = 0,
+		AttackType = 1,
+		BuffType = 2,
+	}
+
+	public enum RangeType
+	{
+		NullType = 0,
+		Range_Front = 1,
+		Range_Vertical = 2,
+		Range_T = 3,
+		Range_Back = 4,
+		Range_All = 5,
+		Range_RandomTwo = 6,	// 随机两个人
+		Range_RandomOne = 7,	// 随机一个人
+	};
+
+	public enum AbilityTargetType
+	{
+		NullType = 0,
+
+		Type_Di_Front = 1,			// 前
+		Type_Di_Back = 2,			// 后
+		/// <summary>
+		/// The HP_Low targets pick at random when several units tie for the lowest health.
+		/// </summary>
+		Type_Di_HP_Low = 3,			// 血量最少的一个敌人(多个随机)
+		Type_Di_RandomTwo = 4,		// 敌方随机两个
+		Type_Me_HP_Low = 5,			// 血量最少的一个友军(多个随机)
+		Type_Me_RandomOne = 6,		// 友军随机一个，取自己
+		Type_Me_RandomTwo = 7,		// 友军随机两个，取对方
+		Type_Me = 8,				// 是自己
+		Type_Di_AttackMax = 9,		// 攻击最高的一个敌方
+		/// <summary>
+		/// Values 10 to 13 use the same names as RangeType's Range_Front to Range_Back, but their
+		/// numbers are shifted: Range_Front is 1 in RangeType and 10 here, so the two enums cannot
+		/// be cast into each other.
+		/// </summary>
+		Range_Front = 10,			// 前
+		Range_Vertical = 11,		// 竖
+		Range_T = 12,				// T
+		Range_Back = 13,            // 后
+		Range_Di_All = 14,          // 敌人全体
+		Type_Di_RandomOne = 15,     // 敌人任意1人	
+		Range_Me_All = 16,          // 我方全体	
+	}
+
+	public enum AbilityType
+	{
+		NullType = 0,
+
+		Damage_Damage = 1,				// 对血量产生影响
+		Damage_Attribute = 2,       	// 对属性产生影响
+		Damage_AddHP = 3,           	// 加血
+		BeiDong_FanJi = 4,          	// 主动反击
+		Damage_AP = 5,					// 行动力
+		Clear_XuanYun = 6,          	// 清除‘眩晕’状态
+		Clear_AllDebuff = 7,        	// 清除所有Debuff
+		FinishKill = 8,             	// 斩杀
+		CriticalTrigger = 9,        	// 暴击触发
+		KillTrigger = 10,           	// 击杀触发
+		DodgeTrigger = 11,          	// 闪避触发
+		AttackTrigger = 12,         	// 攻击触发
+		SkillAttackTrigger = 13,    	// 技能攻击触发
+		ImmunityAll = 14,           	// 免疫所有异常状态触发
+		HpLessThenTrigger = 15,     	// 生命值低于的触发
+		HpMoreThenTrigger = 16,     	// 生命值高于触发
+		Halo = 17,                  	// 光环
+		Camp1_Trigger = 18,         	// 炼金族被动触发
+		Camp2_Trigger = 19,         	// 魔术族被动触发
+		Camp3_Trigger = 20,         	// 巫毒族被动触发
+		JianShang_Trigger = 21,     	// 减伤触发
+		DOT_Trigger = 22,           	// DOT类型触发
+		XuanYun_Trigger = 23,       	// 眩晕触发
+		JinQi_Trigger = 24,         	// 禁气触发
+		JinJi_Trigger = 25,         	// 禁技触发
+		ZiShenHuiXue_Trigger = 26,  	// 补血触发
+		Death_Trigger = 27,         	// 死亡触发
+	};
+
+	public enum AbilityState
+	{
+		NullType = 0,
+
+		Dot = 1,			// DOT类型(-5%生命值伤害 x回合)
+		XuanYun = 2,    	// 眩晕
+		JiaXue = 3,     	// 加血
+		FanShang = 4,   	// 反伤
+		ChenMo = 5, 		// 沉默(技能封印)
+		ZhiLiaoXiaoGuo = 6,	// 治疗效果
+		JinQi = 7,          // 禁气
+	};
+
+	#endregion
+
+	#region 属性枚举
+	public enum AttributeType
+	{
+		NullType = 0,
+
+		Type_Life = 1,				// 生命值
+		Type_Def = 2,				// 防御力
+		Type_DefMagic = 3,			// 魔抗
+		Type_Speed = 4,				// 速度(无AP机制没用)
+		Type_Attack = 5,			// 攻击力
+		Type_AttackRate = 6,		// 攻速(无AP机制没用)
+		Type_Dodge = 7,				// 闪避(无风光机制没用)
+		Type_CriticalRate = 8,		// 暴击几率(无风光机制没用)
+		Type_CriticalNotRate = 9,	// 暴击抵抗几率(无风光机制没用)
+		Type_CriticalDamage = 10,	// 暴击伤害(无风光机制没用)
+		Type_CriticalNotDamage = 11,// 暴击抵抗伤害(无风光机制没用)
+		Type_HelpEffect = 12,		// 辅助效果
+	};
+	#endregion
+
+	#region 道具枚举
+	public enum EquipPos
+	{
+		/// <summary>
+		/// EquipPos_Null is -1 so that 0 can stand for a real slot, Item_Weapon; a default of 0
+		/// would quietly point at the weapon slot.
+		/// </summary>
+		EquipPos_Null = -1,			// 空
+		Item_Weapon = 0,			// 武器
+		Item_Equip = 1,				// 装备
+		Item_Book = 2,				// 魔典
+		Item_Necklace = 3,			// 项链
+		Item_Ring = 4,				// 戒指
+		Item_Magic = 5,				// 卷轴
+		Item_Accessory = 6,			// 背面装备
+		Item_Pet = 7,				// 宠物
+		Item_Fashion = 8,			// 时装
+	}
+
+	public enum WeaponType
+	{
+		NullType = 0,
+		Zhang = 1,		// 法杖
+		/// <summary>
+		/// BiShou through FaQi have no explicit values, so they take 2 to 6 in order; putting a new
+		/// member in the middle renumbers every member after it.
+		/// </summary>
+		BiShou,			// 匕首
+		AnQi,			// 暗器
+		Qiang,			// 长枪
+		Jian,			// 长剑
+		FaQi,			// 法器
+	}
+
+	public enum ItemType
+	{
+		NullType = 0,
+		Waste = 1,				// 杂质道具和磨石
+		Equip = 2,				// 装备道具(玩家允许无限佩戴，记得排重)
+		Weapon = 3,				// 武器道具(玩家只允许佩戴一个，强制附赠给你，记得排重)
+		Magic = 4,				// 魔法道具(玩家允许无限佩戴，记得排重)
+		Accessory = 5,			// 附属道具(玩家只允许佩戴一个，强制附赠给你，记得排重)
+		Pet = 6,				// 武宠道具(玩家只允许佩戴一个，强制附赠给你，记得排重)
+		Fashion = 7,			// 时装道具(玩家只允许佩戴一个，强制附赠给你，记得排重)
+		Book = 8,				// 魔典道具(玩家只允许佩戴一个)
+		Necklace = 9,			// 项链道具(玩家只允许佩戴一个)
+		Ring = 10,				// 戒指道具(玩家只允许佩戴一个)
+		Piece_Machine = 11,		// 装备碎片
+		Piece_Item = 12,		// 道具碎片
+		Piece_BookMagic = 13,	// 魔典卷轴碎片
+	}
+
+	public enum ItemLevel
+	{
+		NullType = 0,
+		ItemLevel_1 = 1,		// 白品质
+		ItemLevel_2 = 2,		// 绿品质
+		ItemLevel_3 = 3,		// 蓝品质
+		ItemLevel_4 = 4,		// 紫品质
+		ItemLevel_5 = 5,		// 金品质
+		ItemLevel_6 = 6,		// 红品质
+	}
+
+	public enum SmeltUpType
+	{
+		/// <summary>
+		/// The enum starts at -1 so that Type_Attack can be 0, but the byte field in
+		/// PK_ItemSmeltUp_CMD cannot hold -1.
+		/// </summary>
+		NullType = -1,
+		Type_Attack = 0,		// 增加物攻
+		Type_Def = 1,			// 增加物防
+		Type_DefMagic = 2,		// 增加魔抗
+		Type_Life = 3,			// 增加生命
+		Type_Damage = 4,		// 增加物理减伤
+		Type_DamageNot = 5,		// 增加魔法减伤
+	}
+
+	public enum MailType
+	{
+		NullType = 0,
+		System = 1,			// 系统邮件
+		PVP_Unline = 2,		// 离线PVP
+		Snatch = 3,			// 掠夺
+		Ore = 4,			// 矿场
+	}
+
+	#endregion
+
+	#region 符文枚举
+
+	public enum MachineType
+	{
+		NullType = 0,
+		TypeCamp_1 = 1,		// 炼金族
+		TypeCamp_2 = 2,		// 魔术族
+		TypeCamp_3 = 3,		// 巫毒族
+	}
+
+	public enum MagicItemTriggerType	// 魔符技能触发类型
+	{
+		NullType = 0,
+		TriggerType_Dead = 1,			// 死亡触发
+		TriggerType_OneRound = 2,		// 第一回合结束时触发
+		TriggerType_TwoRound = 3,		// 第二回合结束时触发
+		TriggerType_ThreeRound = 4,		// 第三回合结束时触发
+		TriggerType_Dizzy = 5,			// 眩晕触发
+		TriggerType_Dodge = 6,			// 闪避触发
+		TriggerType_HitCritical = 7,	// 造成暴击触发
+		TriggerType_ByCritical = 8,		// 受到暴击触发
+		TriggerType_PowerFull = 9,		// 气满
+		/// <summary>
+		/// The DamageRate suffix numbers run against the thresholds: _1 fires below 25%, _2 below
+		/// 50% and _3 below 75%.
+		/// </summary>
+		TriggerType_DamageRate_1 = 10,	// 生命低于25%
+        TriggerType_DamageRate_2 = 11,	// 生命低于50%
+        TriggerType_DamageRate_3 = 12,	// 生命低于75%
+	}
+
+	#endregion
+
+	#region 钱
+	public enum MoneyType
+	{
+		/// <summary>
+		/// MoneyType values start at 0 and double as list indexes; TypeMoney_n sits at index n-1,
+		/// for example TypeMoney_2, the diamonds, is 1.
+		/// </summary>
+		NullType = -1,
+		TypeMoney_1 = 0,	// 金币
+		TypeMoney_2 = 1,	// 钻石
+		TypeMoney_3 = 2,	// 融晶最高
+		TypeMoney_4 = 3,	// 融晶最低
+		TypeMoney_5 = 4,	// 大融晶碎片
+		TypeMoney_6 = 5,	// 小融晶碎片
+		TypeMoney_7 = 6,	// 残余金币
+		TypeMoney_8 = 7,	// 恶魔石
+		TypeMoney_9 = 8,	// 魔封彩印
+		TypeMoney_10 = 9,	// 魔封金印
+		TypeMoney_11 = 10,  // 魔封封印
+		TypeMoney_12 = 11,  // 魔封秘印
+	}
+	#endregion
+
+	#region 卡牌操作类型
+	public enum CardPlayType
+	{
+		CardPlayType_Null = 0,
+		CardPlayType_Machine = 1,	// 符文
+		CardPlayType_Item = 2,		// 道具
+
+	}
+	#endregion
+
+	#region 合成
+	// 合成类型
+	public enum ComposeType
+	{
+		ComposeType_Null = 0,
+		ComposeType_ItemToItem = 1,		// 道具合成道具
+		ComposeType_ItemToMachine = 2,	// 道具转换成符文
+		ComposeType_MachineToMachine = 3,	// 符文转换成符文
+	}
+	#endregion
+
+	#region 羁绊类型
+	public enum FettersType
+	{
+		FettersType_Null = 0,
+		FettersType_1 = 1,		// 2个相同族
+		FettersType_2 = 2,		// 4个相同族
+		FettersType_3 = 3,		// 6个相同族
+		FettersType_4 = 4,		// 1个剑+21取回明+1法器+1匕首+1枪+1杖
+	}
+
+	public enum FettersAttributeType
+	{
+		NullType = 0,
+		FettersType_HP = 1,		// 生命增加
+		FettersType_Def = 2,	// 防御增加
+		FettersType_Attack = 3,	// 攻击增加
+	}
+	#endregion
+
+	#region 成就相关
+	public enum AchievementType
+	{
+		NullType = 0,
+		Once = 1,		// 一次性成就-只要累计
+		EveryDay = 2,	// 每天成就
+	}
+
+	public enum AchievementLimitType
+	{
+		NullType = -1,
+		Type_FinishBattleCount = 0,		// 战斗次数限制
+		/// <summary>
+		/// Members with no explicit value count up from 0 in order, so inserting a member shifts
+		/// every stored value after it; Type_PlayTree ends up as 29.
+		/// </summary>
+		Type_FinishHeroBattleCount,     // 通关勇者战斗次数
+		Type_PlayerLevel,				// 玩家等级限制
+		Type_FinishUnLinePVPBattleCount,// 离线PVP战斗次数
+		Type_WinUnLinePVPBattleCount,	// 离线PVP战斗胜利次数
+		Type_UnLinePVPBattleLine,       // 离线PVP排行打到排行榜1000名
+		Type_GetCardCount,				// 受取卡牌领取的次数
+		Type_MachineCount,				// 符文拥有的数量
+		Type_OpenFetterCount,			// 聚灵激活
+		Type_PhaseUpCount,				// 进阶次数
+		Type_ComposeMagicCount,			// 合成卷轴
+		Type_ComposeBookCount,			// 合成魔典
+		Type_ComposeMachineCount,		// 合成符文
+		Type_FinishBattleID,			// 完成指定战斗ID
+		Type_ItemSmeltUpCount,			// 幻炼完成次数
+		Type_FinishSnatchCount,			// 掠夺次数
+		Type_FinishActivityCount,       // 活动完成次数
+        Type_AttackBossCount,           // 魔王进攻次数
+        Type_MoneyAddCount,             // 获得一种钱币多少个
+		Type_FinishTestCount,           // 完成训练次数
+		Type_PlanetCount,				// 星系地图行星数量
+		Type_PlayerPower,				// 玩家战力
+		Type_FriendCount,				// 玩家好友数量
+		Type_FinishAllStarBattleCount,	// 通关异星战斗次数
+		Type_VIP_Level,					// vip等级
+		Type_AllSpend,					// 钻石消费量(DIY成就类型)
+		/// <summary>
+		/// Although the comment speaks of gold, the counter tracks TypeMoney_2, and in MoneyType
+		/// that member is diamonds.
+		/// </summary>
+		Type_AllAddMoney2,				// 累计获得的金币，统计属性:TypeMoney_2
+		Type_MonthCardReward,			// 月卡收益
+		Type_PlanLevel,					// 星系地图到达的章节
+        Type_PlayTree,                  // 完成某个历练
+		/// <summary>
+		/// This range is pinned to start at 101, so the earlier block can grow up to 100 without
+		/// colliding; Type_BattleReward_25 is 125, and Type_Max is 126, one past the last member.
+		/// </summary>
+		Type_BattleReward_1 = 101,		// 通关后非必须奖励(宝箱)领取次数
+		Type_BattleReward_2,			// 通关后非必须奖励(金币)领取次数
+		Type_BattleReward_3,			// 通关后非必须奖励(钻石)领取次数
+		Type_BattleReward_4,			// 通关后非必须奖励(融晶)领取次数
+		Type_BattleReward_5,			// 通关后非必须奖励(大融晶碎片)领取次数
+		Type_BattleReward_6,			// 通关后非必须奖励(小融晶碎片)领取次数
+		Type_BattleReward_7,			// 通关后非必须奖励(残余金币)领取次数
+		Type_BattleReward_8,			// 通关后非必须奖励(恶魔石)领取次数
+		Type_BattleReward_9,			// 通关后非必须奖励(魔封彩印)领取次数
+		Type_BattleReward_10,			// 通关后非必须奖励(魔封金印)领取次数
+		Type_BattleReward_11,			// 通关后非必须奖励(魔封封印)领取次数
+		Type_BattleReward_12,			// 通关后非必须奖励(魔封秘印)领取次数
+		Type_BattleReward_13,			// 通关后非必须奖励(符文蓝卡)领取次数
+		Type_BattleReward_14,			// 通关后非必须奖励(符文紫卡)领取次数
+		Type_BattleReward_15,			// 通关后非必须奖励(符文金卡)领取次数
+		Type_BattleReward_16,			// 通关后非必须奖励(符文红卡)领取次数
+		Type_BattleReward_17,			// 通关后非必须奖励(装备蓝卡)领取次数
+		Type_BattleReward_18,			// 通关后非必须奖励(装备紫卡)领取次数
+		Type_BattleReward_19,			// 通关后非必须奖励(装备金卡)领取次数
+		Type_BattleReward_20,			// 通关后非必须奖励(装备红卡)领取次数
+		Type_BattleReward_21,			// 通关后非必须奖励(道具蓝卡)领取次数
+		Type_BattleReward_22,			// 通关后非必须奖励(道具紫卡)领取次数
+		Type_BattleReward_23,			// 通关后非必须奖励(道具金卡)领取次数
+		Type_BattleReward_24,			// 通关后非必须奖励(道具红卡)领取次数
+		Type_BattleReward_25,			// 通关后非必须奖励(玻璃弹珠)领取次数
+		Type_Max,
+	}
+	#endregion
+
+	#region AI技能
+	public enum AItype
+	{
+		AItype_Null = 0,
+		/// <summary>
+		/// These names are used exactly as they stand, mapped to 1 to 20 in the order listed.
+		/// </summary>
+		S001 = 1,
+		S002 = 2,
+		S003 = 3,
+		S004 = 4,
+		S101 = 5,
+		S102 = 6,
+		S103 = 7,
+		S104 = 8,
+		S105 = 9,
+		S106 = 10,
+		A001 = 11,
+		A002 = 12,
+		A003 = 13,
+		A004 = 14,
+		A005 = 15,
+		A006 = 16,
+		A101 = 17,
+		A102 = 18,
+		A103 = 19,
+		A104 = 20,
+	}
+	#endregion
+
+    #region 采集矿场数据
+    public enum OreState
+    {
+        NullType = 0,
+        Type_Select = 1,
+        Type_Attack = 2,
+    }
+
+    #endregion
+
+}

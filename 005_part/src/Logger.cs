@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Logger :Common.LoggerListener {
+	
+	public override void Print(string msg)
+	{
+		Debug.Log(msg);
+	}
+}
