@@ -8,5 +8,12 @@ namespace Common
         GoodFriend,
         BadFriend,
         NotFriend,
+        BlackFriend = 3,
+        Friend_Type_LIST = 4,
+        Null = 5,
+        Stranger = 6,
+        FRIEND_BAD = BadFriend,
+        FRIEND_GOOD = GoodFriend,
+        Good = GoodFriend,
     }
 }

@@ -6,6 +6,7 @@ namespace Common
         /// Implicit values: ChineseType is 0, EnglishType is 1.
         /// </summary>
         ChineseType,
-        EnglishType
+        EnglishType,
+        Empty = 2,
     }
 }

@@ -25,12 +25,24 @@ namespace Robot
 		NullType = 0,
 		AttackType = 1,
 		MigicType = 2,
+		Physical = 3,
+		Skill = 4,
+		Magic = MigicType,
 	}
 	public enum SkillAttackType
 	{
         AllType = 0,      //友方或敌方
         FriendType = 1,   //友方
         TargetType = 2,   //敌方
+        Horizontal = 3,
+        Melee = 4,
+        Music = 5,
+        Ranged = 6,
+        SkillAttackType_DP = 7,
+        SkillAttackType_MP = 8,
+        SkillAttackType_Near = 9,
+        SkillAttackType_Remote = 10,
+        Vertical = 11,
     }
 
 	public enum SkillDistanceType
@@ -38,6 +50,8 @@ namespace Robot
 		NullType = 0,
 		Distance_Attack = 1,
 		Distance_Range = 2,
+		SkillDistanceType_Remote = 3,
+		SkillDistance_Near = 4,
 	}
 
 	public enum SkillShowType
@@ -87,6 +101,43 @@ namespace Robot
 		Range_Di_All = 14,          // 敌人全体
 		Type_Di_RandomOne = 15,     // 敌人任意1人	
 		Range_Me_All = 16,          // 我方全体	
+		ALL_ENEMY_SCOPE1 = 17,
+		ALL_ENEMY_SCOPE1_BEHIND = 18,
+		AllEnemy = 19,
+		AllSelf = 20,
+		BACK_ONE = 21,
+		BackDetHp = 22,
+		BackEnter = 23,
+		LowestHpEnemy = 24,
+		Nearby = 25,
+		ONLY_BEHIND = 26,
+		ONLY_ONE = 27,
+		ONLY_VERTICAL = 28,
+		OneTurnEnemy = 29,
+		RandomEnemy = 30,
+		RandomEnemyRange = 31,
+		RandomEnemyT = 32,
+		RandomSelf = 33,
+		RandomSelfRange = 34,
+		SELECT_ENEMY = 35,
+		SELECT_ENEMY_LOWEST_HP = 36,
+		SELECT_ENEMY_LOWEST_HP_N = 37,
+		SELECT_ENEMY_N = 38,
+		SELECT_ENEMY_RANDOM = 39,
+		SELECT_ENEMY_RANDOM_N = 40,
+		SELECT_ENEMY_RANDOM_ONE = 41,
+		Self = 42,
+		SingleEnemy = 43,
+		Target = 44,
+		TargetVertical = 45,
+		Target_A = 46,
+		Target_B = 47,
+		Target_C = 48,
+		Target_I = 49,
+		ThreeTurnEnemy = 50,
+		WorstAtk = 51,
+		WorstHp = 52,
+		WorstSelfHp = 53,
 	}
 
 	public enum AbilityType
@@ -120,6 +171,33 @@ namespace Robot
 		JinJi_Trigger = 25,         	// 禁技触发
 		ZiShenHuiXue_Trigger = 26,  	// 补血触发
 		Death_Trigger = 27,         	// 死亡触发
+		AbilityType_BackAttack = 28,
+		AllStateD = 29,
+		AttackHp = 30,
+		Bad = 31,
+		BaseInfo = 32,
+		Buff = 33,
+		ChangeLife = 34,
+		ClearState = 35,
+		Cure = 36,
+		DefenseBuffD = 37,
+		HandleAddHp = 38,
+		HandleHitMS = 39,
+		Heal = 40,
+		HpBuffD = 41,
+		HpBuffS = 42,
+		ImmuneDodge = 43,
+		ImmuneHide = 44,
+		LostHp = 45,
+		LostMp = 46,
+		NuQi = 47,
+		Passive = 48,
+		Positive = 49,
+		SilenceS = 50,
+		SkillIn = 51,
+		StateD = 52,
+		UsedLimiting = 53,
+		Attribute = Damage_Attribute,
 	};
 
 	public enum AbilityState
@@ -133,6 +211,30 @@ namespace Robot
 		ChenMo = 5, 		// 沉默(技能封印)
 		ZhiLiaoXiaoGuo = 6,	// 治疗效果
 		JinQi = 7,          // 禁气
+		AbilityState_FanJi = 8,
+		AbilityState_Seal = 9,
+		Attack = 10,
+		Counter = 11,
+		Crit = 12,
+		Damage = 13,
+		Dizzy = 14,
+		Dodge = 15,
+		Dumb = 16,
+		FangyuDown = 17,
+		Fenu = 18,
+		Hide = 19,
+		HurtHp = 20,
+		HurtSteal = 21,
+		Locked = 22,
+		Normal = 23,
+		NotBeSelect = 24,
+		NotSelect = 25,
+		NotUseSkill = 26,
+		SKILL_CHANGE_STATE = 27,
+		Silence = 28,
+		Stealth = 29,
+		冰冻 = 30,
+		AbilityState_XuanYun = XuanYun,
 	};
 
 	#endregion
@@ -154,6 +256,42 @@ namespace Robot
 		Type_CriticalDamage = 10,	// 暴击伤害(无风光机制没用)
 		Type_CriticalNotDamage = 11,// 暴击抵抗伤害(无风光机制没用)
 		Type_HelpEffect = 12,		// 辅助效果
+		AddHitRate = 13,
+		AddRange = 14,
+		AddTotalAttackRate = 15,
+		AttackPower_TwoHand = 16,
+		Attack_Negative = 17,
+		AvoidHurt = 18,
+		CureUp = 19,
+		Damage = 20,
+		DefenceA = 21,
+		DefenceB = 22,
+		Life_Negative = 23,
+		MP = 24,
+		Ma_Ti = 25,
+		MagicAttackPower = 26,
+		Shun_xing = 27,
+		Str_HeroAttack_A = 28,
+		Atk = Type_Attack,
+		Attack = Type_Attack,
+		AttackPower = Type_Attack,
+		AttackRate = Type_AttackRate,
+		Crit = Type_CriticalRate,
+		CritRate = Type_CriticalRate,
+		Critical = Type_CriticalRate,
+		CriticalHit = Type_CriticalRate,
+		Def = Type_Def,
+		DefMagic = Type_DefMagic,
+		DefPower = Type_Def,
+		Dodge = Type_Dodge,
+		DodgeRate = Type_Dodge,
+		Hp = Type_Life,
+		Life = Type_Life,
+		MagicDef = Type_DefMagic,
+		MagicDefPower = Type_DefMagic,
+		Mp = MP,
+		Spd = Type_Speed,
+		Speed = Type_Speed,
 	};
 	#endregion
 
@@ -174,6 +312,21 @@ namespace Robot
 		Item_Accessory = 6,			// 背面装备
 		Item_Pet = 7,				// 宠物
 		Item_Fashion = 8,			// 时装
+		BottomWeapon = 9,
+		EquipPos_RobotBack = 10,
+		EquipPos_RobotDown = 11,
+		EquipPos_RobotLeft = 12,
+		EquipPos_RobotMagic = 13,
+		EquipPos_RobotRight = 14,
+		EquipPos_RobotUp = 15,
+		Head = 16,
+		左手右手 = 17,
+		Book = Item_Book,
+		EquipPos_NULL = EquipPos_Null,
+		Magic = Item_Magic,
+		None = EquipPos_Null,
+		Ring = Item_Ring,
+		Weapon = Item_Weapon,
 	}
 
 	public enum WeaponType
@@ -189,6 +342,17 @@ namespace Robot
 		Qiang,			// 长枪
 		Jian,			// 长剑
 		FaQi,			// 法器
+		Area = 7,
+		ChangBing = 8,
+		Conceal = 9,
+		Control = 10,
+		DanBing = 11,
+		Dark = 12,
+		Max = 13,
+		Melee = 14,
+		Range = 15,
+		FaZhang = Zhang,
+		NONE = NullType,
 	}
 
 	public enum ItemType
@@ -207,6 +371,65 @@ namespace Robot
 		Piece_Machine = 11,		// 装备碎片
 		Piece_Item = 12,		// 道具碎片
 		Piece_BookMagic = 13,	// 魔典卷轴碎片
+		ADORN = 14,
+		AddHead = 15,
+		Amor = 16,
+		AmorDebris = 17,
+		AmorHead = 18,
+		Arm = 19,
+		Chest = 20,
+		Clothes = 21,
+		Collection = 22,
+		Consume = 23,
+		CouldSell = 24,
+		Debris = 25,
+		ExpBook = 26,
+		FaBaoBoard = 27,
+		Fragment = 28,
+		Gun = 29,
+		Hand = 30,
+		Head = 31,
+		Heart = 32,
+		Hero = 33,
+		IT_ArmorDef = 34,
+		IT_CardPiece = 35,
+		IT_Coin = 36,
+		IT_MagicArmorDef = 37,
+		IT_Money = 38,
+		IT_PavilionDef = 39,
+		IT_Talisman = 40,
+		IT_TalismanAttack = 41,
+		IT_TalismanPart = 42,
+		IT_WeaponFar = 43,
+		IT_WeaponNear = 44,
+		ItemType_MagicAttribute = 45,
+		MachineBody = 46,
+		MachineCore = 47,
+		MachineItem_PieceAux = 48,
+		MachineItem_PieceMain = 49,
+		Material = 50,
+		Mount = 51,
+		OtherItem = 52,
+		Piece = 53,
+		Skill = 54,
+		Tab_Machine = 55,
+		TiShuBoard = 56,
+		Warcraft = 57,
+		WeaponDebris = 58,
+		WeaponItem_PieceAux = 59,
+		WeaponItem_PieceMain = 60,
+		ZhaoMuLing = 61,
+		mcpet = 62,
+		五经材料 = 63,
+		任务 = 64,
+		星玉碎片 = 65,
+		装备精炼材料 = 66,
+		None = NullType,
+		PieceItem = Piece_Item,
+		equip = Equip,
+		magic = Magic,
+		waste = Waste,
+		weapon = Weapon,
 	}
 
 	public enum ItemLevel
@@ -218,6 +441,27 @@ namespace Robot
 		ItemLevel_4 = 4,		// 紫品质
 		ItemLevel_5 = 5,		// 金品质
 		ItemLevel_6 = 6,		// 红品质
+		Advance = 7,
+		Biology = 8,
+		Epic = 9,
+		Excellent = 10,
+		General = 11,
+		Good = 12,
+		ITEM_CLASS_LEMON = 13,
+		Legend = 14,
+		Macrobiotic = 15,
+		Max = 16,
+		Normal = 17,
+		Orange = 18,
+		Perfect = 19,
+		Sophisticated = 20,
+		Blue = ItemLevel_3,
+		EMPTY = NullType,
+		Gold = ItemLevel_5,
+		Green = ItemLevel_2,
+		Legendary = Legend,
+		Purple = ItemLevel_4,
+		White = ItemLevel_1,
 	}
 
 	public enum SmeltUpType
@@ -233,6 +477,10 @@ namespace Robot
 		Type_Life = 3,			// 增加生命
 		Type_Damage = 4,		// 增加物理减伤
 		Type_DamageNot = 5,		// 增加魔法减伤
+		Attack = Type_Attack,
+		HP = Type_Life,
+		ReduceDamage = Type_Damage,
+		ReduceMagicDamage = Type_DamageNot,
 	}
 
 	public enum MailType
@@ -242,6 +490,11 @@ namespace Robot
 		PVP_Unline = 2,		// 离线PVP
 		Snatch = 3,			// 掠夺
 		Ore = 4,			// 矿场
+		MAIL_ADVERTISING = 5,
+		MAIL_COMMON = 6,
+		MAIL_GAME = 7,
+		MAIL_WARNING = 8,
+		planetCave = 9,
 	}
 
 	#endregion
@@ -254,6 +507,19 @@ namespace Robot
 		TypeCamp_1 = 1,		// 炼金族
 		TypeCamp_2 = 2,		// 魔术族
 		TypeCamp_3 = 3,		// 巫毒族
+		Demon = 4,
+		Fairy = 5,
+		Human = 6,
+		Immortal = 7,
+		Machine = 8,
+		Monster = 9,
+		People = 10,
+		Ren = 11,
+		Xian = 12,
+		Yao = 13,
+		坦克 = 14,
+		战斗机 = 15,
+		自走炮 = 16,
 	}
 
 	public enum MagicItemTriggerType	// 魔符技能触发类型
@@ -275,6 +541,16 @@ namespace Robot
 		TriggerType_DamageRate_1 = 10,	// 生命低于25%
         TriggerType_DamageRate_2 = 11,	// 生命低于50%
         TriggerType_DamageRate_3 = 12,	// 生命低于75%
+        AttackCritical = 13,
+        BlooODCritical = 14,
+        DefendCritical = 15,
+        EveryHit = 16,
+        MagicItemTriggerType_BXQZ = 17,
+        MagicItemTriggerType_NQXY = 18,
+        MagicItemTriggerType_WFRYW = 19,
+        MagicItemTriggerType_YSJJ = 20,
+        SkillType = 21,
+        SuccssCtr = 22,
 	}
 
 	#endregion
@@ -299,6 +575,11 @@ namespace Robot
 		TypeMoney_10 = 9,	// 魔封金印
 		TypeMoney_11 = 10,  // 魔封封印
 		TypeMoney_12 = 11,  // 魔封秘印
+		Hp = 12,
+		MoneyType_Exploit = 13,
+		MoneyType_PVPTicket = 14,
+		Stone = 15,
+		Coin = TypeMoney_1,
 	}
 	#endregion
 
@@ -308,6 +589,13 @@ namespace Robot
 		CardPlayType_Null = 0,
 		CardPlayType_Machine = 1,	// 符文
 		CardPlayType_Item = 2,		// 道具
+		CARD_PLAY_TYPE_NUM = 3,
+		CARD_PLAY_TYPE_RUNE = 4,
+		CARD_PLAY_TYPE_SPIRIT = 5,
+		CARD_PLAY_TYPE_ITEM = CardPlayType_Item,
+		CARD_PLAY_TYPE_MACHINE = CardPlayType_Machine,
+		Item = CardPlayType_Item,
+		Machine = CardPlayType_Machine,
 
 	}
 	#endregion
@@ -320,6 +608,11 @@ namespace Robot
 		ComposeType_ItemToItem = 1,		// 道具合成道具
 		ComposeType_ItemToMachine = 2,	// 道具转换成符文
 		ComposeType_MachineToMachine = 3,	// 符文转换成符文
+		Book = 4,
+		C_PieceMaster = 5,
+		Item = 6,
+		Machine = 7,
+		MergePiece = 8,
 	}
 	#endregion
 
@@ -348,6 +641,15 @@ namespace Robot
 		NullType = 0,
 		Once = 1,		// 一次性成就-只要累计
 		EveryDay = 2,	// 每天成就
+		AD_GROWTH = 3,
+		Achievement = 4,
+		Basic = 5,
+		C_Count = 6,
+		DailyCheck = 7,
+		State = 8,
+		Type_Achievement_EveryLogin = 9,
+		Type_MapCounter = 10,
+		C_Day = EveryDay,
 	}
 
 	public enum AchievementLimitType
@@ -391,6 +693,38 @@ namespace Robot
 		Type_MonthCardReward,			// 月卡收益
 		Type_PlanLevel,					// 星系地图到达的章节
         Type_PlayTree,                  // 完成某个历练
+        AL_GROWTH = 30,
+        Achievement_LimitType_AddMoney = 31,
+        Achievement_LimitType_UseMoney = 32,
+        AddPiece = 33,
+        AllBattle = 34,
+        AllNewPlayerReward = 35,
+        Arena = 36,
+        BackMaterialProduction = 37,
+        C_Count = 38,
+        C_MachineLelvel = 39,
+        Card = 40,
+        CashCow = 41,
+        CombineSuccess = 42,
+        Conquer = 43,
+        Create = 44,
+        Dungeon = 45,
+        EveryLogin = 46,
+        Friend = 47,
+        FromOre = 48,
+        GetLevel = 49,
+        GetMoney = 50,
+        KillBoss = 51,
+        KillMonster = 52,
+        MasterLevelUp = 53,
+        SKillEat = 54,
+        Skill = 55,
+        Steel = 56,
+        Team = 57,
+        TeamSpirit = 58,
+        Testing = 59,
+        Total = 60,
+        UpLevel = 61,
 		/// <summary>
 		/// This range is pinned to start at 101, so the earlier block can grow up to 100 without
 		/// colliding; Type_BattleReward_25 is 125, and Type_Max is 126, one past the last member.
@@ -451,6 +785,25 @@ namespace Robot
 		A102 = 18,
 		A103 = 19,
 		A104 = 20,
+		AllPowerUP = 21,
+		AttackObject = 22,
+		BuffTarget = 23,
+		CriticalAttack = 24,
+		DOT = 25,
+		Dark = 26,
+		DeBuff = 27,
+		Erector = 28,
+		FireTrick = 29,
+		IsBackRow = 30,
+		IsHPThanHalf = 31,
+		IsMagDamageBig = 32,
+		IsMobilityLessHalf = 33,
+		IsMobilityThanHalf = 34,
+		IsPhyDamageBig = 35,
+		PowerUP = 36,
+		SelfBaseAttack = 37,
+		SelfMagicAttack = 38,
+		Str_PowerUP_30 = 39,
 	}
 	#endregion
 

@@ -72,7 +72,7 @@ public class Activity_1 : MonoBehaviour {
             GameGlobal.Remind("您已购买");
             return;
         }
-        else if(Robot.Hero.playerData.Money[(int)Robot.MoneyType.MONEY_LINGSHI] < Common.GlobalDefine.PlanLevelCostMoney2)
+        else if(Robot.Hero.playerData.Money[(int)Robot.MoneyType.Stone] < Common.GlobalDefine.PlanLevelCostMoney2)
         {//灵石不足
             GameGlobal.Remind("购买成长计划所需灵石不足");
             return;

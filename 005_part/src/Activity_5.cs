@@ -85,9 +85,9 @@ public class Activity_5 : MonoBehaviour
         // Only the first drawn entry is shown, and an item draw shows no model.
         switch (GameGlobal.newCardPlayData[0].curCardPlayData.CardType)
         {
-            case CardPlayType.Card_Item:
+            case CardPlayType.CardPlayType_Item:
                 break;
-            case CardPlayType.Card_Machine:
+            case CardPlayType.CardPlayType_Machine:
                 // ObjRandomNum is used as the machine key here.
                 MachineDef info = MachineParser.MachineDefInfos[(int)GameGlobal.newCardPlayData[0].curCardPlayData.ObjRandomNum];
                 

@@ -6,6 +6,7 @@ public class AnalyzeBtn : MonoBehaviour {
    {
        SpriteSoul = 0,
        GeneralSoul,
+       Item = 2,
    }
 
    public AnalyzeType mAnalyzeType;

@@ -83,8 +83,8 @@ public class CharacterStatus : MonoBehaviour
         TalentAttributeList[AttributeType.AddRange] = tda;
         TalentAttributeList[AttributeType.AttackPower] = tda;//单手
         TalentAttributeList[AttributeType.AttackPower_TwoHand] = tda;//双手
-        TalentAttributeList[AttributeType.CriticalRate] = tda;//暴击率
-        TalentAttributeList[AttributeType.Defend] = tda;//防御
+        TalentAttributeList[AttributeType.Type_CriticalRate] = tda;//暴击率
+        TalentAttributeList[AttributeType.Type_Def] = tda;//防御
         TalentAttributeList[AttributeType.DodgeRate] = tda;//闪避
         TalentAttributeList[AttributeType.MagicDef] = tda;//魔防
     }
@@ -934,7 +934,7 @@ public class CharacterStatus : MonoBehaviour
             }
             else
             {
-                if (itemDef.itemType == ItemType.ItemType_Clothes)
+                if (itemDef.itemType == ItemType.Clothes)
                 {
                     continue;
                 }
@@ -1439,7 +1439,7 @@ public class CharacterStatus : MonoBehaviour
             {
                 foreach (SkillAbility tempSA in AllBuffArray)
                 {
-                    if (tempSA.curAbilityDef.curAbilityType == AbilityType.AbilityType_Buff && tempSA.curAbilityDef.curAbilityState == AbilityState.AbilityState_Normal)
+                    if (tempSA.curAbilityDef.curAbilityType == AbilityType.Buff && tempSA.curAbilityDef.curAbilityState == AbilityState.Normal)
                     {
                         tempSA.TestRemove();
                     }

@@ -5,7 +5,6 @@ using Object = UnityEngine.Object;
 
 using BestHTTP;
 using Common;
-using DataCrypt;
 
 
 public class CheckVersion : MonoBehaviour {

@@ -233,7 +233,7 @@ public class CloseAndOpen : MonoBehaviour {
 					return;
 				}
 				// The 50 here is a client-side check only. The server decides the real charge.
-				int money = Hero.playerData.Money[(int)MoneyType.Diamond];
+				int money = Hero.playerData.Money[(int)MoneyType.TypeMoney_2];
 				if(money < 50)
 				{
 					UI.GetComponent<UI_Ore>().ProtectTip.text = "钻石不足";	
@@ -780,7 +780,7 @@ public class CloseAndOpen : MonoBehaviour {
 			}
 			// Creating a guild requires at least 99999 gold on the client side. Otherwise nothing
 			// is sent and no message is shown.
-			if(Hero.playerData.Money[(int)MoneyType.Gold] >=99999)
+			if(Hero.playerData.Money[(int)MoneyType.TypeMoney_1] >=99999)
 			{
 				Global.Send(new PK_GuildCreate_SYN(){GuildName = input});
 			}
@@ -952,13 +952,13 @@ public class CloseAndOpen : MonoBehaviour {
 			GameGlobal.OpenInterface("UI_TeamEdit", false);
 		break;
 		case "MachineEquipDetail":
-			GameGlobal.LoadItemToolType(EquipPos.Equip1,"装备信息");
+			GameGlobal.LoadItemToolType(EquipPos.Item_Equip,"装备信息");
 		break;
 		case "MachineWeaponDetail":
 			GameGlobal.LoadItemToolType(EquipPos.Weapon,"武器信息");
 		break;
 		case "MachineNeckLaceDetail":
-			GameGlobal.LoadItemToolType(EquipPos.NeckLace,"项链信息");
+			GameGlobal.LoadItemToolType(EquipPos.Item_Necklace,"项链信息");
 		break;
 		case "MachineBookDetail":
 			GameGlobal.LoadItemToolType(EquipPos.Book,"天书信息");

@@ -28,7 +28,7 @@ public class EggFinish : MonoBehaviour
         // definition key.
         switch(GameGlobal.newCardPlayData[0].curCardPlayData.CardType)
         {
-            case CardPlayType.CardType_Machine:
+            case CardPlayType.CardPlayType_Machine:
                 if(MachineParser.MachineDefInfos.ContainsKey(GameGlobal.newCardPlayData[0].curCardPlayData.ObjRandomNum) == false)
                 {
                     return;
@@ -45,7 +45,7 @@ public class EggFinish : MonoBehaviour
                 tempObj.GetComponent<CharacterStatus>().EquipAllItem();
 
                 break;
-            case CardPlayType.CardType_Item:
+            case CardPlayType.CardPlayType_Item:
                 if (ItemParser.ItemDefInfos.ContainsKey(GameGlobal.newCardPlayData[0].curCardPlayData.ObjRandomNum) == false)
                 {
                     return;

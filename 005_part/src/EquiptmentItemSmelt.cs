@@ -124,7 +124,7 @@ public class EquiptmentItemSmelt : MonoBehaviour {
 			if(curItemData.SmeltUpNum[1]!=0)
 			{
 				Attribute_2.text +="            (+"+ curItemData.SmeltUpNum[1]+")" ;
-				LimitText_2.text = "(最大上限"+curItemData.GetSmeltUpLimitNum(SmeltUpType.Def)+")";
+				LimitText_2.text = "(最大上限"+curItemData.GetSmeltUpLimitNum(SmeltUpType.Type_Def)+")";
 			}
 
 		}
@@ -152,7 +152,7 @@ public class EquiptmentItemSmelt : MonoBehaviour {
 			if(curItemData.SmeltUpNum[2]!=0)
 			{
 				Attribute_2.text +="            (+"+ curItemData.SmeltUpNum[2]+")" ;
-				LimitText_2.text = "(最大上限"+curItemData.GetSmeltUpLimitNum(SmeltUpType.MagicDef)+")";
+				LimitText_2.text = "(最大上限"+curItemData.GetSmeltUpLimitNum(SmeltUpType.Type_DefMagic)+")";
 			}
 			
 		}

@@ -1,6 +1,5 @@
 using Common;
 using UnityEngine;
-using Com.ErnestGames.TinyLine;
 using Robot;
 
 /// <summary>

@@ -353,7 +353,7 @@ public static partial class GameGlobal
             return 0;
         }
 
-        if (curAbilityDef.curAbilityType == AbilityType.AttackHp && curAbilityDef.curAbilityState == AbilityState.Nomal)
+        if (curAbilityDef.curAbilityType == AbilityType.AttackHp && curAbilityDef.curAbilityState == AbilityState.Normal)
         {
             if (AttackObj == null || TargetObj == null || TargetObj.GetComponent<SkipTestingData>().Hp <= 0)
             {
@@ -471,7 +471,7 @@ public static partial class GameGlobal
 
 
             //---------------------------------技能伤害类型
-            if (curSkillDef.skillDamageType == SkillDamageType.PhysicalDamage)
+            if (curSkillDef.skillDamageType == SkillDamageType.Physical)
             {
                 //物理伤害
                 BeAttackObjDefPower = TargetObj.GetComponent<SkipTestingData>().curData.GetDef(Hero.playerData.TeamManager);

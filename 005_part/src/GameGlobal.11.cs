@@ -4,9 +4,6 @@ using System.Linq;
 using UnityEngine;
 using Common;
 using Robot;
-using GameResource;
-using com.data;
-using U3D_Render;
 
 public static partial class GameGlobal
 {
@@ -586,7 +583,7 @@ public static partial class GameGlobal
 				needdefinecount = curDef.LimitDef.MaxNum;
 				
 				break;
-			case AchievementType.Day:
+			case AchievementType.EveryDay:
 				needcount = Hero.playerData.MyAchevementInfo.AchievementNum_EveryDay[(int)curDef.LimitDef.LimitType];
 				needdefinecount = curDef.LimitDef.MaxNum;
 				break;
@@ -818,7 +815,7 @@ public static partial class GameGlobal
 			{
 				//增加天赋属性
 				TalentData curTalentData = GetTalentData(curData,PassiveSkillID);
-				if(curTalentData.curTalentType!=TalentType.Null)
+				if(curTalentData.curTalentType!=TalentType.NULL)
 					ListTalentData.Add(curTalentData);
 			}
 		}

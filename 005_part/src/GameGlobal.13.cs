@@ -2,10 +2,6 @@ using UnityEngine;
 using System;
 using System.Collections.Generic;
 using Robot;
-using SampleForUnity;
-using CClient;
-using CClient.Protocol;
-using CClient.Utility;
 using System.Net.Sockets;
 using System.Xml.Serialization;
 
@@ -441,7 +437,7 @@ public static partial class GameGlobal
 
             AddTargetDeBuffFromTalent(curTalentData, IsSkip, UseSkillObj, curTarget, curTalentData.TalentAbilityType);
         }
-        else if (curTalentData.TalentAbilityType == AbilityType.AddHP)
+        else if (curTalentData.TalentAbilityType == AbilityType.Damage_AddHP)
         {
             // A negative value marks AddHP as harmful, so the target's life is checked. Otherwise
             // it heals the user, so the user's life is checked.

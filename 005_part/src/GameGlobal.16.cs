@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Common.Skill;
 using Robot;
-using Robot.Skill;
 using Common;
 
 public static partial class GameGlobal
@@ -235,23 +233,23 @@ public static partial class GameGlobal
         if (ItemParser.ItemDefInfos.ContainsKey(NowData.DefId))
         {
             ItemDef tempItem = ItemParser.ItemDefInfos[NowData.DefId];
-            if (tempItem.itemType == ItemType.BOOK)
+            if (tempItem.itemType == ItemType.Book)
             {
                 DetailName = "天书信息";
             }
-            else if (tempItem.itemType == ItemType.MAGICITEM)
+            else if (tempItem.itemType == ItemType.Magic)
             {
                 DetailName = "法宝信息";
             }
-            else if (tempItem.itemType == ItemType.WEAPON)
+            else if (tempItem.itemType == ItemType.Weapon)
             {
                 DetailName = "武器信息";
             }
-            else if (tempItem.itemType == ItemType.EQUIP)
+            else if (tempItem.itemType == ItemType.Equip)
             {
                 DetailName = "装备信息";
             }
-            else if (tempItem.itemType == ItemType.RING)
+            else if (tempItem.itemType == ItemType.Ring)
             {
                 DetailName = "戒指信息";
             }

@@ -6,8 +6,6 @@ using System.Collections.Generic;
 using Robot;
 using Common;
 using UnityEngine;
-using SystemFramework;
-using NetWork;
 
 /// <summary>
 ///游戏全局

@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Linq;
 using Robot;
-using State;
-using Proto;
-using Network;
-using RobotChallenge;
-using PVE;
 using Common;
 
 public static partial class GameGlobal

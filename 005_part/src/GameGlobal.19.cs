@@ -1,10 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using Client;
 using Robot;
-using Robot.UIcore;
-using Event;
 
     public static partial class GameGlobal
     {

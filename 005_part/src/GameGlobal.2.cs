@@ -16,25 +16,25 @@ public static partial class GameGlobal
         if (SkillParser.SkillDefInfos.ContainsKey(SkillID) == false)
             return TalentType.NULL;
         SkillDef curSkillDef = SkillParser.SkillDefInfos[SkillID];
-        if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_SkillAttackTrigger)
+        if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.SkillAttackTrigger)
             return TalentType.SkillAttackTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_CriticalTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.CriticalTrigger)
             return TalentType.CriticalTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_KillTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.KillTrigger)
             return TalentType.KillTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_AttackTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.AttackTrigger)
             return TalentType.AttackTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_HpLessThenTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.HpLessThenTrigger)
             return TalentType.HpLessThenTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_HpMoreThenTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.HpMoreThenTrigger)
             return TalentType.HpMoreThenTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_DodgeTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.DodgeTrigger)
             return TalentType.DodgeTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_ImmunityAll)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.ImmunityAll)
             return TalentType.ImmunityAll;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_JianShang)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.JianShang_Trigger)
             return TalentType.JianShang_Trigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_Deadth)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.Death_Trigger)
             return TalentType.Death_Trigger;
         else if (SkillID >= 1001 && SkillID <= 1010)
             return TalentType.HP;

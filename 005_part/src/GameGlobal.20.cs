@@ -4,12 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Robot;
 using Common;
-using Global_Def;
-using Common.TeamProcess;
-using SelectTeamPos_Back;
-using Science;
-using Network;
-using LitJson;
 
 public static partial class GameGlobal {
     //显示是否有新物品
@@ -47,7 +41,7 @@ public static partial class GameGlobal {
         string BtnName = string.Empty;
         if (!ItemParser.ItemDefInfos.ContainsKey(id)) { return string.Empty; }
         ItemDef curItemDef = ItemParser.ItemDefInfos[id];
-        if (curItemDef.itemType == Robot.ItemType.equip || curItemDef.itemType == Robot.ItemType.weapon || curItemDef.itemType == Robot.ItemType.pet || curItemDef.itemType == Robot.ItemType.mcpet) {
+        if (curItemDef.itemType == Robot.ItemType.equip || curItemDef.itemType == Robot.ItemType.weapon || curItemDef.itemType == Robot.ItemType.Pet || curItemDef.itemType == Robot.ItemType.mcpet) {
             BtnName = "EquipBtn";
         }
         else if (curItemDef.itemType == Robot.ItemType.waste) {

@@ -603,7 +603,7 @@ public static partial class GameGlobal
             {
                 return;
             }
-            ResetSkillName(MachineType.不存在);
+            ResetSkillName(MachineType.NullType);
 
             GameObject temple = Object.Instantiate(Resources.Load(GameUIPath + "UI_Lose", typeof(GameObject))) as GameObject;
             Common.Helper.Bind(UI_AnchorCenter.transform, temple, false);

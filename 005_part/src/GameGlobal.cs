@@ -597,7 +597,7 @@ public static partial class GameGlobal {
 	public static float yMoveDistance=0;
 	
 	//机甲零件属性
-	public static ItemType curItemType=ItemType.Null;
+	public static ItemType curItemType=ItemType.NullType;
 	
 	#region 吸收零件与机甲战斗相关
 	
@@ -1144,7 +1144,7 @@ public static partial class GameGlobal {
     #endregion
     #region 技能名字重置
     //重置技能名字
-    public static void ResetSkillName(MachineType Type=MachineType.None)
+    public static void ResetSkillName(MachineType Type=MachineType.NullType)
 	{
 		// GameObject.Find looks only at active objects in the loaded scenes, so a label that is
 		// hidden or absent gives null. That case is skipped rather than cleared.

@@ -5,7 +5,6 @@ using System.IO;
 using ICSharpCode.SharpZipLib.Zip;
 
 using Object = UnityEngine.Object;
-using DataCrypt;
 
 public class LoadStream : MonoBehaviour {
 	public GameObject obj;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Collections;
 using System.Collections.Generic;
 using System.Security.Cryptography;
-using SampleClassLibrary;
 
 public class Loader : MonoBehaviour {
     public GameObject LoaderObj;

@@ -1,7 +1,6 @@
 using Robot;
 using UnityEngine;
 using Common;
-using Com.ErnestGames.TinyLine;
 
 public class LoginEnter : MonoBehaviour
 {

@@ -66,9 +66,9 @@ public class MailItem : MonoBehaviour
 			info = Hero.playerData.MyMailList[MailIndex];
 			if(info.mailType == MailType.planetCave)
 				GoToPlanetBtn.SetActive(true);
-			else if(info.mailType == MailType.snatch)
+			else if(info.mailType == MailType.Snatch)
 				GoToSnatchBtn.SetActive(true);
-			else if(info.mailType == MailType.pvp)
+			else if(info.mailType == MailType.PVP_Unline)
 				GoToPvPBtn.SetActive(true);
 			MailNameTxt.text = info.MailName;
 			SendPlayerNameTxt.text = info.MailStringInfo;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Robot;
 using Common;
-using Common.Utils;
 
 /// <summary>
 /// Drives the promote, level-up and breakthrough screens for one unit or one item, showing current
@@ -627,7 +626,7 @@ public class PhaseMachine : MonoBehaviour
                     isOver = true;
                 }
                 break;
-            case ItemLevel.Red:
+            case ItemLevel.ItemLevel_6:
                 if (CurrPhaseUpNum >= 10)
                 {
                     isOver = true;

@@ -311,7 +311,7 @@ public class UI_Compose : MonoBehaviour
 
         // Gold is checked last. A shortage turns the cost red and blocks composing even when all
         // pieces are present.
-        if (Hero.playerData.Money[(int)MoneyType.GoldCoin] < Current.NeedMoney_1)
+        if (Hero.playerData.Money[(int)MoneyType.TypeMoney_1] < Current.NeedMoney_1)
         {
             bCanCompose = false;
             show = "[FF0000]";

@@ -1,5 +1,4 @@
 using Common;
-using Common.Base.Global;
 using Robot;
 using UnityEngine;
 

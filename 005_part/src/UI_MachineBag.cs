@@ -146,9 +146,9 @@ public class UI_MachineBag : MonoBehaviour {
             
             if (curMachineDef.itemLevel == ItemLevel.ITEM_CLASS_LEMON)
                 curChengNum += 1;
-            if (curMachineDef.itemLevel == ItemLevel.ITEM_CLASS_GOLD)
+            if (curMachineDef.itemLevel == ItemLevel.ItemLevel_5)
                 curGoldNum += 1;
-            if (curMachineDef.itemLevel == ItemLevel.ITEM_CLASS_PURPLE)
+            if (curMachineDef.itemLevel == ItemLevel.ItemLevel_4)
                 curPurpleNum += 1;            
             // 添加机器类型信息
             if (GameGlobal.SortWithItemLevel != ItemLevel.EMPTY && GameGlobal.SortWithItemLevel != curMachineDef.itemLevel)

@@ -54,7 +54,7 @@ public class UI_Mail : MonoBehaviour {
                         continue;
                     break;
                 case MailBtn.MailBtnType.System:
-                    if (curData.mailType == MailType.MAIL_WARNING || curData.mailType == MailType.MAIL_SYSTEM || curData.mailType == MailType.MAIL_ADVERTISING || curData.mailType == MailType.MAIL_COMMON)
+                    if (curData.mailType == MailType.MAIL_WARNING || curData.mailType == MailType.System || curData.mailType == MailType.MAIL_ADVERTISING || curData.mailType == MailType.MAIL_COMMON)
                         continue;
                     break;
             }

@@ -184,7 +184,7 @@ public class UI_Ore : MonoBehaviour
         AddTimeMoney1 -= Time.deltaTime;
         if (AddTimeMoney1 <=0)
         {
-            int count = Hero.playerData.MyOreData.GetAddMoney(MoneyType.MoneyType_Money, Hero.playerData.TeamManager, Hero.playerData.MachineDataList);
+            int count = Hero.playerData.MyOreData.GetAddMoney(MoneyType.TypeMoney_1, Hero.playerData.TeamManager, Hero.playerData.MachineDataList);
             Money1.text = count.ToString();
             AddTimeMoney1 = 60;
         }

@@ -401,7 +401,7 @@ public class UI_TeamEdit : MonoBehaviour {
 				JiaBg.SetActive(false);
 			}
 			
-			if (Equip != null && GameGlobal.IsHaveCurItemType(EquipPos.Equip)&& JiaBg){
+			if (Equip != null && GameGlobal.IsHaveCurItemType(EquipPos.Item_Equip)&& JiaBg){
 				GameObject.Find("Equip").transform.FindChild("JiaBg").gameObject.SetActive(true);
 			}
 		}
@@ -461,7 +461,7 @@ public class UI_TeamEdit : MonoBehaviour {
 				JiaBg.SetActive(false);
 			}
 			
-			if (Obj != null && GameGlobal.IsHaveCurItemType(EquipPos.NecLace)&& JiaBg){
+			if (Obj != null && GameGlobal.IsHaveCurItemType(EquipPos.Item_Necklace)&& JiaBg){
 				GameObject.Find("NeckLace").transform.FindChild("JiaBg").gameObject.SetActive(true);
 			}
 		}

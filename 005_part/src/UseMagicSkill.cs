@@ -1,9 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SimpleDelegate;
 using Common;     
 using Robot;
-using TNetSdk;
 
 public class UseMagicSkill : ClientState
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
-using SimpleDelegate;
 using Common;     
 using Robot;
-using TNetSdk;
 
 public class UseMagicSkillTime : ClientState
 {
