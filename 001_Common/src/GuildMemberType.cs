@@ -9,11 +9,9 @@ namespace Common
         Master,         // 会长
         Member_1,       // 成员
         Member_2,       // 精英
-        CommonMember = 4,
-        Normal = 5,
-        President = 6,
-        elder = 7,
-        leader = 8,
+        Normal = 4,
+        elder = 5,
         member = Member_1,
+        President = Master,
     }
 }

@@ -50,8 +50,6 @@ namespace Robot
 		NullType = 0,
 		Distance_Attack = 1,
 		Distance_Range = 2,
-		SkillDistanceType_Remote = 3,
-		SkillDistance_Near = 4,
 	}
 
 	public enum SkillShowType
@@ -217,24 +215,23 @@ namespace Robot
 		Counter = 11,
 		Crit = 12,
 		Damage = 13,
-		Dizzy = 14,
-		Dodge = 15,
-		Dumb = 16,
-		FangyuDown = 17,
-		Fenu = 18,
-		Hide = 19,
-		HurtHp = 20,
-		HurtSteal = 21,
-		Locked = 22,
-		Normal = 23,
-		NotBeSelect = 24,
-		NotSelect = 25,
-		NotUseSkill = 26,
-		SKILL_CHANGE_STATE = 27,
-		Silence = 28,
-		Stealth = 29,
-		冰冻 = 30,
+		Dodge = 14,
+		Dumb = 15,
+		FangyuDown = 16,
+		Fenu = 17,
+		Hide = 18,
+		HurtHp = 19,
+		HurtSteal = 20,
+		Locked = 21,
+		Normal = 22,
+		NotBeSelect = 23,
+		NotSelect = 24,
+		NotUseSkill = 25,
+		SKILL_CHANGE_STATE = 26,
+		Stealth = 27,
+		冰冻 = 28,
 		AbilityState_XuanYun = XuanYun,
+		Silence = ChenMo,
 	};
 
 	#endregion
@@ -455,13 +452,6 @@ namespace Robot
 		Orange = 18,
 		Perfect = 19,
 		Sophisticated = 20,
-		Blue = ItemLevel_3,
-		EMPTY = NullType,
-		Gold = ItemLevel_5,
-		Green = ItemLevel_2,
-		Legendary = Legend,
-		Purple = ItemLevel_4,
-		White = ItemLevel_1,
 	}
 
 	public enum SmeltUpType
@@ -514,12 +504,10 @@ namespace Robot
 		Machine = 8,
 		Monster = 9,
 		People = 10,
-		Ren = 11,
-		Xian = 12,
-		Yao = 13,
-		坦克 = 14,
-		战斗机 = 15,
-		自走炮 = 16,
+		坦克 = 11,
+		战斗机 = 12,
+		自走炮 = 13,
+		Yao = Demon,
 	}
 
 	public enum MagicItemTriggerType	// 魔符技能触发类型
@@ -578,7 +566,7 @@ namespace Robot
 		Hp = 12,
 		MoneyType_Exploit = 13,
 		MoneyType_PVPTicket = 14,
-		Stone = 15,
+		Stone = TypeMoney_2,
 		Coin = TypeMoney_1,
 	}
 	#endregion

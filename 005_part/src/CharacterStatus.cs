@@ -402,7 +402,7 @@ public class CharacterStatus : MonoBehaviour
         // turn on directly.
         switch (skilldef.skillDistanceType)
         {
-            case SkillDistanceType.SkillDistanceType_Remote:
+            case SkillDistanceType.Distance_Range:
                 GameGlobal.SetGameState("BackOriginalPos");
                 break;
             default:
@@ -1486,7 +1486,7 @@ public class CharacterStatus : MonoBehaviour
                     List<GameObject> TarObj = GameGlobal.FindSkillTargets(curTalentData.TalentSkill, curTalentData.TalenTargetType, GameGlobal.AttackObj, GameGlobal.AttackObj);
                     foreach (GameObject curTarObj in TarObj)
                     {
-                        GameGlobal.TalentSkillTrigger(curTalentData, damage, GameGlobal.AttackObj, curTarObj);
+                        GameGlobal.TalentSkillTrigger(curTalentData, damage, GameGlobal.AttackObj, curTarObj, false);
                     }
                 }
             }
@@ -1497,7 +1497,7 @@ public class CharacterStatus : MonoBehaviour
                     List<GameObject> TarObj = GameGlobal.FindSkillTargets(curTalentData.TalentSkill, curTalentData.TalenTargetType, this.gameObject, GameGlobal.AttackObj);
                     foreach (GameObject curTarObj in TarObj)
                     {
-                        GameGlobal.TalentSkillTrigger(curTalentData, damage, this.gameObject, curTarObj);
+                        GameGlobal.TalentSkillTrigger(curTalentData, damage, this.gameObject, curTarObj, false);
                     }
                 }
             }

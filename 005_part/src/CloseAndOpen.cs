@@ -2969,13 +2969,13 @@ public class CloseAndOpen : MonoBehaviour {
 		break;
 		
 		case "LoadGoldMachine":
-		if(GameGlobal.SortWithWeaponType == WeaponType.Max && GameGlobal.SortWithItemLevel == Robot.ItemLevel.Legendary)
+		if(GameGlobal.SortWithWeaponType == WeaponType.Max && GameGlobal.SortWithItemLevel == Robot.ItemLevel.Legend)
 		{
 			return;
 		}
 		GameGlobal.DoSomethingBeforeLoadMore(0, false);
 		GameGlobal.SortWithWeaponType = WeaponType.Max;
-		GameGlobal.SortWithItemLevel = Robot.ItemLevel.Legendary;
+		GameGlobal.SortWithItemLevel = Robot.ItemLevel.Legend;
 		FindObjectOfType<UI_MachineBag>().LoadMachineBagItem(true);
 		break;
 		

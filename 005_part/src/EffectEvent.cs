@@ -248,7 +248,7 @@ public class EffectEvent : MonoBehaviour
 					GameGlobal.AttackObj.GetComponent<CharacterStatus>().SelectSKill = 0;
 					// Here near range is tested through the enum, while the collision path
 					// compares the raw value with 1.
-					if(mSkillInfo.skillDistanceType==SkillDistanceType.SkillDistance_Near)
+					if(mSkillInfo.skillDistanceType==SkillDistanceType.Distance_Attack)
 					{
 						GameGlobal.SetGameState("BackOriginalPos");
 					}

@@ -67,15 +67,15 @@ public class GameEnd : ClientState
                             }
                             else
                             {
-                                GameObject objBGM = FindObjectOfType<GameCtrl>().WinBGM;
+                                GameObject objBGM = Object.FindObjectOfType<GameCtrl>().WinBGM;
                                 GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                                 if (objBGM != null)
                                 {
                                     objBGM.SetActive(true);
                                 }
 
-                                FindObjectOfType<CameraEvent>().BattleEndCamera.SetActive(true);
-                                FindObjectOfType<CameraEvent>().gameObject.SetActive(false);
+                                Object.FindObjectOfType<CameraEvent>().BattleEndCamera.SetActive(true);
+                                Object.FindObjectOfType<CameraEvent>().gameObject.SetActive(false);
 
                                 // Indices 6 to 11 of AttackPosList are the slots whose occupants
                                 // are destroyed for the end camera.
@@ -85,7 +85,7 @@ public class GameEnd : ClientState
 
                                     if (obj1 != null)
                                     {
-                                        Destroy(obj1);
+                                        Object.Destroy(obj1);
                                     }
                                 }
 
@@ -95,15 +95,15 @@ public class GameEnd : ClientState
                     }
                     else
                     {
-                        GameObject objBGM = FindObjectOfType<GameCtrl>().WinBGM;
+                        GameObject objBGM = Object.FindObjectOfType<GameCtrl>().WinBGM;
                         GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                         if (objBGM != null)
                         {
                             objBGM.SetActive(true);
                         }
 
-                        FindObjectOfType<CameraEvent>().BattleEndCamera.SetActive(true);
-                        FindObjectOfType<CameraEvent>().gameObject.SetActive(false);
+                        Object.FindObjectOfType<CameraEvent>().BattleEndCamera.SetActive(true);
+                        Object.FindObjectOfType<CameraEvent>().gameObject.SetActive(false);
 
                         for (int i = 6; i < 12; i++)
                         {
@@ -111,7 +111,7 @@ public class GameEnd : ClientState
 
                             if (obj1 != null)
                             {
-                                Destroy(obj1);
+                                Object.Destroy(obj1);
                             }
                         }
 
@@ -120,15 +120,15 @@ public class GameEnd : ClientState
                 }
                 else
                 {
-                    GameObject objBGM = FindObjectOfType<GameCtrl>().WinBGM;
+                    GameObject objBGM = Object.FindObjectOfType<GameCtrl>().WinBGM;
                     GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                     if (objBGM != null)
                     {
                         objBGM.SetActive(true);
                     }
 
-                    FindObjectOfType<CameraEvent>().BattleEndCamera.SetActive(true);
-                    FindObjectOfType<CameraEvent>().gameObject.SetActive(false);
+                    Object.FindObjectOfType<CameraEvent>().BattleEndCamera.SetActive(true);
+                    Object.FindObjectOfType<CameraEvent>().gameObject.SetActive(false);
 
                     for (int i = 6; i < 12; i++)
                     {
@@ -136,7 +136,7 @@ public class GameEnd : ClientState
 
                         if (obj1 != null)
                         {
-                            Destroy(obj1);
+                            Object.Destroy(obj1);
                         }
                     }
 
@@ -181,7 +181,7 @@ public class GameEnd : ClientState
                 if (!GameGlobal.IsGoTestingBattle)
                 {
                     // The lose music is not played in testing battles.
-                    GameObject objBGM = FindObjectOfType<GameCtrl>().LoseBGM;
+                    GameObject objBGM = Object.FindObjectOfType<GameCtrl>().LoseBGM;
                     GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                     if (objBGM != null)
                     {

@@ -454,7 +454,7 @@ public static partial class GameGlobal
 				LastValue = HurtFinalValue - DefValue;
 				//计算攻击方对不同类型的额外伤害
 				int AddValue0 = 0;
-				if(MDef.machineType == MachineType.Ren)
+				if(MDef.machineType == MachineType.Human)
 				{
 					foreach(TalentData curTalentData in TalentDataList)
 					{
@@ -476,7 +476,7 @@ public static partial class GameGlobal
 						}
 					}
 				}
-				else if(MDef.machineType == MachineType.Xian)
+				else if(MDef.machineType == MachineType.Immortal)
 				{
 					foreach(TalentData curTalentData in TalentDataList)
 					{

@@ -609,7 +609,7 @@ public static partial class GameGlobal
 		
 		if (IsAttacked)
 		{
-			for (int i = 0; i < curSkillDef.AbilityDefList.Length; ++i)
+			for (int i = 0; i < curSkillDef.AbilityDefList.Count; ++i)
 			{
 				AbilityDef curAD = curSkillDef.AbilityDefList[i];
 				

@@ -562,7 +562,7 @@ public static partial class GameGlobal
         
         Robot.PK_GM_SYN kPK = new Robot.PK_GM_SYN();
         kPK.cmdStr = EventName + "@" + value;
-        Common.Global.Send(kPK, true);
+        Global.Send(kPK, true);
     }
 
     public static void GoRoomCity()

@@ -305,11 +305,11 @@ public static partial class GameGlobal
 		// An item level outside these five cases leaves ShowColor empty and the name is shown
 		// without a color tag.
 		switch(tempItemDef.itemLevel){
-		case ItemLevel.White: ShowColor = "[FFFFFF]"; break;
-		case ItemLevel.Green: ShowColor = "[8BF57D]"; break;
-		case ItemLevel.Blue: ShowColor =  "[7E9CFF]"; break;
-		case ItemLevel.Purple: ShowColor = "[FFA5FA]"; break;
-		case ItemLevel.Gold: ShowColor =  "[FFF8CA]"; break;
+		case ItemLevel.ItemLevel_1: ShowColor = "[FFFFFF]"; break;
+		case ItemLevel.ItemLevel_2: ShowColor = "[8BF57D]"; break;
+		case ItemLevel.ItemLevel_3: ShowColor =  "[7E9CFF]"; break;
+		case ItemLevel.ItemLevel_4: ShowColor = "[FFA5FA]"; break;
+		case ItemLevel.ItemLevel_5: ShowColor =  "[FFF8CA]"; break;
 		}
 		GameObject.Find("EquipmentName").GetComponent<UILabel>().text = ShowColor + tempItemDef.ItemName + "[-]";
         GameObject.Find("Level").GetComponent<UILabel>().text = "x" + _NowData.LevelUpNum.ToString();
@@ -367,11 +367,11 @@ public static partial class GameGlobal
         GameObject.Find("InlayItemImg").GetComponent<UISprite>().spriteName = tempItemDef.ImageName;
 		string ShowColor = string.Empty;
 		switch(tempItemDef.itemLevel){
-		case ItemLevel.White: ShowColor = "[FFFFFF]"; break;
-		case ItemLevel.Green: ShowColor = "[8BF57D]"; break;
-		case ItemLevel.Blue: ShowColor =  "[7E9CFF]"; break;
-		case ItemLevel.Purple: ShowColor = "[FFA5FA]"; break;
-		case ItemLevel.Gold: ShowColor =  "[FFF8CA]"; break;
+		case ItemLevel.ItemLevel_1: ShowColor = "[FFFFFF]"; break;
+		case ItemLevel.ItemLevel_2: ShowColor = "[8BF57D]"; break;
+		case ItemLevel.ItemLevel_3: ShowColor =  "[7E9CFF]"; break;
+		case ItemLevel.ItemLevel_4: ShowColor = "[FFA5FA]"; break;
+		case ItemLevel.ItemLevel_5: ShowColor =  "[FFF8CA]"; break;
 		}
 		GameObject.Find("InlayItemName").GetComponent<UILabel>().text = ShowColor + tempItemDef.ItemName + "[-]";
         for (int i = 0; i < GlobalDefine.InlayMaxNum; i++)
@@ -694,7 +694,7 @@ public static partial class GameGlobal
                 iPosObj.GetComponent<SkipTestingData>().TalentSkillList = AddTalentValue(tempData);//添加天赋技能
 
                 ItemData ItemInList = tempMachine.GetComponent<CharacterStatus>().MachineData
-                    .EquipBag.items[(int)ItemSlot.EquipSlot5];
+                    .EquipBag.items[(int)EquipPos.Item_Magic];
                 GameObject tempMagic = TempMagicList[i];
                 GameObject tempMagicName = TempMagicNameList[i];
                 if (ItemInList != null)

@@ -424,7 +424,7 @@ public static partial class GameGlobal
 				// Green marks skills the hero already has, grey marks locked ones.
 				if(curData.PassiveSkillID_List.Count != 0 && curData.PassiveSkillID_List.Contains(skillID))
 					colorStr = "[00ff00]";
-				var skillDef = Robot.SkillParser.SkillDefInfos[skillID];
+				skillDef = Robot.SkillParser.SkillDefInfos[skillID];
 				tianFuTxt.GetComponent<UILabel>().text += colorStr + skillDef.SkillName + " : " + advanceInfo + skillDef.Desc + "\n";
 			}
 		}

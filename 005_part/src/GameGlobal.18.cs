@@ -556,11 +556,11 @@ public static partial class GameGlobal
 			
 			if(isDamage)
 			{
-				damageAdd += curEquipData.SmeltUpNum[(int)Common.SmeltUpType.WuGongJianShang];
+				damageAdd += curEquipData.SmeltUpNum[(int)Robot.SmeltUpType.Type_Damage];
 			}
 			else
 			{
-				damageAdd += curEquipData.SmeltUpNum[(int)Common.SmeltUpType.FaGongJianShang];
+				damageAdd += curEquipData.SmeltUpNum[(int)Robot.SmeltUpType.Type_DamageNot];
 			}
 		}		
 		return damageAdd;

@@ -3,7 +3,6 @@ using System;
 using Robot;
 using Common;
 using System.Collections.Generic;
-using UnityEngine.SceneManagement;
 
 public static partial class GameGlobal
 {

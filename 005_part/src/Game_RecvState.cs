@@ -21,53 +21,80 @@ public static class Game_RecvState
         PackTool.recvFunc.RegRecvFunc(pk.type, p => func((T)p));
     }
 
+    // 界面打开时刷新
+    static void UI<T>(Action<T> func) where T : Object
+    {
+        T ui = Object.FindObjectOfType<T>();
+        if (ui != null)
+        {
+            func(ui);
+        }
+    }
+
     public static void RegRecvFuncs()
     {
-        Reg<PK_Kick>(Kick);
+        #region 账号
+        Reg<PK_Kick>(pk => { GameGlobal.Remind(pk.reason); GameGlobal.EnterBattleType = GameGlobal.BattleType.Login; GameGlobal.LoadLevel("Login"); });
         Reg<PK_ErrorCMD>(pk => GameGlobal.Remind(pk.ErrorStr));
-        Reg<PK_Reg_1_ACK>(Reg_1_ACK);
-        Reg<PK_Reg_2_ACK>(Reg_2_ACK);
+        Reg<PK_Reg_1_ACK>(pk => { if (Ok(pk.message)) { PlayerPrefs.SetString("username", pk.username); UI<UI_Login>(ui => ui.OpenCreateRole()); } });
+        Reg<PK_Reg_2_ACK>(pk => { if (Ok(pk.message)) Global.Send(new PK_Login_SYN() { username = PlayerPrefs.GetString("username") }); });
         Reg<PK_Login_ACK>(pk => Login(pk.message, pk.playerData));
         Reg<PK_ReLogin_ACK>(pk => Login(pk.message, pk.playerData));
         Reg<PK_GM_ACK>(pk => Hero.playerData = pk.playerData);
         Reg<PK_LoadItem_CMD>(pk => AddItem(pk.AddItemData));
         Reg<PK_LoadMachine_CMD>(pk => Hero.playerData.MachineDataList.Add(pk.AddMachineData));
         Reg<PK_EndLoadPlayerData_CMD>(pk => GameGlobal.IsLoadComplete = true);
-        Reg<PK_MoneyChange_CMD>(pk => GameGlobal.MoneyChange(pk.ChangeMoney.ToArray()));
-        Reg<PK_ItemGive_CMD>(ItemGive_CMD);
-        Reg<PK_ItemLose_CMD>(ItemLose_CMD);
-        Reg<PK_GivePlayer_CMD>(GivePlayer_CMD);
+        Reg<PK_AddVIT_CMD>(pk => { Hero.playerData.VIT = pk.CurVIT; UI<UI_MainCity>(ui => ui.UpdateVit()); });
+        Reg<PK_ChangeName_ACK>(pk => { GlobalFunc.ChangeMachineName(Hero.playerData.MachineDataList, pk.ChangeName); UI<UI_MainCity>(ui => ui.LookRoleInfo()); });
         Reg<PK_UpdateAchievement_CMD>(pk => SetAchievement(pk.BaseInfo));
         Reg<PK_SelectAchievement_ACK>(pk => SetAchievement(pk.data));
-        Reg<PK_AddVIT_CMD>(AddVIT_CMD);
-        Reg<PK_Chat>(pk => { GameGlobal.NowChatList.Add(pk.item); GameGlobal.UpdateChatString(true); });
-        Reg<PK_ChatList>(pk => { GameGlobal.NowChatList = pk.ChatList; GameGlobal.UpdateChatString(pk.IsAuto); });
-        Reg<PK_ChangeName_ACK>(ChangeName_ACK);
-        Reg<PK_ChangeSelectTeam_ACK>(pk => Hero.playerData.TeamManager.ChangeSelectTeam(pk.TeamID));
-        Reg<PK_DismissTeam_ACK>(pk => Hero.playerData.TeamManager.TeamDataList.RemoveAll(t => t.TeamID == pk.TeamID));
+        #endregion
+        #region 道具
+        Reg<PK_MoneyChange_CMD>(pk => GameGlobal.MoneyChange(pk.ChangeMoney.ToArray()));
+        Reg<PK_ItemGive_CMD>(pk => { pk.ItemList.ForEach(AddItem); UI<UI_ItemGive>(ui => { ui.ItemDatas.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); }); });
+        Reg<PK_ItemLose_CMD>(pk => pk.ItemList.ForEach(i => BagOf(i.ItemID).DelItemByCode(i.ItemID, i.ItemNum)));
+        Reg<PK_GivePlayer_CMD>(pk => { Hero.playerData.MachineDataList.Add(pk.newMachineData); UI<UI_ItemGive>(ui => { ui.MachineDataList.Add(pk.newMachineData); ui.StartUpdateItemEffect(); }); });
         Reg<PK_ItemCompose_ACK>(ItemCompose_ACK);
         Reg<PK_ItemInlay_ACK>(ItemInlay_ACK);
-        Reg<PK_Buy_ACK>(pk => { UI_Shop ui = Object.FindObjectOfType<UI_Shop>(); if (ui != null) ui.UpdateShop(); });
+        Reg<PK_Buy_ACK>(pk => UI<UI_Shop>(ui => ui.UpdateShop()));
         Reg<PK_CardGet_ACK>(CardGet_ACK);
+        #endregion
+        #region 战斗
         Reg<PK_BattleFinish_ACK>(pk => GameGlobal.newMachineData = pk.GiveMachine);
         Reg<PK_BattleEnter_ACK>(BattleEnter_ACK);
-        Reg<PK_BattleSnatchSelect_ACK>(BattleSnatchSelect_ACK);
-        Reg<PK_BattleSnatchFinish_ACK>(BattleSnatchFinish_ACK);
+        Reg<PK_BattleSnatchSelect_ACK>(pk => UI<UI_Compose>(ui => ui.OpenTeamList(pk.UserMachineList_1, pk.UserMachineList_2, pk.OtherMachinePosList_1, pk.OtherMachinePosList_2,
+            pk.TargetUserID_1, pk.TargetUserID_2, pk.AttackPower_1, pk.AttackPower_2)));
+        Reg<PK_BattleSnatchFinish_ACK>(pk => { GameGlobal.IsSnatchWin = pk.bFinish; UI<UI_SnatchEnd>(ui => ui.UpdateSnatchEndUI()); });
         Reg<PK_PVP_UnLine_ACK>(pk => { GameGlobal.OtherPlayerName = pk.OtherPlayerName; GoPVP(pk.OtherMachineDataList, pk.OtherMachinePosList); });
         Reg<PK_PVP_UnLineSports_BattleBegin_ACK>(pk => { GameGlobal.SportID = pk.SportID; GoPVP(pk.OtherMachineDataList, pk.OtherMachinePosList); });
         Reg<PK_PVP_UnLineSports_BattleFinish_ACK>(pk => GameGlobal.SelfSportID = pk.NewSportID);
-        Reg<PK_SelectUnLineSports_ACK>(SelectUnLineSports_ACK);
-        Reg<PK_RankingSelect_CMD>(RankingSelect_CMD);
-        Reg<PK_Ore_UpdateDate_CMD>(Ore_UpdateDate_CMD);
+        Reg<PK_SelectUnLineSports_ACK>(pk => { GameGlobal.SelfSportID = pk.SportID; GameGlobal.UnLineSportsDataList = pk.UnLineSportsDataList; UI<UI_PvpUnline>(ui => ui.UpdateOtherTeam()); });
+        Reg<PK_ChangeSelectTeam_ACK>(pk => Hero.playerData.TeamManager.ChangeSelectTeam(pk.TeamID));
+        Reg<PK_DismissTeam_ACK>(pk => Hero.playerData.TeamManager.TeamDataList.RemoveAll(t => t.TeamID == pk.TeamID));
+        Reg<PK_Ore_UpdateDate_CMD>(pk => { pk.NewOreData.ToLocalTime(); Hero.playerData.MyOreData = pk.NewOreData; UI<UI_Ore>(ui => ui.UpdateItem()); });
         Reg<PK_Ore_SelectOther_ACK>(Ore_SelectOther_ACK);
+        #endregion
+        #region 社交
+        Reg<PK_Chat>(pk => { GameGlobal.NowChatList.Add(pk.item); GameGlobal.UpdateChatString(true); });
+        Reg<PK_ChatList>(pk => { GameGlobal.NowChatList = pk.ChatList; GameGlobal.UpdateChatString(pk.IsAuto); });
+        Reg<PK_RankingSelect_CMD>(RankingSelect_CMD);
         Reg<PK_GuildCreate_ACK>(pk => { Hero.playerData.GuildID = pk.GuildID; Hero.MyGuildData = pk.guildData; });
-        Reg<PK_GuildSelect_ACK>(GuildSelect_ACK);
-        Reg<PK_GuildSerch_CMD>(GuildSerch_CMD);
-        Reg<PK_SelectFriend_ACK>(SelectFriend_ACK);
-        Reg<PK_SelectFriendCenter_ACK>(SelectFriendCenter_ACK);
-        Reg<PK_GetSecretShop_ACK>(GetSecretShop_ACK);
-        Reg<PK_CardTime_RankingList_CMD>(CardTime_RankingList_CMD);
-        Reg<PK_Activity_GetExpMoneyVIT_AddNum_CMD>(Activity_GetExpMoneyVIT_AddNum_CMD);
+        Reg<PK_GuildSelect_ACK>(pk => { Hero.MyGuildData = pk.guildData; UI<UI_Guild>(ui => ui.UpdateGuildInfo()); });
+        Reg<PK_GuildSerch_CMD>(pk => { GameGlobal.GuildList = pk.GuildList; UI<UI_GuildList>(ui => ui.UpdateGuildList()); });
+        Reg<PK_SelectFriend_ACK>(pk => { Hero.playerData.MyFriendList = pk.info; UI<UI_Friend>(ui => ui.OpenFriend()); });
+        Reg<PK_SelectFriendCenter_ACK>(pk => { Hero.MyFriendCenterList = pk.info; UI<UI_Friend>(ui => ui.ShowFriendItems()); });
+        #endregion
+        #region 活动
+        Reg<PK_GetSecretShop_ACK>(pk => { Hero.playerData.activityData.SecretShopTime = pk.SecretShopTime; GameGlobal.CurrSecretShopIndexs = pk.ShopIndexList; UI<Activity_6>(ui => ui.UpdateSecretShop()); });
+        Reg<PK_CardTime_RankingList_CMD>(pk => UI<Activity_5>(ui => { ui.StringList = pk.RankingList; ui.UpdateList(); }));
+        Reg<PK_Activity_GetExpMoneyVIT_AddNum_CMD>(pk =>
+        {
+            GlobalDefine.Exp_Add = pk.Exp_Add;
+            GlobalDefine.Money_Add = pk.Money_Add;
+            GlobalDefine.VIT_Add = pk.VIT_Add;
+            UI<Activity_3>(ui => ui.UpdateFuLi());
+        });
+        #endregion
     }
 
     public static void OnRecvPacket(PK_JsonPack pack)
@@ -83,44 +110,21 @@ public static class Game_RecvState
         PackTool.recvFunc.CallRecvFunc(pk);
     }
 
-    #region 账号
-    static void Kick(PK_Kick pk)
-    {
-        GameGlobal.Remind(pk.reason);
-        GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
-        GameGlobal.LoadLevel("Login");
-    }
-
-    static void Reg_1_ACK(PK_Reg_1_ACK pk)
-    {
-        if (pk.message != string.Empty)
-        {
-            GameGlobal.Remind(pk.message);
-            return;
-        }
-        PlayerPrefs.SetString("username", pk.username);
-        UI_Login ui = Object.FindObjectOfType<UI_Login>();
-        if (ui != null)
-        {
-            ui.OpenCreateRole();
-        }
-    }
-
-    static void Reg_2_ACK(PK_Reg_2_ACK pk)
-    {
-        if (pk.message != string.Empty)
-        {
-            GameGlobal.Remind(pk.message);
-            return;
-        }
-        Global.Send(new PK_Login_SYN() { username = PlayerPrefs.GetString("username") });
-    }
-
-    static void Login(string message, PlayerData data)
+    // 服务器的message非空即失败，弹出提示
+    static bool Ok(string message)
     {
         if (message != string.Empty)
         {
             GameGlobal.Remind(message);
+            return false;
+        }
+        return true;
+    }
+
+    static void Login(string message, PlayerData data)
+    {
+        if (!Ok(message))
+        {
             return;
         }
         Hero.playerData = data;
@@ -129,28 +133,6 @@ public static class Game_RecvState
         GameGlobal.GoRoomCity();
     }
 
-    static void ChangeName_ACK(PK_ChangeName_ACK pk)
-    {
-        GlobalFunc.ChangeMachineName(Hero.playerData.MachineDataList, pk.ChangeName);
-        UI_MainCity ui = Object.FindObjectOfType<UI_MainCity>();
-        if (ui != null)
-        {
-            ui.LookRoleInfo();
-        }
-    }
-
-    static void AddVIT_CMD(PK_AddVIT_CMD pk)
-    {
-        Hero.playerData.VIT = pk.CurVIT;
-        UI_MainCity ui = Object.FindObjectOfType<UI_MainCity>();
-        if (ui != null)
-        {
-            ui.UpdateVit();
-        }
-    }
-    #endregion
-
-    #region 道具
     // 碎片进碎片背包，其余进道具背包
     static BagData_Item BagOf(int DefId)
     {
@@ -164,37 +146,14 @@ public static class Game_RecvState
 
     static void AddItem(ItemData item)
     {
-        BagOf(item.DefId).UpdateItemList(new List<ItemData>() { item });
+        BagOf(item.DefId).items.Add(item);
     }
 
-    static void ItemGive_CMD(PK_ItemGive_CMD pk)
+    static void SetAchievement(AchievementBaseInfo info)
     {
-        pk.ItemList.ForEach(AddItem);
-        UI_ItemGive ui = Object.FindObjectOfType<UI_ItemGive>();
-        if (ui != null)
-        {
-            ui.ItemDatas.AddRange(pk.ItemList);
-            ui.StartUpdateItemEffect();
-        }
-    }
-
-    static void ItemLose_CMD(PK_ItemLose_CMD pk)
-    {
-        foreach (ItemArrayDef item in pk.ItemList)
-        {
-            BagOf(item.ItemID).DelItemByCode(item.ItemID, item.ItemNum);
-        }
-    }
-
-    static void GivePlayer_CMD(PK_GivePlayer_CMD pk)
-    {
-        Hero.playerData.MachineDataList.Add(pk.newMachineData);
-        UI_ItemGive ui = Object.FindObjectOfType<UI_ItemGive>();
-        if (ui != null)
-        {
-            ui.MachineDataList.Add(pk.newMachineData);
-            ui.StartUpdateItemEffect();
-        }
+        info.ToLocalTime();
+        Hero.playerData.MyAchevementInfo = info;
+        GameGlobal.UpdateAchieveList();
     }
 
     static void ItemCompose_ACK(PK_ItemCompose_ACK pk)
@@ -228,38 +187,18 @@ public static class Game_RecvState
         GameGlobal.newCardPlayData = pk.CardPlayData_FinishList;
         if (GameGlobal.IsSnatchCard)
         {
-            UI_Compose compose = Object.FindObjectOfType<UI_Compose>();
-            if (compose != null)
-            {
-                compose.UpdateSnatchCardItem();
-            }
-            return;
+            UI<UI_Compose>(ui => ui.UpdateSnatchCardItem());
         }
-        UI_Card ui = Object.FindObjectOfType<UI_Card>();
-        if (ui == null)
+        else if (GameGlobal.isOneTimeCard)
         {
-            return;
-        }
-        if (GameGlobal.isOneTimeCard)
-        {
-            ui.OpenOneCardUI();
+            UI<UI_Card>(ui => ui.OpenOneCardUI());
         }
         else
         {
-            ui.OpenTenCardUI();
-            ui.UpdateTenCard();
+            UI<UI_Card>(ui => { ui.OpenTenCardUI(); ui.UpdateTenCard(); });
         }
     }
 
-    static void SetAchievement(AchievementBaseInfo info)
-    {
-        info.ToLocalTime();
-        Hero.playerData.MyAchevementInfo = info;
-        GameGlobal.UpdateAchieveList();
-    }
-    #endregion
-
-    #region 战斗
     static void GoPVP(List<MachineData> MachineList, List<int> PosList)
     {
         GameGlobal.OtherMachineDataList = MachineList;
@@ -283,35 +222,12 @@ public static class Game_RecvState
         GameGlobal.OtherMachinePosList = pk.OtherMachinePosList;
     }
 
-    static void BattleSnatchSelect_ACK(PK_BattleSnatchSelect_ACK pk)
+    static void Ore_SelectOther_ACK(PK_Ore_SelectOther_ACK pk)
     {
-        UI_Compose ui = Object.FindObjectOfType<UI_Compose>();
-        if (ui != null)
-        {
-            ui.OpenTeamList(pk.UserMachineList_1, pk.UserMachineList_2, pk.OtherMachinePosList_1, pk.OtherMachinePosList_2,
-                pk.TargetUserID_1, pk.TargetUserID_2, pk.AttackPower_1, pk.AttackPower_2);
-        }
-    }
-
-    static void BattleSnatchFinish_ACK(PK_BattleSnatchFinish_ACK pk)
-    {
-        GameGlobal.IsSnatchWin = pk.bFinish;
-        UI_SnatchEnd ui = Object.FindObjectOfType<UI_SnatchEnd>();
-        if (ui != null)
-        {
-            ui.UpdateSnatchEndUI();
-        }
-    }
-
-    static void SelectUnLineSports_ACK(PK_SelectUnLineSports_ACK pk)
-    {
-        GameGlobal.SelfSportID = pk.SportID;
-        GameGlobal.UnLineSportsDataList = pk.UnLineSportsDataList;
-        UI_PvpUnline ui = Object.FindObjectOfType<UI_PvpUnline>();
-        if (ui != null)
-        {
-            ui.UpdateOtherTeam();
-        }
+        GameGlobal.OtherPlayerName = pk.PlayerName;
+        GameGlobal.OtherMachineDataList = pk.OtherMachineDataList;
+        GameGlobal.OtherMachinePosList = pk.OtherMachinePosList;
+        GameGlobal.OreRewardMoney = new int[] { pk.SnatchMoney_1, pk.SnatchMoney_3, pk.SnatchMoney_4 };
     }
 
     static void RankingSelect_CMD(PK_RankingSelect_CMD pk)
@@ -323,109 +239,8 @@ public static class Game_RecvState
         }
         GameGlobal.CurrRankingList.Clear();
         GameGlobal.CurrRankingList.AddRange(pk.RankingDataList);
-        UI_Ranking ui = Object.FindObjectOfType<UI_Ranking>();
-        if (ui != null)
-        {
-            ui.UpdateRankingList();
-        }
+        UI<UI_Ranking>(ui => ui.UpdateRankingList());
     }
-
-    static void Ore_UpdateDate_CMD(PK_Ore_UpdateDate_CMD pk)
-    {
-        pk.NewOreData.ToLocalTime();
-        Hero.playerData.MyOreData = pk.NewOreData;
-        UI_Ore ui = Object.FindObjectOfType<UI_Ore>();
-        if (ui != null)
-        {
-            ui.UpdateItem();
-        }
-    }
-
-    static void Ore_SelectOther_ACK(PK_Ore_SelectOther_ACK pk)
-    {
-        GameGlobal.OtherPlayerName = pk.PlayerName;
-        GameGlobal.OtherMachineDataList = pk.OtherMachineDataList;
-        GameGlobal.OtherMachinePosList = pk.OtherMachinePosList;
-        GameGlobal.OreRewardMoney = new int[] { pk.SnatchMoney_1, pk.SnatchMoney_3, pk.SnatchMoney_4 };
-    }
-    #endregion
-
-    #region 社交
-    static void GuildSelect_ACK(PK_GuildSelect_ACK pk)
-    {
-        Hero.MyGuildData = pk.guildData;
-        UI_Guild ui = Object.FindObjectOfType<UI_Guild>();
-        if (ui != null)
-        {
-            ui.UpdateGuildInfo();
-        }
-    }
-
-    static void GuildSerch_CMD(PK_GuildSerch_CMD pk)
-    {
-        GameGlobal.GuildList = pk.GuildList;
-        UI_GuildList ui = Object.FindObjectOfType<UI_GuildList>();
-        if (ui != null)
-        {
-            ui.UpdateGuildList();
-        }
-    }
-
-    static void SelectFriend_ACK(PK_SelectFriend_ACK pk)
-    {
-        Hero.playerData.MyFriendList = pk.info;
-        UI_Friend ui = Object.FindObjectOfType<UI_Friend>();
-        if (ui != null)
-        {
-            ui.OpenFriend();
-        }
-    }
-
-    static void SelectFriendCenter_ACK(PK_SelectFriendCenter_ACK pk)
-    {
-        Hero.MyFriendCenterList = pk.info;
-        UI_Friend ui = Object.FindObjectOfType<UI_Friend>();
-        if (ui != null)
-        {
-            ui.ShowFriendItems();
-        }
-    }
-    #endregion
-
-    #region 活动
-    static void GetSecretShop_ACK(PK_GetSecretShop_ACK pk)
-    {
-        Hero.playerData.activityData.SecretShopTime = pk.SecretShopTime;
-        GameGlobal.CurrSecretShopIndexs = pk.ShopIndexList;
-        Activity_6 ui = Object.FindObjectOfType<Activity_6>();
-        if (ui != null)
-        {
-            ui.UpdateSecretShop();
-        }
-    }
-
-    static void CardTime_RankingList_CMD(PK_CardTime_RankingList_CMD pk)
-    {
-        Activity_5 ui = Object.FindObjectOfType<Activity_5>();
-        if (ui != null)
-        {
-            ui.StringList = pk.RankingList;
-            ui.UpdateList();
-        }
-    }
-
-    static void Activity_GetExpMoneyVIT_AddNum_CMD(PK_Activity_GetExpMoneyVIT_AddNum_CMD pk)
-    {
-        GlobalDefine.Exp_Add = pk.Exp_Add;
-        GlobalDefine.Money_Add = pk.Money_Add;
-        GlobalDefine.VIT_Add = pk.VIT_Add;
-        Activity_3 ui = Object.FindObjectOfType<Activity_3>();
-        if (ui != null)
-        {
-            ui.UpdateFuLi();
-        }
-    }
-    #endregion
 
     #region 本地命令
     static int PlayerLevel()

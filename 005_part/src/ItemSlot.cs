@@ -123,19 +123,19 @@ public class ItemSlot : MonoBehaviour
 		// prefix, and the closing "[-]" still comes after the name.
 		switch (tItemDef.itemLevel)
 		{
-			case ItemLevel.White:	
+			case ItemLevel.ItemLevel_1:	
 				Color = "[FFFFFF]";
 				break;
-			case ItemLevel.Green:
+			case ItemLevel.ItemLevel_2:
 				Color = "[8BF57D]";
 				break;
-			case ItemLevel.Blue:
+			case ItemLevel.ItemLevel_3:
 				Color = "[7E9CFF]";
 				break;
-			case ItemLevel.Purple:
+			case ItemLevel.ItemLevel_4:
 				Color = "[FFA5FA]";
 				break;
-			case ItemLevel.Gold:
+			case ItemLevel.ItemLevel_5:
 				Color = "[FFF8CA]";
 				break;
 		}

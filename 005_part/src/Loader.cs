@@ -80,14 +80,14 @@ public class Loader : MonoBehaviour {
             return;
         }
         Robot.BattleDef MyBattleDef = Robot.BattleParser.BattleDefInfos[GameGlobal.EnterBattleID];
-        for(int i = 0; i < MyBattleDef.BattleMonsterList.Count;i++) {
+        for(int i = 0; i < MyBattleDef.BattleMonsterList.Length;i++) {
             if (MyBattleDef.BattleMonsterList[i].MonsterID == 0) {
                 continue;
             }
             int MonsterID = MyBattleDef.BattleMonsterList[i].MonsterID;
             AddEffect(MonsterID, true);
         }
-		for(int i = 0; i < MyBattleDef.TalkList.Count;i++) {
+		for(int i = 0; i < MyBattleDef.TalkList.Length;i++) {
             if (MyBattleDef.TalkList[i] == "0") {
                 continue;
             }
@@ -123,7 +123,7 @@ public class Loader : MonoBehaviour {
         if (!haveEffects) {
             return;
         }
-        for (int i = 0; i < MyMachineDef.InitSkillID.Count; i++) {
+        for (int i = 0; i < MyMachineDef.InitSkillID.Length; i++) {
             int SkillID = MyMachineDef.InitSkillID[i];
             if (SkillID == 0) {
                 continue;

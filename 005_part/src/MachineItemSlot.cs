@@ -38,16 +38,16 @@ public class MachineItemSlot : MonoBehaviour {
 		// Colour tags are NGUI markup; an unlisted level gets no colour.
 		switch(itemInfo.itemLevel)
 		{
-			case ItemLevel.White:
+			case ItemLevel.ItemLevel_1:
 				strColor="[FFFFFF]";
 				break;
-			case ItemLevel.Green:
+			case ItemLevel.ItemLevel_2:
 				strColor="[8BF57D]";
 				break;
-			case ItemLevel.Blue:
+			case ItemLevel.ItemLevel_3:
 				strColor="[7E9CFF]";
 				break;
-			case ItemLevel.Purple:
+			case ItemLevel.ItemLevel_4:
 				strColor="[FFA5FA]";
 				break;
 			case ItemLevel.Orange:

@@ -55,7 +55,7 @@ public class MemberListItem : MonoBehaviour
         }
         // Only the leader sees promote and demote: elders can be demoted and members promoted,
         // while rows of other ranks get neither.
-        if (memberData.memberType == GuildMemberType.leader)
+        if (memberData.memberType == GuildMemberType.Master)
         {
             if (MemberData.memberType == GuildMemberType.elder)
             {

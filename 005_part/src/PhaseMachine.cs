@@ -600,27 +600,27 @@ public class PhaseMachine : MonoBehaviour
         }
         switch (curMachineDef.itemLevel)
         {
-            case ItemLevel.White:
+            case ItemLevel.ItemLevel_1:
                 break;
-            case ItemLevel.Green:
+            case ItemLevel.ItemLevel_2:
                 if (CurrPhaseUpNum >= 1)
                 {
                     isOver = true;
                 }
                 break;
-            case ItemLevel.Blue:
+            case ItemLevel.ItemLevel_3:
                 if (CurrPhaseUpNum >= 3)
                 {
                     isOver = true;
                 }
                 break;
-            case ItemLevel.Purple:
+            case ItemLevel.ItemLevel_4:
                 if (CurrPhaseUpNum >= 5)
                 {
                     isOver = true;
                 }
                 break;
-            case ItemLevel.Gold:
+            case ItemLevel.ItemLevel_5:
                 if (CurrPhaseUpNum >= 7)
                 {
                     isOver = true;

@@ -28,7 +28,7 @@ public class SelectCardItem : MonoBehaviour
             return;
         }
 
-        if (GameGlobal.IsCardMoneyEnough(cardIndex) == false)
+        if (GameGlobal.IsCardMoneyEnough(cardIndex, 1) == false)
         {
             return;
         }

@@ -113,7 +113,7 @@ public class SkipTestingData : MonoBehaviour{
             {
                 if (data.curTalentType == GameGlobal.TalentType.AttackTrigger)
                 {
-                    GameGlobal.TalentSkillTrigger(data, fdamage, AttackPos, gameObject);
+                    GameGlobal.TalentSkillTrigger(data, fdamage, AttackPos, gameObject, true);
                 }
             }
         }
@@ -123,7 +123,7 @@ public class SkipTestingData : MonoBehaviour{
             {
                 if (data.curTalentType == GameGlobal.TalentType.SkillAttackTrigger)
                 {
-                    GameGlobal.TalentSkillTrigger(data, fdamage, AttackPos, gameObject);
+                    GameGlobal.TalentSkillTrigger(data, fdamage, AttackPos, gameObject, true);
                 }
             }
         }
@@ -148,7 +148,7 @@ public class SkipTestingData : MonoBehaviour{
             {
                 if (data.curTalentType == GameGlobal.TalentType.HpMoreThenTrigger)
                 {
-                     GameGlobal.TalentSkillTrigger( data, fdamage1, AttackPos, gameObject);
+                     GameGlobal.TalentSkillTrigger( data, fdamage1, AttackPos, gameObject, true);
                 }
             }
         }
@@ -180,7 +180,7 @@ public class SkipTestingData : MonoBehaviour{
                     var list = GameGlobal.FindSkillTargetsTest(data.TalentSkill, data.TalenTargetType, AttackPos, AttackPos);
                     foreach (var obj in list)
                     { 
-                        GameGlobal.TalentSkillTrigger(data, damage, AttackPos, obj);
+                        GameGlobal.TalentSkillTrigger(data, damage, AttackPos, obj, true);
                     }
                 }
             }
@@ -192,7 +192,7 @@ public class SkipTestingData : MonoBehaviour{
                     var list = GameGlobal.FindSkillTargetsTest(data.TalentSkill, data.TalenTargetType, gameObject, AttackPos);
                     foreach (var obj in list)
                     {
-                        GameGlobal.TalentSkillTrigger(data, damage, gameObject, obj);
+                        GameGlobal.TalentSkillTrigger(data, damage, gameObject, obj, true);
                     }
                 }
             }

@@ -56,7 +56,7 @@ public class UI_Bag : MonoBehaviour
         GameGlobal.IsOpenBag = true;
         GameGlobal.IsCompose = false;
         GameGlobal.SelectSellItems.Clear();
-        GameGlobal.DoSomethingBeforeLoadMore();
+        GameGlobal.DoSomethingBeforeLoadMore(0);
         GameGlobal.AddSomeItem("BagOffset_1", "BagItem");
         for (int i = 0; i < GameGlobal.BagUpdate.Length; i++)
         {

@@ -2,7 +2,6 @@ using Common;
 using Robot;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// 道具详情显示

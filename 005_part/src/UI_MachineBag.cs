@@ -49,7 +49,7 @@ public class UI_MachineBag : MonoBehaviour {
     public void OpenMachineBag() {
         GameGlobal.IsOpenBag = false;
         GameGlobal.SortWithWeaponType = WeaponType.NONE;
-        GameGlobal.SortWithItemLevel = ItemLevel.EMPTY;
+        GameGlobal.SortWithItemLevel = ItemLevel.NullType;
         
         StartCoroutine(WaitLoadMachineBagItem());
     }
@@ -151,7 +151,7 @@ public class UI_MachineBag : MonoBehaviour {
             if (curMachineDef.itemLevel == ItemLevel.ItemLevel_4)
                 curPurpleNum += 1;            
             // 添加机器类型信息
-            if (GameGlobal.SortWithItemLevel != ItemLevel.EMPTY && GameGlobal.SortWithItemLevel != curMachineDef.itemLevel)
+            if (GameGlobal.SortWithItemLevel != ItemLevel.NullType && GameGlobal.SortWithItemLevel != curMachineDef.itemLevel)
                 continue;
             // 添加机器武器类型信息
             if (GameGlobal.SortWithWeaponType != WeaponType.NONE && GameGlobal.SortWithWeaponType != curMachineDef.weaponType)

@@ -204,7 +204,7 @@ public class UI_MainCity : MonoBehaviour
 		MachinePhysicalValue.GetComponent<UILabel>().text = Hero.playerData.VIT + "/100";
         MachineVip.GetComponent<UILabel>().text = Hero.playerData.vipData.Level.ToString();
         // Indexed directly: a level missing from ExpDefInfos throws here.
-        ExpDef def = ExpParser.ExpDefInfos[machineData.Level];
+        Common.ExpDef def = Common.ExpParser.ExpDefInfos[machineData.Level];
         MachineExpericeValue.GetComponent<UILabel>().text = machineData.Exp + "/" + def.maxExp;
         MachineFightValue.GetComponent<UILabel>().text = Hero.playerData.GetAttackPower().ToString();
 

@@ -62,7 +62,7 @@ public class UseSkillState : ClientState
             int targetType = (int)skillDef.skillDistanceType;
             // A near skill jumps to the target first; the flag makes the arrival states play
             // NearSkill instead of Attack.
-            if (targetType == (int)DistanceType.NEAR)
+            if (targetType == (int)SkillDistanceType.Distance_Attack)
             {
                 GameGlobal.AttackObj.GetComponent<CharacterStatus>().SetAnimation("Jump", true);
                 GameGlobal.IsUseNearSkill = true;

@@ -71,7 +71,7 @@ public static class GameServer
     {
         using var zip = new ZipFile();
         foreach (string f in files)
-            zip.AddEntry(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f));
+            zip.AddEntry(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f)).SetEntryTimes(DateTime.UnixEpoch, DateTime.UnixEpoch, DateTime.UnixEpoch); // same MD5 at every start
         var ms = new MemoryStream();
         zip.Save(ms);
         return ms.ToArray();

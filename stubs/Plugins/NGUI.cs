@@ -30,8 +30,8 @@ public class UISprite : UIBasicSprite
 public class UITexture : UIBasicSprite
 {
     public Texture mainTexture;
-    // Sizes the widget to its texture's own pixels.
-    public void MakePixelPerfect() { if (mainTexture != null) SetDimensions(mainTexture.width, mainTexture.height); }
+    // Sizes the widget to its texture's pixels; the engine stand-in's textures have no pixel size, so the size stays.
+    public void MakePixelPerfect() { }
 }
 
 public class UIDrawCall
@@ -137,7 +137,9 @@ public class UIInput : MonoBehaviour
 
 public class UIButton : MonoBehaviour
 {
-    public bool isEnabled = true;
+    bool mEnabled = true;
+    // Switched off, the button's collider goes off too, so taps no longer reach it.
+    public bool isEnabled { get { return mEnabled; } set { mEnabled = value; Collider c = GetComponent<Collider>(); if (c != null) c.enabled = value; } }
     // The object whose look changes on hover and press; itself unless set.
     public GameObject tweenTarget;
 
@@ -165,10 +167,9 @@ public class UIGrid : MonoBehaviour
             Transform t = transform.GetChild(i);
             if (!t.gameObject.activeSelf) continue;
             t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * a, -cellHeight * b, t.localPosition.z)
-                : new Vector3(cellWidth * b, -cellHeight * a, t.localPosition.z);
-            if (maxPerLine > 0 && ++a >= maxPerLine) { a = 0; b++; }
-            else if (maxPerLine <= 0) a++;
+                ? new Vector3(cellWidth * a, cellHeight * -b, t.localPosition.z)
+                : new Vector3(cellWidth * b, cellHeight * -a, t.localPosition.z);
+            if (++a >= maxPerLine && maxPerLine > 0) { a = 0; b++; }
         }
     }
 }
@@ -216,14 +217,14 @@ public class UIFollowTarget : MonoBehaviour
 
 public class UICamera : MonoBehaviour
 {
-    // Delivers an event as NGUI does: the message goes to the object (one with a switched-off button gets no click).
+    // Delivers an event to an active object by SendMessage, as NGUI does; a tap (OnClick) misses an object whose button or collider is off.
     public static void Notify(GameObject go, string funcName, object obj)
     {
         if (go == null || !go.activeInHierarchy) return;
         UIButton b = go.GetComponent<UIButton>();
-        if (funcName == "OnClick" && b != null && !b.isEnabled) return;
-        if (obj == null) go.SendMessage(funcName, SendMessageOptions.DontRequireReceiver);
-        else go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+        Collider c = go.GetComponent<Collider>();
+        if (funcName == "OnClick" && ((b != null && !b.isEnabled) || (c != null && !c.enabled))) return;
+        go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
     }
 }
 

@@ -22,6 +22,7 @@ public class HUDText : MonoBehaviour
     }
 }
 
+#pragma warning disable CS0067 // raised by touch input, which this machine has none of
 public static class FingerGestures
 {
     public delegate void DragHandler(Vector2 fingerPos, Vector2 delta);

@@ -19,8 +19,7 @@ public abstract class UITweener : MonoBehaviour
         OnUpdate(factor);
     }
 
-    // Protected, so the engine finds it on each subclass.
-    protected void Update()
+    void Update()
     {
         if (waited < delay) { waited += Time.deltaTime; return; }
         factor += duration > 0f ? dir * Time.deltaTime / duration : dir;

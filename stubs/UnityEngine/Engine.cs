@@ -1,4 +1,4 @@
-// Stand-in for Unity's player loop: the frame loop, life cycle calls, coroutines, Instantiate/Destroy, scene loading, Time and Debug.
+// Stand-in for Unity's UnityEngine player loop: frame loop, life cycle calls, coroutines, Instantiate/Destroy, scene loading, Time and Debug.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -31,7 +31,7 @@ namespace UnityEngine
             return g;
         }
 
-        /// <summary>Runs one frame: Start (first time), FixedUpdate, Update, Invoke, coroutines, LateUpdate, due Destroys, level load.</summary>
+        /// <summary>Runs one frame: Start (first time), FixedUpdate, Update, coroutines, LateUpdate, due Destroys, level load.</summary>
         public static void RunFrame()
         {
             Time.Advance();
@@ -48,7 +48,6 @@ namespace UnityEngine
                 var level = pendingLevel;
                 pendingLevel = null;
                 foreach (var g in objects.ToArray()) if (g.Alive && !g.asset && !g.keep && g.transform.parent == null) DestroyNow(g);
-                Application.loadedLevelName = level;
                 SceneLoad?.Invoke(level);
             }
             objects.RemoveAll(g => g.destroyed);
@@ -71,12 +70,12 @@ namespace UnityEngine
         {
             if (m == null) return null;
             try { return m.Invoke(target, m.GetParameters().Length == 0 ? null : new[] { arg }); }
-            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return null; }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException t ? t.InnerException : e); return null; }
         }
 
         static void Call(Behaviour b, string name)
         {
-            if (Invoke(b, Method(b.GetType(), name, false), null) is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e, name);
+            if (Invoke(b, Method(b.GetType(), name, false), null) is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e);
         }
 
         internal static void Sync(GameObject g)
@@ -97,11 +96,11 @@ namespace UnityEngine
             if (!live) coroutines.RemoveAll(c => c.owner == b);
         }
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null) return null;
             if (!owner.go.Live) { Debug.LogError("Coroutine couldn't be started because the game object '" + owner.name + "' is inactive!"); return null; }
-            var c = new Coroutine { owner = owner, method = method };
+            var c = new Coroutine { owner = owner };
             c.stack.Push(routine);
             coroutines.Add(c);
             Step(c);
@@ -164,7 +163,7 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        internal static Object Clone(Object o, Transform parent)
+        internal static Object Clone(Object o, (Vector3 pos, Quaternion rot)? at)
         {
             var src = o as GameObject ?? (o as Component)?.gameObject;
             if (src == null) return o.ShallowCopy();
@@ -176,7 +175,7 @@ namespace UnityEngine
                     for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                         foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                             f.SetValue(p.Value, CopyValue(f.GetValue(c), map));
-            if (parent != null) copy.transform.SetParent(parent, false);
+            if (at is var (pos, rot)) { copy.transform.position = pos; copy.transform.rotation = rot; }
             Sync(copy);
             return (Object)map[o];
         }
@@ -226,26 +225,23 @@ namespace UnityEngine
     public static class Time
     {
         const float Step = 0.02f;
-        public static int frameCount { get; private set; }
+        internal static int frameCount { get; private set; }
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = Step;
         public static float timeScale { get; set; } = 1;
-        public static float realtimeSinceStartup { get; private set; }
         internal static void Advance()
         {
             frameCount++;
             deltaTime = Step * timeScale;
             time += deltaTime;
-            realtimeSinceStartup += Step;
         }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
-        public static void LogError(object message) => Console.WriteLine("Error: " + message);
-        public static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
+        internal static void LogError(object message) => Console.WriteLine("Error: " + message);
+        internal static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
     }
 }

@@ -8,7 +8,7 @@ using System.Reflection;
 namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { DontSave = 52, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -18,7 +18,6 @@ namespace UnityEngine
         public HideFlags hideFlags { get; set; }
         internal bool Alive => !destroyed;
         internal Object ShallowCopy() => (Object)MemberwiseClone();
-        public int GetInstanceID() => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
 
         public static bool operator ==(Object a, Object b) => a is null ? b is null || b.destroyed : b is null ? a.destroyed : ReferenceEquals(a, b);
         public static bool operator !=(Object a, Object b) => !(a == b);
@@ -29,20 +28,13 @@ namespace UnityEngine
 
         public static void Destroy(Object o) => Destroy(o, 0);
         public static void Destroy(Object o, float t) { if (o) Engine.Destroy(o, Time.time + t); }
-        public static void DestroyImmediate(Object o) { if (o) Engine.DestroyNow(o); }
         public static void DontDestroyOnLoad(Object o)
         {
             var go = o as GameObject ?? (o as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keep = true;
         }
         public static Object Instantiate(Object original) => Engine.Clone(original, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            var o = Engine.Clone(original, null);
-            var t = (o as GameObject)?.transform ?? (o as Component)?.transform;
-            if (t != null) { t.position = position; t.rotation = rotation; }
-            return o;
-        }
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, (position, rotation));
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
@@ -58,14 +50,13 @@ namespace UnityEngine
         public int layer { get; set; }
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             var t = new Transform();
             t.go = this;
             components.Add(t);
             Engine.objects.Add(this);
-            foreach (var ty in types) AddComponent(ty);
         }
 
         public Transform transform => (Transform)components[0];
@@ -79,7 +70,7 @@ namespace UnityEngine
             active = value;
             Engine.Sync(this);
         }
-        public bool CompareTag(string t) => tag == t;
+        public Collider collider => GetComponent<Collider>();
 
         public Component AddComponent(Type type)
         {
@@ -93,7 +84,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(c => c.Alive && type.IsInstanceOfType(c));
         public T GetComponent<T>() => (T)(object)GetComponent(typeof(T));
-        public Component GetComponent(string type) => components.FirstOrDefault(c => c.Alive && c.GetType().Name == type);
         public Component[] GetComponents(Type type) => components.Where(c => c.Alive && type.IsInstanceOfType(c)).ToArray();
         public T[] GetComponents<T>() => GetComponents(typeof(T)).Cast<T>().ToArray();
 
@@ -107,7 +97,6 @@ namespace UnityEngine
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
             Tree(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => GetComponentsInChildren(typeof(T), includeInactive).Cast<T>().ToArray();
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
         public Component GetComponentInChildren(Type type) => GetComponentsInChildren(type).FirstOrDefault();
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
         public T GetComponentInParent<T>()
@@ -130,26 +119,19 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + method + " has no receiver! (" + name + ")");
         }
         public void SendMessage(string method, SendMessageOptions options) => SendMessage(method, null, options);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var g in Tree(false).ToArray()) g.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
-        }
 
         public static GameObject Find(string path)
         {
             var parts = path.TrimStart('/').Split('/');
             foreach (var g in Engine.objects.ToArray())
-                if (g.Live && g.transform.parent == null && g.name == parts[0])
+                if (g.Live && g.name == parts[0] && (path[0] != '/' || g.transform.parent == null))
                 {
                     var t = parts.Length == 1 ? g.transform : g.transform.Find(string.Join("/", parts.Skip(1)));
                     if (t != null && t.gameObject.Live) return t.gameObject;
                 }
-            if (path.Contains('/')) return null;
-            return Engine.objects.FirstOrDefault(g => g.Live && g.name == path);
+            return null;
         }
         public static GameObject FindWithTag(string tag) => Engine.objects.FirstOrDefault(g => g.Live && g.tag == tag);
-        public static GameObject FindGameObjectWithTag(string tag) => FindWithTag(tag);
-        public static GameObject[] FindGameObjectsWithTag(string tag) => Engine.objects.Where(g => g.Live && g.tag == tag).ToArray();
     }
 
     public class Component : Object
@@ -158,21 +140,17 @@ namespace UnityEngine
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
         public string tag { get => go.tag; set => go.tag = value; }
-        public bool CompareTag(string t) => go.tag == t;
+        public Renderer renderer => GetComponent<Renderer>();
+        public Collider collider => GetComponent<Collider>();
+        public Rigidbody rigidbody => GetComponent<Rigidbody>();
         public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
-        public Component GetComponent(string type) => go.GetComponent(type);
-        public Component[] GetComponents(Type type) => go.GetComponents(type);
         public T[] GetComponents<T>() => go.GetComponents<T>();
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => go.GetComponentsInChildren(type, includeInactive);
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => go.GetComponentsInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
-        public Component GetComponentInChildren(Type type) => go.GetComponentInChildren(type);
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
         public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(method, value, options);
         public void SendMessage(string method, SendMessageOptions options) => go.SendMessage(method, null, options);
-        public void BroadcastMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.BroadcastMessage(method, value, options);
     }
 
     public class Transform : Component, IEnumerable
@@ -196,8 +174,9 @@ namespace UnityEngine
         }
         void lossyScaleSet(Vector3 s) { var ps = parentT?.lossyScale ?? Vector3.one; localScale = new Vector3(Div(s.x, ps.x), Div(s.y, ps.y), Div(s.z, ps.z)); }
         static float Div(float a, float b) => b == 0 ? a : a / b;
-        public Transform root => parentT == null ? this : parentT.root;
+        internal Transform root => parentT == null ? this : parentT.root;
         public int childCount => children.Count;
+        public int GetChildCount() => children.Count;
         public Transform GetChild(int i) => children[i];
         public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
         public Transform Find(string path)
@@ -207,7 +186,7 @@ namespace UnityEngine
                 if ((t = t.children.FirstOrDefault(c => c.name == part)) == null) return null;
             return t;
         }
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
+        public Transform FindChild(string path) => Find(path);
 
         public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
         public Vector3 position
@@ -221,10 +200,16 @@ namespace UnityEngine
             set => localRotation = parentT == null ? value : Quaternion.Inverse(parentT.rotation) * value;
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
-        public Vector3 localEulerAngles { get => rot.eulerAngles; set => localRotation = Quaternion.Euler(value); }
-        public Vector3 forward => rotation * Vector3.forward;
+        public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
+        public Matrix4x4 localToWorldMatrix => default;
+        public void Rotate(Vector3 euler) => localRotation = rot * Quaternion.Euler(euler);
+        public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
+        public void Translate(Vector3 v) => position += rotation * v;
+        public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+        public void LookAt(Vector3 p) => rotation = Quaternion.LookRotation(p - position);
+        public void LookAt(Transform t) => LookAt(t.position);
         public Vector3 TransformPoint(Vector3 p) => position + rotation * Vector3.Scale(lossyScale, p);
         public Vector3 InverseTransformPoint(Vector3 p)
         {
@@ -239,17 +224,11 @@ namespace UnityEngine
         internal bool enabledF = true;
         internal bool awoken, started, onEnabled;
         public bool enabled { get => enabledF; set { if (enabledF == value) return; enabledF = value; Engine.Sync(this); } }
-        public bool isActiveAndEnabled => enabledF && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
     {
-        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine, null);
-        public Coroutine StartCoroutine(string method, object value = null) =>
-            Engine.StartCoroutine(this, (IEnumerator)Engine.Invoke(this, Engine.Method(GetType(), method, true), value), method);
-        public void StopCoroutine(string method) => Engine.coroutines.RemoveAll(c => c.owner == this && c.method == method);
-        public void StopCoroutine(Coroutine c) => Engine.coroutines.Remove(c);
-        public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
+        public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -257,7 +236,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal object wait;
         internal int frame;

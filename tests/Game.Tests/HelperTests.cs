@@ -31,9 +31,11 @@ public class HelperTests
         Assert.Equal("d", Helper.FindChildWithoutLog(root, "d").name);
         Assert.Null(Helper.FindChild(root, "x"));
         Assert.Null(Helper.FindChild(null, "b"));
-        var cam = new GameObject("h_cam", typeof(Camera)) { tag = "MainCamera" };
+        var cam = new GameObject("h_cam") { tag = "MainCamera" };
+        cam.AddComponent<Camera>();
         Assert.Same(cam, Helper.FindChild(null, "camera"));
-        Object.DestroyImmediate(cam);
+        Object.Destroy(cam);
+        Engine.RunFrame();
     }
 
     [Fact]
