@@ -15,10 +15,16 @@ public class GlobalFuncTests
     {
         return new ItemDef { itemType = t, EquipPos = pos, weaponType = w, Attack = atk, AnalyzeMoney = 10, itemLevel = ItemLevel.ItemLevel_1 };
     }
-    static ItemData Have(int defId, int stack = 1) { return new ItemData { DefId = defId, CurStack = stack, _id = defId * 10 + stack }; }
+    internal static ItemData Have(int defId, int stack = 1) { return new ItemData { DefId = defId, CurStack = stack, _id = defId * 10 + stack }; }
     static int[] Defs(IEnumerable<ItemData> items) { return items.Select(i => i == null ? 0 : i.DefId).ToArray(); }
 
     public GlobalFuncTests()
+    {
+        Tables();
+        for (int i = 0; i < 4; i++) units.Add(GlobalFunc.GetMachine(100));
+    }
+
+    internal static void Tables()
     {
         var items = ItemParser.ItemDefInfos;
         items.Clear();
@@ -40,7 +46,6 @@ public class GlobalFuncTests
         for (int i = 1; i <= 5; i++) ExpParser.ExpDefInfos[i] = new ExpDef { level = i, maxExp = 100 };
         ItemLevelUpParser.ItemLevelUpDefInfos.Clear();
         for (int i = 1; i <= 3; i++) ItemLevelUpParser.ItemLevelUpDefInfos[i] = new ItemLevelUpDef { CurLevel = i, CostMoney = new[] { 100 * i, 0, 0, 0, 0 } };
-        for (int i = 0; i < 4; i++) units.Add(GlobalFunc.GetMachine(100));
     }
 
     [Fact]
