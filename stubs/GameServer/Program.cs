@@ -150,6 +150,7 @@ public static class GameServer
                 MachineData m = GlobalFunc.GetMachine(1991 + (Math.Clamp(p.Camp, 1, 3) - 1) * 2 + (p.Sex == 1 ? 0 : 1));
                 m._id = 1;
                 pd.MachineDataList.Add(m);
+                GlobalFunc.ChangeMachineName(pd.MachineDataList, p.playername);
                 pd.TeamManager.CreateTeam(pd.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0 } }, "", 1);
                 pd.TeamManager.CreateTeam(pd.MachineDataList, null, "", 2);
                 pd.InventoryBag.items.Add(new ItemData { _id = 1, DefId = 4001, CurStack = 5 });

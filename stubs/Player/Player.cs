@@ -28,15 +28,16 @@ public static class Player
         }
     }
 
-    // Runs frames (10 ms apart) until the scene has not changed for 100 frames.
+    // Runs frames (10 ms apart) until the scene has not changed for 100 frames with no request
+    // waiting (the game's UI_Send), or 20 s have passed.
     static void Settle()
     {
         string last = null;
-        for (int quiet = 0; quiet < 100; Thread.Sleep(10))
+        for (int quiet = 0, n = 0; quiet < 100 && n < 2000; n++, Thread.Sleep(10))
         {
             Engine.RunFrame();
             var s = Scene();
-            quiet = s == last ? quiet + 1 : 0;
+            quiet = s == last && GameObject.Find("UI_Send") == null ? quiet + 1 : 0;
             last = s;
         }
     }
@@ -138,7 +139,7 @@ public static class Player
         var city = Engine.NewPrefab(GameGlobal.GameUIPath + "UI_City");
         var main = Go("UI_MainCity", city);
         var m = main.AddComponent<UI_MainCity>();
-        foreach (var f in new[] { "MachineName", "MachineLevel", "CurrMoney", "CurrCrystal", "CurrMineral", "MachineVip", "MachineFightValue", "MachineExpericeValue", "MachinePhysicalValue" })
+        foreach (var f in new[] { "MachineName", "MachineLevel", "CurrMoney", "CurrCrystal", "MachineVip", "MachineFightValue", "MachineExpericeValue", "MachinePhysicalValue" })
             typeof(UI_MainCity).GetField(f).SetValue(m, Label(f, main).gameObject);
         m.MachineHeadImage = Go("MachineHeadImage", main);
         m.MachineHeadImage.AddComponent<UITexture>();
@@ -194,25 +195,16 @@ public static class Player
             u.UI_SelectServer.GetComponent<UI_ServerList>().ServerListGrid.AddComponent<UIGrid>();
 
             var name = Go("PlayerName", u.UI_CreateRole);
-            name.AddComponent<UIInput>();
-            Label("PlayernameTxt", name);
+            name.AddComponent<UIInput>().label = Label("PlayernameTxt", name);
             Panels("RandomNameBtn", u.UI_CreateRole, null, null).EventName = "RandName";
             Label("ErrorTxt", u.UI_CreateRole);
             var create = Button<RegistCheck_2>("CreateRoleBtn", u.UI_CreateRole);
             create.gameObject.AddComponent<CloseAndOpen>();
-            var msg = create.gameObject.AddComponent<ButtonMessage>();
+            var msg = create.gameObject.AddComponent<UIButtonMessage>();
             msg.target = g;
             msg.functionName = "FinishReg";
-            Label("UpdateVersionTxt", u.UI_UpdateVersion).text = "新版本";
         }
         foreach (var g in roots) g.SetActive(true);
     }
 }
 
-// The scene's NGUI button message (UIButtonMessage): a tap calls functionName on target.
-public class ButtonMessage : MonoBehaviour
-{
-    public GameObject target;
-    public string functionName;
-    void OnClick() { target.SendMessage(functionName, SendMessageOptions.DontRequireReceiver); }
-}

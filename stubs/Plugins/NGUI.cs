@@ -132,7 +132,18 @@ public class UIToggle : MonoBehaviour
 
 public class UIInput : MonoBehaviour
 {
-    public string value = "";
+    public UILabel label;
+    string mValue = "";
+    // As in NGUI, the input's label shows its value.
+    public string value { get { return mValue; } set { mValue = value; if (label != null) label.text = value; } }
+}
+
+// Wired in scenes: a tap calls functionName on target.
+public class UIButtonMessage : MonoBehaviour
+{
+    public GameObject target;
+    public string functionName;
+    void OnClick() { target.SendMessage(functionName, SendMessageOptions.DontRequireReceiver); }
 }
 
 public class UIButton : MonoBehaviour

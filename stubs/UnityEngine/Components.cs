@@ -163,7 +163,7 @@ namespace UnityEngine
     {
         public AndroidJavaObject(string className, params object[] args) { }
         public void Call(string method, params object[] args) { }
-        public T GetStatic<T>(string field) => default;
+        public T GetStatic<T>(string field) => typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(field) : default;
         public void Dispose() { }
     }
     public class AndroidJavaClass : AndroidJavaObject
