@@ -3966,7 +3966,7 @@ public class CloseAndOpen : MonoBehaviour {
 		//天象转换
 		case "RandomDoor":
 			
-			PK_TeleportMap_SYN teleportInfo = new PK_TeleportMap_SYN();
+			PK_FPS_TeleportMap_SYN teleportInfo = new PK_FPS_TeleportMap_SYN();
 			Global.Send(teleportInfo);
 			break;
 		//打开背包 
