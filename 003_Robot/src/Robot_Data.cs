@@ -563,9 +563,9 @@ namespace Robot
 		TypeMoney_10 = 9,	// 魔封金印
 		TypeMoney_11 = 10,  // 魔封封印
 		TypeMoney_12 = 11,  // 魔封秘印
-		Hp = 12,
-		MoneyType_Exploit = 13,
-		MoneyType_PVPTicket = 14,
+		MoneyType_Exploit = 12,
+		MoneyType_PVPTicket = 13,
+		Hp = TypeMoney_2,			// 水晶, shown as CurrCrystal
 		Stone = TypeMoney_2,
 		Coin = TypeMoney_1,
 	}
