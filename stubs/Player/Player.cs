@@ -33,16 +33,22 @@ public static class Player
     static void Settle()
     {
         string last = null;
-        for (int quiet = 0, n = 0; quiet < 100 && n < 2000; n++, Thread.Sleep(10))
-        {
-            Engine.RunFrame();
-            var s = Scene();
-            quiet = s == last && GameObject.Find("UI_Send") == null ? quiet + 1 : 0;
-            last = s;
-        }
+        int quiet = 0;
+        Until(() => { var s = Scene(); quiet = s == last && GameObject.Find("UI_Send") == null ? quiet + 1 : 0; last = s; return quiet >= 100; });
     }
 
-    static bool Run(string cmd)
+    // Runs frames (10 ms apart) until done() holds, or 20 s have passed; tells which.
+    public static bool Until(Func<bool> done)
+    {
+        for (int n = 0; n < 2000; n++, Thread.Sleep(10))
+        {
+            Engine.RunFrame();
+            if (done()) return true;
+        }
+        return false;
+    }
+
+    public static bool Run(string cmd)
     {
         var p = cmd.Trim().Split(' ', 3);
         var go = p.Length > 1 ? GameObject.Find(p[1]) : null;
@@ -117,7 +123,7 @@ public static class Player
     }
 
     // The prefabs Resources.Load gives the start path: the loading screen, a server list row and the city's interface.
-    static void Prefabs()
+    public static void Prefabs()
     {
         var loading = Engine.NewPrefab(GameGlobal.GameUIPath + "UI_Loading");
         var ui = loading.AddComponent<UI_Loading>();
@@ -157,7 +163,7 @@ public static class Player
     }
 
     // Builds a scene as Unity loads it: every object first, then Awake and OnEnable as the roots go active.
-    static void Build(string scene)
+    public static void Build(string scene)
     {
         Console.WriteLine("[player] scene " + scene);
         var roots = new List<GameObject>();

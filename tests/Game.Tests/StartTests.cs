@@ -1,0 +1,149 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using Common;
+using Robot;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// The start path as the player drives it: the Player's scenes, prefabs and taps, the server stand-in
+// in-process on a free loopback port, PlayerPrefs and bundles in a fresh temp folder.
+[Collection("statics")]
+public class StartTests : IDisposable
+{
+    static readonly string Data = Path.Combine(Path.GetTempPath(), "start-tests-" + Guid.NewGuid().ToString("N"));
+    static readonly int Port = Serve();
+    static int users;
+
+    [ModuleInitializer]
+    internal static void PersistentData()
+    {
+        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", Data);
+        AppDomain.CurrentDomain.ProcessExit += (s, e) => { if (Directory.Exists(Data)) Directory.Delete(Data, true); };
+    }
+
+    static int Serve()
+    {
+        var l = new TcpListener(IPAddress.Loopback, 0);
+        l.Start();
+        int port = ((IPEndPoint)l.LocalEndpoint).Port;
+        l.Stop();
+        GameServer.Start(port);
+        return port;
+    }
+
+    public StartTests() { Boot(); }
+
+    public void Dispose() { Quit(); }
+
+    // A fresh start of the game: its config not yet loaded, the Login scene built, the download
+    // server pointed at the stand-in; waits until the login panel shows.
+    static void Boot()
+    {
+        Clear();
+        typeof(Loader).GetField("IsLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+        ConfigParserManager.Files.Clear();
+        Hero.playerData = new PlayerData();
+        Engine.SceneLoad += Player.Build;
+        Player.Prefabs();
+        Player.Build("Login");
+        Global.Config.Download_IP = "127.0.0.1:" + Port;
+        Until(() => GameObject.Find("LoginEnterBtn") != null);
+    }
+
+    // The statics other tests read are reset.
+    static void Quit()
+    {
+        Engine.SceneLoad -= Player.Build;
+        Clear();
+        Global.UserID = 0;
+        GameGlobal.IsChangingScene = false;
+        GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
+    }
+
+    // Destroys every scene object, kept ones too, at the end of a frame.
+    static void Clear()
+    {
+        Application.LoadLevel("");
+        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Object.Destroy(t.gameObject);
+        Engine.RunFrame();
+    }
+
+    static void Until(Func<bool> done) { Assert.True(Player.Until(done), "timed out"); }
+
+    static void Tap(params string[] cmds) { foreach (var c in cmds) Player.Run(c); }
+
+    static string Text(string name) { return GameObject.Find(name)?.GetComponent<UILabel>().text; }
+
+    // Registers a new account and its role, and waits until the city shows the role.
+    static void CreateRole(string user, string role)
+    {
+        Tap("click RegistBtn", "type InputUsernameTxt " + user, "type Input_Password1 123456", "type Input_Password2 123456", "click RegistCheck");
+        Until(() => GameObject.Find("PlayerName") != null);
+        Tap("type PlayerName " + role, "click CreateRoleBtn");
+        Until(() => Text("MachineName") == "[ffffff]" + role);
+    }
+
+    [Fact]
+    public void BootPassesVersionCheckDownloadsBundlesAndLoadsEveryTable()
+    {
+        Assert.Null(Object.FindObjectOfType<CheckVersion>());
+        Assert.Null(GameObject.Find("UI_UpdateVersion"));
+        var bundles = Directory.GetFiles(Application.persistentDataPath, "*.assetbundle");
+        Assert.Equal(10, bundles.Length);
+        foreach (var b in bundles)
+            Assert.Equal(DownloadParser.DownloadDefInfos[Path.GetFileName(b)].MD5_Code, Convert.ToHexStringLower(System.Security.Cryptography.MD5.HashData(File.ReadAllBytes(b))));
+        Assert.Equal(23, ConfigParserManager.Files.Count);
+        Assert.DoesNotContain(0, new[]
+        {
+            AchievementParser.AchievementInfos.Count, ItemParser.ItemDefInfos.Count, ShopParser.ShopDefInfos.Count, SkillParser.SkillDefInfos.Count,
+            MachineParser.MachineDefInfos.Count, ExpParser.ExpDefInfos.Count, BattleParser.BattleDefInfos.Count,
+            BattleParser.BattleDefInfos.Values.Sum(b => b.BattleScoreDefList.Count), ItemInlayParser.ItemInlayDefInfos.Count,
+            ComposeParser.ComposeDefInfos.Count, PVPscoreParser.GetPVPscoreDef(1) == null ? 0 : 1, NewPlayerTeachParser.NewPlayerTeachDefInfos.Count,
+            CardPlayParser.CardPlayDefInfos.Count, FettersParser.FettersDefInfos.Count, GuildExpParser.ExpDefInfos.Count,
+            ItemLevelUpParser.ItemLevelUpDefInfos.Count, SignParser.SignDefInfos.Count, NameRandParser.NameRandInfos_1.Count,
+            NameRandParser.NameRandInfos_2.Count, NameRandParser.NameRandInfos_3.Count, VIP_ExpParser.VIP_ExpDefInfos.Count,
+            RewardParser.RewardDefInfos.Count, LoadingNoticeParser.LoadingNoticeDefInfos.Count,
+        });
+    }
+
+    [Fact]
+    public void ServerListShowsTheServedServers()
+    {
+        Tap("click UI_CurSelectServer");
+        Until(() => Object.FindObjectsOfType<ServerItem>().Length == 2);
+        Assert.Equal(new[] { "本地一服", "本地二服" }, Object.FindObjectsOfType<ServerItem>().Select(s => s.ServerName.text));
+        Tap("click ServerItem(Clone)");
+        Until(() => Text("curServerName") == "1区    本地一服");
+        Assert.Equal("127.0.0.1:" + Port, Global.Config.ServerIp);
+    }
+
+    [Fact]
+    public void RegistrationRefusesEmptyPasswordThenCreatesRole()
+    {
+        string user = "reg" + ++users;
+        Tap("click RegistBtn", "type InputUsernameTxt " + user, "click RegistCheck");
+        Assert.Equal("请输入密码", Text("ErrorTxt"));
+        CreateRole(user, "Reg" + users);
+        Assert.Equal("Reg" + users, Hero.playerData.playername);
+    }
+
+    [Fact]
+    public void LoginFillsPlayerDataAndCityShowsIt()
+    {
+        string user = "login" + ++users;
+        CreateRole(user, "Hero");
+        Quit();
+        Boot();
+        Until(() => Text("UsernameTxt") == user);
+        Tap("click LoginEnterBtn");
+        Until(() => Text("MachineName") == "[ffffff]Hero");
+        Assert.Equal(("Hero", 1000), (Hero.playerData.playername, Hero.playerData.Money[0]));
+        Assert.Equal(("Lv:1", "1000"), (Text("MachineLevel"), Text("CurrMoney")));
+    }
+}
