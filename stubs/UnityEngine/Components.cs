@@ -34,11 +34,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { }
     }
 
-    public class Texture : Object
-    {
-        public int width { get; set; }
-        public int height { get; set; }
-    }
+    public class Texture : Object { }
 
     public class Mesh : Object
     {
