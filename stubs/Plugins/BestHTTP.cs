@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace BestHTTP
 {
-    public enum HTTPMethods { Get, Head, Post, Put, Delete, Patch }
+    public enum HTTPMethods { Get, Post }
 
     public delegate void OnRequestFinishedDelegate(HTTPRequest originalRequest, HTTPResponse response);
 

@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class UIWidget : MonoBehaviour
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+    public enum Pivot { Center, BottomLeft }
     public Color color = Color.white;
     public int depth, width = 100, height = 100;
     public Pivot pivot = Pivot.Center;
@@ -36,7 +36,7 @@ public class UITexture : UIBasicSprite
 
 public class UIDrawCall
 {
-    public enum Clipping { None, TextureMask, SoftClip, ConstrainButDontClip }
+    public enum Clipping { None, SoftClip }
 }
 
 public class UIPanel : MonoBehaviour
@@ -51,7 +51,7 @@ public class UIPanel : MonoBehaviour
 
 public class UIScrollView : MonoBehaviour
 {
-    public enum Movement { Horizontal, Vertical, Unrestricted, Custom }
+    public enum Movement { Horizontal, Vertical }
     public Movement movement;
     Vector3 startPos;
     Vector2 startOffset;
@@ -216,7 +216,7 @@ public class UITable : MonoBehaviour
 
 public class UIAnchor : MonoBehaviour
 {
-    public enum Side { BottomLeft, Left, TopLeft, Top, TopRight, Right, BottomRight, Bottom, Center }
+    public enum Side { Center }
     public Side side = Side.Center;
 }
 

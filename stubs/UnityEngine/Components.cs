@@ -94,7 +94,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; set; }
         public Collider collider { get; set; }
-        public Transform transform => collider?.transform;
     }
 
     public static class Physics
@@ -135,7 +134,6 @@ namespace UnityEngine
     public class ParticleSystem : Component
     {
         public void Play() { }
-        public void Stop() { }
     }
 
     public enum KeyCode { Escape = 27, Home = 278 }

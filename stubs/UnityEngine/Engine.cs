@@ -163,7 +163,7 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        internal static Object Clone(Object o, (Vector3 pos, Quaternion rot)? at)
+        internal static Object Clone(Object o)
         {
             var src = o as GameObject ?? (o as Component)?.gameObject;
             if (src == null) return o.ShallowCopy();
@@ -175,7 +175,6 @@ namespace UnityEngine
                     for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                         foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                             f.SetValue(p.Value, CopyValue(f.GetValue(c), map));
-            if (at is var (pos, rot)) { copy.transform.position = pos; copy.transform.rotation = rot; }
             Sync(copy);
             return (Object)map[o];
         }

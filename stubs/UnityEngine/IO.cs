@@ -101,7 +101,6 @@ namespace UnityEngine
         public float progress => isDone ? 1 : 0;
         public string error => task.IsFaulted ? task.Exception.GetBaseException().Message : null;
         public byte[] bytes => task.IsCompletedSuccessfully ? task.Result : new byte[0];
-        public string text => Encoding.UTF8.GetString(bytes);
         public void Dispose() { }
     }
 

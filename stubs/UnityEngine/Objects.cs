@@ -33,9 +33,8 @@ namespace UnityEngine
             var go = o as GameObject ?? (o as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.keep = true;
         }
-        public static Object Instantiate(Object original) => Engine.Clone(original, null);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, (position, rotation));
-        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original, null);
+        public static Object Instantiate(Object original) => Engine.Clone(original);
+        public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
         public static Object[] FindObjectsOfType(Type type) => Engine.SceneObjects().Where(type.IsInstanceOfType).ToArray();
@@ -139,17 +138,14 @@ namespace UnityEngine
         internal GameObject go;
         public GameObject gameObject => go;
         public Transform transform => go?.transform;
-        public string tag { get => go.tag; set => go.tag = value; }
         public Renderer renderer => GetComponent<Renderer>();
         public Collider collider => GetComponent<Collider>();
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
-        public Component GetComponent(Type type) => go.GetComponent(type);
         public T GetComponent<T>() => go.GetComponent<T>();
         public T[] GetComponents<T>() => go.GetComponents<T>();
         public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
         public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
         public T GetComponentInParent<T>() => go.GetComponentInParent<T>();
-        public void SendMessage(string method, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(method, value, options);
         public void SendMessage(string method, SendMessageOptions options) => go.SendMessage(method, null, options);
     }
 
@@ -201,7 +197,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 up => rotation * Vector3.up;
         public Matrix4x4 localToWorldMatrix => default;
         public void Rotate(Vector3 euler) => localRotation = rot * Quaternion.Euler(euler);
