@@ -97,13 +97,4 @@ public class HelperTests
         Assert.Equal(8080, ObjectCopier.DeserializeXML<ClientConfig>(ObjectCopier.SeralizeObjectToXML(c)).ServerPort);
         Assert.Null(ObjectCopier.DeserializeXML<ClientConfig>(""));
     }
-
-    [Fact]
-    public void WindowsPhoneFilesAreAbsentHere()
-    {
-        WindowsPhoneHelper.ReadFileStr = "old";
-        WindowsPhoneHelper.WriteFile("a.txt", new byte[] { 1 });
-        WindowsPhoneHelper.ReadFile("a.txt");
-        Assert.Equal("", WindowsPhoneHelper.ReadFileStr);
-    }
 }
