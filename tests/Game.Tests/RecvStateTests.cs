@@ -67,7 +67,8 @@ public class RecvStateTests : System.IDisposable
         Assert.Equal(new[] { 7 }, p.MyAchevementInfo.AchievementList.Select(a => a._id));
     }
 
-    static void Recv(PK_Login_ACK ack)
+    // A server answer, handed on as GameCtrl does
+    internal static void Recv<T>(T ack) where T : IPacket
     {
         GlobalFunc.RegPacket();
         Game_RecvState.RegRecvFuncs();
