@@ -8,6 +8,6 @@ namespace Common
         General = 0,
         Private = 1,
         Guild = 2,
-        Character = 3,
+        Character = Private,
     }
 }

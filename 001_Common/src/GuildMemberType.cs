@@ -9,9 +9,10 @@ namespace Common
         Master,         // 会长
         Member_1,       // 成员
         Member_2,       // 精英
-        Normal = 4,
-        elder = 5,
-        member = Member_1,
+        Normal = Member_2,      // 会员
+        elder = Member_1,       // 长老
+        member = Member_2,      // 会员
         President = Master,
+        CommonMember = Member_2, // 会员
     }
 }

@@ -7,6 +7,6 @@ namespace Common
         /// </summary>
         ChineseType,
         EnglishType,
-        Empty = 2,
+        Empty = ChineseType,
     }
 }

@@ -480,11 +480,11 @@ namespace Robot
 		PVP_Unline = 2,		// 离线PVP
 		Snatch = 3,			// 掠夺
 		Ore = 4,			// 矿场
-		MAIL_ADVERTISING = 5,
-		MAIL_COMMON = 6,
-		MAIL_GAME = 7,
-		MAIL_WARNING = 8,
-		planetCave = 9,
+		MAIL_ADVERTISING = System,	// 广告(系统邮件)
+		MAIL_COMMON = System,	// 普通(系统邮件)
+		MAIL_GAME = System,		// 游戏(系统邮件)
+		MAIL_WARNING = System,	// 警告(系统邮件)
+		planetCave = Ore,		// 星球矿洞(矿场)
 	}
 
 	#endregion
@@ -629,14 +629,14 @@ namespace Robot
 		NullType = 0,
 		Once = 1,		// 一次性成就-只要累计
 		EveryDay = 2,	// 每天成就
-		AD_GROWTH = 3,
-		Achievement = 4,
-		Basic = 5,
-		C_Count = 6,
-		DailyCheck = 7,
-		State = 8,
-		Type_Achievement_EveryLogin = 9,
-		Type_MapCounter = 10,
+		AD_GROWTH = Once,		// 成长计划成就(累计)
+		Achievement = Once,		// 一次性成就
+		Basic = Once,			// 一次性成就
+		C_Count = Once,			// 累计成就
+		DailyCheck = EveryDay,	// 每天成就
+		State = Once,			// 消费/获得货币成就(累计)
+		Type_Achievement_EveryLogin = EveryDay,	// 每天成就
+		Type_MapCounter = Once,	// 累计成就
 		C_Day = EveryDay,
 	}
 
@@ -681,36 +681,36 @@ namespace Robot
 		Type_MonthCardReward,			// 月卡收益
 		Type_PlanLevel,					// 星系地图到达的章节
         Type_PlayTree,                  // 完成某个历练
-        AL_GROWTH = 30,
-        Achievement_LimitType_AddMoney = 31,
-        Achievement_LimitType_UseMoney = 32,
+        AL_GROWTH = Type_PlanLevel,	// 成长计划(计划升级)
+        Achievement_LimitType_AddMoney = Type_AllAddMoney2,	// 累计获得的货币
+        Achievement_LimitType_UseMoney = Type_AllSpend,	// 钻石消费量
         AddPiece = 33,
-        AllBattle = 34,
-        AllNewPlayerReward = 35,
-        Arena = 36,
-        BackMaterialProduction = 37,
-        C_Count = 38,
-        C_MachineLelvel = 39,
-        Card = 40,
-        CashCow = 41,
+        AllBattle = Type_FinishBattleCount,	// 战斗次数
+        AllNewPlayerReward = Type_FinishActivityCount,	// 活动完成次数
+        Arena = Type_FinishUnLinePVPBattleCount,	// 离线PVP战斗次数
+        BackMaterialProduction = Type_PhaseUpCount,	// 进阶次数
+        C_Count = Type_PlayerLevel,	// 等级成就
+        C_MachineLelvel = Type_PlayerLevel,	// 等级型
+        Card = Type_GetCardCount,	// 抽卡次数
+        CashCow = Type_PlayTree,	// 摇钱树
         CombineSuccess = 42,
-        Conquer = 43,
-        Create = 44,
+        Conquer = Type_FinishSnatchCount,	// 掠夺次数
+        Create = Type_ComposeMachineCount,	// 合成(招募)符文
         Dungeon = 45,
         EveryLogin = 46,
-        Friend = 47,
+        Friend = Type_FriendCount,	// 好友数量
         FromOre = 48,
-        GetLevel = 49,
-        GetMoney = 50,
-        KillBoss = 51,
+        GetLevel = Type_PlayerLevel,	// 玩家等级
+        GetMoney = Type_MoneyAddCount,	// 获得一种钱币多少个
+        KillBoss = Type_AttackBossCount,	// 魔王进攻次数
         KillMonster = 52,
-        MasterLevelUp = 53,
-        SKillEat = 54,
+        MasterLevelUp = Type_PlayerLevel,	// 玩家等级
+        SKillEat = Type_ItemSmeltUpCount,	// 幻炼次数
         Skill = 55,
         Steel = 56,
         Team = 57,
-        TeamSpirit = 58,
-        Testing = 59,
+        TeamSpirit = Type_OpenFetterCount,	// 聚灵激活
+        Testing = Type_FinishTestCount,	// 完成训练次数
         Total = 60,
         UpLevel = 61,
 		/// <summary>

@@ -56,9 +56,10 @@ public enum BtnType
 	GoTeamPos,
 }
 
+// RankingSelectID of PK_RankingSelect_CMD: 1 level list, 2 power list, 3 guild list.
 public enum RankingSelect
 {
-	PlayerLevel,
+	PlayerLevel = 1,
 	PlayerZL,
 	Guild,
 }

@@ -106,7 +106,7 @@ public class UI_Confirm : MonoBehaviour
         }
         // Anyone above CommonMember may kick; 0 in OperateMemberUserId means no member is
         // selected.
-        if (curGuild.memberType == GuildMemberType.Member_1)
+        if (curGuild.memberType == GuildMemberType.CommonMember)
         {
             GameGlobal.Remind("您没有踢人权限");
             return;
