@@ -684,7 +684,7 @@ namespace Robot
         AL_GROWTH = Type_PlanLevel,	// 成长计划(计划升级)
         Achievement_LimitType_AddMoney = Type_AllAddMoney2,	// 累计获得的货币
         Achievement_LimitType_UseMoney = Type_AllSpend,	// 钻石消费量
-        AddPiece = 33,
+        AddPiece = Type_UnLinePVPBattleLine,	// 离线PVP排名
         AllBattle = Type_FinishBattleCount,	// 战斗次数
         AllNewPlayerReward = Type_FinishActivityCount,	// 活动完成次数
         Arena = Type_FinishUnLinePVPBattleCount,	// 离线PVP战斗次数
@@ -693,26 +693,26 @@ namespace Robot
         C_MachineLelvel = Type_PlayerLevel,	// 等级型
         Card = Type_GetCardCount,	// 抽卡次数
         CashCow = Type_PlayTree,	// 摇钱树
-        CombineSuccess = 42,
+        CombineSuccess = Type_ComposeMagicCount,	// 合成卷轴
         Conquer = Type_FinishSnatchCount,	// 掠夺次数
         Create = Type_ComposeMachineCount,	// 合成(招募)符文
-        Dungeon = 45,
+        Dungeon = Type_PlanetCount,	// 星系地图行星数量
         EveryLogin = 46,
         Friend = Type_FriendCount,	// 好友数量
         FromOre = 48,
         GetLevel = Type_PlayerLevel,	// 玩家等级
         GetMoney = Type_MoneyAddCount,	// 获得一种钱币多少个
         KillBoss = Type_AttackBossCount,	// 魔王进攻次数
-        KillMonster = 52,
+        KillMonster = Type_FinishBattleID,	// 完成指定战斗ID
         MasterLevelUp = Type_PlayerLevel,	// 玩家等级
         SKillEat = Type_ItemSmeltUpCount,	// 幻炼次数
         Skill = 55,
-        Steel = 56,
-        Team = 57,
+        Steel = Type_MachineCount,	// 符文拥有的数量
+        Team = Type_PlayerPower,	// 玩家战力
         TeamSpirit = Type_OpenFetterCount,	// 聚灵激活
         Testing = Type_FinishTestCount,	// 完成训练次数
-        Total = 60,
-        UpLevel = 61,
+        Total = Type_WinUnLinePVPBattleCount,	// 离线PVP战斗胜利次数
+        UpLevel = Type_ComposeBookCount,	// 合成魔典
 		/// <summary>
 		/// This range is pinned to start at 101, so the earlier block can grow up to 100 without
 		/// colliding; Type_BattleReward_25 is 125, and Type_Max is 126, one past the last member.
