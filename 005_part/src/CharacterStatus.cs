@@ -83,10 +83,12 @@ public class CharacterStatus : MonoBehaviour
         TalentAttributeList[AttributeType.AddRange] = tda;
         TalentAttributeList[AttributeType.AttackPower] = tda;//单手
         TalentAttributeList[AttributeType.AttackPower_TwoHand] = tda;//双手
-        TalentAttributeList[AttributeType.Type_CriticalRate] = tda;//暴击率
-        TalentAttributeList[AttributeType.Type_Def] = tda;//防御
+        TalentAttributeList[AttributeType.CriticalRate] = tda;//暴击率
+        TalentAttributeList[AttributeType.Defend] = tda;//防御
         TalentAttributeList[AttributeType.DodgeRate] = tda;//闪避
         TalentAttributeList[AttributeType.MagicDef] = tda;//魔防
+        TalentAttributeList[AttributeType.AttackRate] = tda;//命中
+        TalentAttributeList[AttributeType.CureUp] = tda;//治疗
     }
     //主角攻击后有几率让附属角色也攻击
     public float AddOneHandRate_BeiDong = 0;
@@ -1439,7 +1441,7 @@ public class CharacterStatus : MonoBehaviour
             {
                 foreach (SkillAbility tempSA in AllBuffArray)
                 {
-                    if (tempSA.curAbilityDef.curAbilityType == AbilityType.Buff && tempSA.curAbilityDef.curAbilityState == AbilityState.Normal)
+                    if (tempSA.curAbilityDef.curAbilityType == AbilityType.AbilityType_Buff && tempSA.curAbilityDef.curAbilityState == AbilityState.AbilityState_Normal)
                     {
                         tempSA.TestRemove();
                     }

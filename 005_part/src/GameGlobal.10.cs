@@ -353,7 +353,7 @@ public static partial class GameGlobal
             return 0;
         }
 
-        if (curAbilityDef.curAbilityType == AbilityType.AttackHp && curAbilityDef.curAbilityState == AbilityState.Normal)
+        if (curAbilityDef.curAbilityType == AbilityType.AttackHp && curAbilityDef.curAbilityState == AbilityState.Nomal)
         {
             if (AttackObj == null || TargetObj == null || TargetObj.GetComponent<SkipTestingData>().Hp <= 0)
             {

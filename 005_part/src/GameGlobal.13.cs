@@ -437,7 +437,7 @@ public static partial class GameGlobal
 
             AddTargetDeBuffFromTalent(curTalentData, IsSkip, UseSkillObj, curTarget, curTalentData.TalentAbilityType);
         }
-        else if (curTalentData.TalentAbilityType == AbilityType.Damage_AddHP)
+        else if (curTalentData.TalentAbilityType == AbilityType.AddHP)
         {
             // A negative value marks AddHP as harmful, so the target's life is checked. Otherwise
             // it heals the user, so the user's life is checked.

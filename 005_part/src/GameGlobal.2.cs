@@ -16,25 +16,25 @@ public static partial class GameGlobal
         if (SkillParser.SkillDefInfos.ContainsKey(SkillID) == false)
             return TalentType.NULL;
         SkillDef curSkillDef = SkillParser.SkillDefInfos[SkillID];
-        if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.SkillAttackTrigger)
+        if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_SkillAttackTrigger)
             return TalentType.SkillAttackTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.CriticalTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_CriticalTrigger)
             return TalentType.CriticalTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.KillTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_KillTrigger)
             return TalentType.KillTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.AttackTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_AttackTrigger)
             return TalentType.AttackTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.HpLessThenTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_HpLessThenTrigger)
             return TalentType.HpLessThenTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.HpMoreThenTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_HpMoreThenTrigger)
             return TalentType.HpMoreThenTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.DodgeTrigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_DodgeTrigger)
             return TalentType.DodgeTrigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.ImmunityAll)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_ImmunityAll)
             return TalentType.ImmunityAll;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.JianShang_Trigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_JianShang)
             return TalentType.JianShang_Trigger;
-        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.Death_Trigger)
+        else if (curSkillDef.AbilityDefList[0].curAbilityType == AbilityType.LevelUp_Deadth)
             return TalentType.Death_Trigger;
         else if (SkillID >= 1001 && SkillID <= 1010)
             return TalentType.HP;

@@ -1018,7 +1018,7 @@ public static partial class GameGlobal
             RemoveBuffIcon( Obj, sa.curAbilityDef );
             // A stun ends by stopping its looping "xuanyun" animation and playing "xuanyunend".
             // This happens only for Dizzy; other debuffs just lose their icon.
-            if( curBuff == Robot.AbilityState.XuanYun )
+            if( curBuff == Robot.AbilityState.Dizzy )
             {
                 Obj.GetComponent<CharacterStatus>().SetAnimation( "xuanyun", false );
                 Obj.GetComponent<CharacterStatus>().SetAnimation( "xuanyunend", true );

@@ -772,7 +772,7 @@ public static partial class GameGlobal
 				List<GameObject> BuffIconList = GetBuffIconList(curobj);
 				if(curDef.curAbilityType == AbilityType.Passive)
 				{
-						if(curDef.curAbilityState != AbilityState.NullType)
+						if(curDef.curAbilityState != AbilityState.None)
 						{
 								if(curDef.curAbilityState == AbilityState.Stealth)
 								{

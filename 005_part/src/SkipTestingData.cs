@@ -34,14 +34,16 @@ public class SkipTestingData : MonoBehaviour{
 
         // Every key shares one TalentAttributeData instance. If that type is a class, changing one
         // entry changes them all.
-        TalentAttributeList[AttributeType.Type_AttackRate] = curData;
+        TalentAttributeList[AttributeType.AddAttackRate] = curData;
         TalentAttributeList[AttributeType.AddTotalAttackRate] = curData;
         TalentAttributeList[AttributeType.AvoidHurt] = curData;
-        TalentAttributeList[AttributeType.Type_Def] = curData;
-        TalentAttributeList[AttributeType.Type_Attack] = curData;
-        TalentAttributeList[AttributeType.Type_DefMagic] = curData;
-        TalentAttributeList[AttributeType.Type_Speed] = curData;
+        TalentAttributeList[AttributeType.AddDef] = curData;
+        TalentAttributeList[AttributeType.AddAttack] = curData;
+        TalentAttributeList[AttributeType.AddMagicDef] = curData;
+        TalentAttributeList[AttributeType.AddSpeed] = curData;
         TalentAttributeList[AttributeType.AddHitRate] = curData;
+        TalentAttributeList[AttributeType.CriticalHit] = curData;
+        TalentAttributeList[AttributeType.CureUp] = curData;
  
     }
 
