@@ -6,7 +6,7 @@ public class AnalyzeBtn : MonoBehaviour {
    {
        SpriteSoul = 0,
        GeneralSoul,
-       Item = 2,
+       Item = SpriteSoul,
    }
 
    public AnalyzeType mAnalyzeType;

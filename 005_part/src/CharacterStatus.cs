@@ -934,7 +934,7 @@ public class CharacterStatus : MonoBehaviour
             }
             else
             {
-                if (itemDef.itemType == ItemType.Clothes)
+                if (itemDef.itemType == ItemType.ItemType_Clothes)
                 {
                     continue;
                 }

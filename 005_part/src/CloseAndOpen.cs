@@ -2969,13 +2969,13 @@ public class CloseAndOpen : MonoBehaviour {
 		break;
 		
 		case "LoadGoldMachine":
-		if(GameGlobal.SortWithWeaponType == WeaponType.Max && GameGlobal.SortWithItemLevel == Robot.ItemLevel.Legend)
+		if(GameGlobal.SortWithWeaponType == WeaponType.Max && GameGlobal.SortWithItemLevel == Robot.ItemLevel.Legendary)
 		{
 			return;
 		}
 		GameGlobal.DoSomethingBeforeLoadMore(0, false);
 		GameGlobal.SortWithWeaponType = WeaponType.Max;
-		GameGlobal.SortWithItemLevel = Robot.ItemLevel.Legend;
+		GameGlobal.SortWithItemLevel = Robot.ItemLevel.Legendary;
 		FindObjectOfType<UI_MachineBag>().LoadMachineBagItem(true);
 		break;
 		

@@ -8,7 +8,7 @@ public enum TeamType
 	Main = 0,
 	SmallPartern = 1,
 	Ore = 2,
-	OreGuardian = 3,
+	OreGuardian = Ore,
 	SmallPatern = SmallPartern,
 }
 
