@@ -122,7 +122,7 @@ public class EnumItemTests : IDisposable
         Engine.RunFrame();
 
         GameObject.Find("Btn_Self").SendMessage("OnClick");
-        first.SendMessage("OnClick");
+        first.gameObject.SendMessage("OnClick");
         Assert.Equal("[ffffff]铁剑 [ffffff]皮甲 [00ea2c]铜戒指", Shown<AnalyzeSlot>(s => s.NameLabel.text));
         Assert.True(ui.Money_JingHun.activeSelf);
     }
