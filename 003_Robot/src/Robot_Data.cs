@@ -25,8 +25,9 @@ namespace Robot
 		NullType = 0,
 		AttackType = 1,
 		MigicType = 2,
-		Physical = 3,
-		Skill = 4,
+		Physical = AttackType,
+		PhysicalDamage = AttackType,
+		Skill = MigicType,
 		Magic = MigicType,
 	}
 	public enum SkillAttackType
@@ -34,15 +35,11 @@ namespace Robot
         AllType = 0,      //友方或敌方
         FriendType = 1,   //友方
         TargetType = 2,   //敌方
-        Horizontal = 3,
-        Melee = 4,
+        Horizontal = TargetType,  //敌方
         Music = 5,
-        Ranged = 6,
-        SkillAttackType_DP = 7,
-        SkillAttackType_MP = 8,
-        SkillAttackType_Near = 9,
-        SkillAttackType_Remote = 10,
-        Vertical = 11,
+        SkillAttackType_DP = TargetType,  //敌方
+        SkillAttackType_MP = FriendType,  //友方
+        Vertical = FriendType,    //友方
     }
 
 	public enum SkillDistanceType
@@ -99,43 +96,45 @@ namespace Robot
 		Range_Di_All = 14,          // 敌人全体
 		Type_Di_RandomOne = 15,     // 敌人任意1人	
 		Range_Me_All = 16,          // 我方全体	
-		ALL_ENEMY_SCOPE1 = 17,
-		ALL_ENEMY_SCOPE1_BEHIND = 18,
-		AllEnemy = 19,
-		AllSelf = 20,
-		BACK_ONE = 21,
-		BackDetHp = 22,
-		BackEnter = 23,
-		LowestHpEnemy = 24,
-		Nearby = 25,
-		ONLY_BEHIND = 26,
-		ONLY_ONE = 27,
-		ONLY_VERTICAL = 28,
+		ALL_ENEMY = Range_Di_All,			// 敌人全体
+		AllEnemy = Range_Di_All,			// 敌人全体
+		AllSelf = Range_Me_All,				// 我方全体
+		ALL_ENEMY_SCOPE1 = Range_Back,		// 后
+		BackDetHp = Range_Back,				// 后
+		ALL_ENEMY_SCOPE1_BEHIND = Range_Front,	// 前
+		BackEnter = Range_Front,			// 前
+		ONLY_BEHIND = Range_T,				// T
+		Target = Range_T,					// T
+		ONLY_VERTICAL = Range_Vertical,		// 竖
+		TargetVertical = Range_Vertical,	// 竖
+		BACK_ONE = Type_Di_AttackMax,		// 攻击最高的一个敌方
+		WorstAtk = Type_Di_AttackMax,		// 攻击最高的一个敌方
+		SELECT_ENEMY = Type_Di_Back,		// 后
+		Nearby = Type_Di_Back,				// 后
+		ONLY_ONE = Type_Di_Front,			// 前
+		SingleEnemy = Type_Di_Front,		// 前
+		SELECT_ENEMY_LOWEST_HP = Type_Di_HP_Low,	// 血量最少的一个敌人
+		WorstHp = Type_Di_HP_Low,			// 血量最少的一个敌人
+		LowestHpEnemy = Type_Di_HP_Low,		// 血量最少的一个敌人
+		SELECT_ENEMY_RANDOM = Type_Di_RandomTwo,	// 敌方随机两个
+		RandomEnemyRange = Type_Di_RandomTwo,	// 敌方随机两个
+		SELECT_ENEMY_LOWEST_HP_N = Type_Me_HP_Low,	// 血量最少的一个友军
+		WorstSelfHp = Type_Me_HP_Low,		// 血量最少的一个友军
+		SELECT_ENEMY_RANDOM_N = Type_Me_RandomOne,	// 友军随机一个
+		RandomSelf = Type_Me_RandomOne,		// 友军随机一个
+		SELECT_ENEMY_N = Type_Me_RandomTwo,	// 友军随机两个
+		RandomSelfRange = Type_Me_RandomTwo,	// 友军随机两个
+		SELF = Type_Me,						// 是自己
+		Self = Type_Me,						// 是自己
+		SELECT_ENEMY_RANDOM_ONE = Type_Di_RandomOne,	// 敌人任意1人
+		RandomEnemyT = Type_Di_RandomOne,	// 敌人任意1人
+		RandomEnemy = Type_Di_RandomOne,	// 敌人任意1人
 		OneTurnEnemy = 29,
-		RandomEnemy = 30,
-		RandomEnemyRange = 31,
-		RandomEnemyT = 32,
-		RandomSelf = 33,
-		RandomSelfRange = 34,
-		SELECT_ENEMY = 35,
-		SELECT_ENEMY_LOWEST_HP = 36,
-		SELECT_ENEMY_LOWEST_HP_N = 37,
-		SELECT_ENEMY_N = 38,
-		SELECT_ENEMY_RANDOM = 39,
-		SELECT_ENEMY_RANDOM_N = 40,
-		SELECT_ENEMY_RANDOM_ONE = 41,
-		Self = 42,
-		SingleEnemy = 43,
-		Target = 44,
-		TargetVertical = 45,
+		ThreeTurnEnemy = 50,
 		Target_A = 46,
 		Target_B = 47,
 		Target_C = 48,
 		Target_I = 49,
-		ThreeTurnEnemy = 50,
-		WorstAtk = 51,
-		WorstHp = 52,
-		WorstSelfHp = 53,
 	}
 
 	public enum AbilityType

@@ -220,7 +220,7 @@ public class CharacterStatus : MonoBehaviour
             GameGlobal.Remind("GameGlobal.TargetObj == null");
             return;
         }
-        if (sd.skillAttackType == SkillAttackType.SkillAttackType_Remote)
+        if (sd.skillDistanceType == SkillDistanceType.Distance_Range)
         {
             if (!IsAI)
             {
@@ -508,7 +508,7 @@ public class CharacterStatus : MonoBehaviour
 
         // A melee basic attack is resolved through AttackEvent and gives the attacker 30 rage,
         // capped at 100.
-        if (sd.skillAttackType == SkillAttackType.SkillAttackType_Near)
+        if (sd.skillDistanceType == SkillDistanceType.Distance_Attack)
         {
             // For melee, TargetObj is set to the attacker itself before AttackEvent runs.
             GameGlobal.TargetObj = GameGlobal.AttackObj;

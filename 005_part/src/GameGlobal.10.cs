@@ -471,7 +471,7 @@ public static partial class GameGlobal
 
 
             //---------------------------------技能伤害类型
-            if (curSkillDef.skillDamageType == SkillDamageType.Physical)
+            if (curSkillDef.skillDamageType == SkillDamageType.PhysicalDamage)
             {
                 //物理伤害
                 BeAttackObjDefPower = TargetObj.GetComponent<SkipTestingData>().curData.GetDef(Hero.playerData.TeamManager);

@@ -32,7 +32,7 @@ public static partial class GameGlobal
 		switch (LOWER_CONDITION) {
 		// A monster with an MP skill searches 6-11 and with a DP skill searches 0-5. A non-monster
 		// does the reverse.
-		case Robot.AbilityTargetType.AllEnemy:
+		case Robot.AbilityTargetType.ALL_ENEMY:
 		{
 			if (isMonster == true) {
 				if (AttackType == Robot.SkillAttackType.SkillAttackType_MP) {
@@ -592,7 +592,7 @@ public static partial class GameGlobal
 		}
 			break;
 		// Ignores SkillTarget and the side rules. The caster is always the only target.
-		case Robot.AbilityTargetType.Self://技能目标就是自己
+		case Robot.AbilityTargetType.SELF://技能目标就是自己
 		{
 			SkillTargetsList.Add (UseSkillObj);
 		}

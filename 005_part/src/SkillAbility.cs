@@ -29,9 +29,9 @@ public class SkillAbility : MonoBehaviour
         if (!Robot.SkillParser.SkillDefInfos.ContainsKey(SkillID))
             return 0;
         Robot.SkillDef curSkill = Robot.SkillParser.SkillDefInfos[SkillID];
-        if (curSkill.skillAttackType == SkillAttackType.Ranged)
+        if (curSkill.skillDistanceType == SkillDistanceType.Distance_Range)
             IsRanged = true;
-        else if (curSkill.skillAttackType == SkillAttackType.Melee)
+        else if (curSkill.skillDistanceType == SkillDistanceType.Distance_Attack)
             IsRanged = false;
 
 		switch(curAbilityDef.curAbilityType)
