@@ -496,17 +496,17 @@ namespace Robot
 		TypeCamp_1 = 1,		// 炼金族
 		TypeCamp_2 = 2,		// 魔术族
 		TypeCamp_3 = 3,		// 巫毒族
-		Demon = 4,
-		Fairy = 5,
-		Human = 6,
-		Immortal = 7,
-		Machine = 8,
-		Monster = 9,
-		People = 10,
-		坦克 = 11,
-		战斗机 = 12,
-		自走炮 = 13,
+		Human = TypeCamp_1,		// 人
+		People = TypeCamp_1,	// 人
+		坦克 = TypeCamp_1,
+		Demon = TypeCamp_2,		// 妖
+		Monster = TypeCamp_2,	// 妖
 		Yao = Demon,
+		自走炮 = TypeCamp_2,
+		Fairy = TypeCamp_3,		// 仙
+		Immortal = TypeCamp_3,	// 仙
+		Machine = TypeCamp_3,	// 机械
+		战斗机 = TypeCamp_3,
 	}
 
 	public enum MagicItemTriggerType	// 魔符技能触发类型
@@ -528,16 +528,18 @@ namespace Robot
 		TriggerType_DamageRate_1 = 10,	// 生命低于25%
         TriggerType_DamageRate_2 = 11,	// 生命低于50%
         TriggerType_DamageRate_3 = 12,	// 生命低于75%
-        AttackCritical = 13,
-        BlooODCritical = 14,
-        DefendCritical = 15,
-        EveryHit = 16,
-        MagicItemTriggerType_BXQZ = 17,
-        MagicItemTriggerType_NQXY = 18,
-        MagicItemTriggerType_WFRYW = 19,
-        MagicItemTriggerType_YSJJ = 20,
-        SkillType = 21,
-        SuccssCtr = 22,
+        MagicItemTriggerType_WFRYW = TriggerType_Dead,	// 死亡触发
+        SkillType = TriggerType_OneRound,		// 第一回合结束时触发
+        TwoRoundType = TriggerType_TwoRound,	// 第二回合结束时触发
+        ThreeRoundType = TriggerType_ThreeRound,	// 第三回合结束时触发
+        SuccssCtr = TriggerType_Dizzy,			// 眩晕触发
+        EveryHit = TriggerType_Dodge,			// 闪避触发
+        AttackCritical = TriggerType_HitCritical,	// 造成暴击触发
+        DefendCritical = TriggerType_ByCritical,	// 受到暴击触发
+        MagicItemTriggerType_NQXY = TriggerType_PowerFull,	// 气满
+        BlooODCritical = TriggerType_PowerFull,	// 气满
+        MagicItemTriggerType_BXQZ = TriggerType_DamageRate_2,	// 生命低于50%
+        MagicItemTriggerType_YSJJ = TriggerType_DamageRate_3,	// 生命低于75%
 	}
 
 	#endregion

@@ -145,7 +145,7 @@ public class SelectMyCtrl : ClientState
                         GameGlobal.MagicItemCanUse(magicItem);
                     }                   
                 }
-                else if(itemDef.magicItemTriggerType == MagicItemTriggerType.TriggerType_TwoRound)//两回合后方主动使用
+                else if(itemDef.magicItemTriggerType == MagicItemTriggerType.TwoRoundType)//两回合后方主动使用
                 {
                     if (!magicItem.GetComponent<MaigcFlayPath>().IsCanUse)
                     {
@@ -160,7 +160,7 @@ public class SelectMyCtrl : ClientState
                         }
                     }                    
                 }
-                else if (itemDef.magicItemTriggerType == MagicItemTriggerType.TriggerType_ThreeRound)//三回合后方主动使用
+                else if (itemDef.magicItemTriggerType == MagicItemTriggerType.ThreeRoundType)//三回合后方主动使用
                 {
                     if (!magicItem.GetComponent<MaigcFlayPath>().IsCanUse)
                     {
