@@ -47,6 +47,7 @@ namespace Robot
 		NullType = 0,
 		Distance_Attack = 1,
 		Distance_Range = 2,
+		SkillDistanceType_Remote = Distance_Range,
 	}
 
 	public enum SkillShowType

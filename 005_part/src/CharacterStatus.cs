@@ -404,7 +404,7 @@ public class CharacterStatus : MonoBehaviour
         // turn on directly.
         switch (skilldef.skillDistanceType)
         {
-            case SkillDistanceType.Distance_Range:
+            case SkillDistanceType.SkillDistanceType_Remote:
                 GameGlobal.SetGameState("BackOriginalPos");
                 break;
             default:
