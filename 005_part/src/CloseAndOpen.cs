@@ -4276,8 +4276,9 @@ public class CloseAndOpen : MonoBehaviour {
 			}
 			GameGlobal.IsChangingScene = true;
 			BattleDef tempBattle = BattleParser.BattleDefInfos[50];
+			// 复制的Loader按WillChangeScene下载并加载战斗场景
+			GameGlobal.WillChangeScene = tempBattle.MapName;
 			GameGlobal.CloneLoading();
-			Application.LoadLevel(tempBattle.MapName);
 		break;
 		//研究书籍
 		case "OpenBook":

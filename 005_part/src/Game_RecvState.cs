@@ -45,7 +45,7 @@ public static class Game_RecvState
         Reg<PK_LoadMachine_CMD>(pk => Hero.playerData.MachineDataList.Add(pk.AddMachineData));
         Reg<PK_EndLoadPlayerData_CMD>(pk => GameGlobal.IsLoadComplete = true);
         Reg<PK_AddVIT_CMD>(pk => { Hero.playerData.VIT = pk.CurVIT; UI<UI_MainCity>(ui => ui.UpdateVit()); });
-        Reg<PK_ChangeName_ACK>(pk => { GlobalFunc.ChangeMachineName(Hero.playerData.MachineDataList, pk.ChangeName); UI<UI_MainCity>(ui => ui.LookRoleInfo()); });
+        Reg<PK_ChangeName_ACK>(pk => { GlobalFunc.ChangeMachineName(Hero.playerData.MachineDataList, pk.ChangeName); UI<UI_MainCity>(ui => { ui.OnEnable(); ui.LookRoleInfo(); }); });
         Reg<PK_UpdateAchievement_CMD>(pk => SetAchievement(pk.BaseInfo));
         Reg<PK_SelectAchievement_ACK>(pk => SetAchievement(pk.data));
         #endregion
@@ -62,9 +62,9 @@ public static class Game_RecvState
         #region 战斗
         Reg<PK_BattleFinish_ACK>(pk => GameGlobal.newMachineData = pk.GiveMachine);
         Reg<PK_BattleEnter_ACK>(BattleEnter_ACK);
-        Reg<PK_BattleSnatchSelect_ACK>(pk => UI<UI_Compose>(ui => ui.OpenTeamList(pk.UserMachineList_1, pk.UserMachineList_2, pk.OtherMachinePosList_1, pk.OtherMachinePosList_2,
-            pk.TargetUserID_1, pk.TargetUserID_2, pk.AttackPower_1, pk.AttackPower_2)));
-        Reg<PK_BattleSnatchFinish_ACK>(pk => { GameGlobal.IsSnatchWin = pk.bFinish; UI<UI_SnatchEnd>(ui => ui.UpdateSnatchEndUI()); });
+        Reg<PK_BattleSnatchSelect_ACK>(pk => { GameGlobal.SnatchComposeID = pk.ItemDefID; UI<UI_Compose>(ui => ui.OpenTeamList(pk.UserMachineList_1, pk.UserMachineList_2, pk.OtherMachinePosList_1, pk.OtherMachinePosList_2,
+            pk.TargetUserID_1, pk.TargetUserID_2, pk.AttackPower_1, pk.AttackPower_2)); });
+        Reg<PK_BattleSnatchFinish_ACK>(BattleSnatchFinish_ACK);
         Reg<PK_PVP_UnLine_ACK>(pk => { GameGlobal.OtherPlayerName = pk.OtherPlayerName; GoPVP(pk.OtherMachineDataList, pk.OtherMachinePosList); });
         Reg<PK_PVP_UnLineSports_BattleBegin_ACK>(pk => { GameGlobal.SportID = pk.SportID; GoPVP(pk.OtherMachineDataList, pk.OtherMachinePosList); });
         Reg<PK_PVP_UnLineSports_BattleFinish_ACK>(pk => GameGlobal.SelfSportID = pk.NewSportID);
@@ -73,6 +73,7 @@ public static class Game_RecvState
         Reg<PK_DismissTeam_ACK>(pk => Hero.playerData.TeamManager.TeamDataList.RemoveAll(t => t.TeamID == pk.TeamID));
         Reg<PK_Ore_UpdateDate_CMD>(pk => { pk.NewOreData.ToLocalTime(); Hero.playerData.MyOreData = pk.NewOreData; UI<UI_Ore>(ui => ui.UpdateItem()); });
         Reg<PK_Ore_SelectOther_ACK>(Ore_SelectOther_ACK);
+        Reg<PK_Ore_SnatchCheck_CMD>(Ore_SnatchCheck_CMD);
         #endregion
         #region 社交
         Reg<PK_Chat>(pk => { GameGlobal.NowChatList.Add(pk.item); GameGlobal.UpdateChatString(true); });
@@ -94,6 +95,12 @@ public static class Game_RecvState
             GlobalDefine.VIT_Add = pk.VIT_Add;
             UI<Activity_3>(ui => ui.UpdateFuLi());
         });
+        Reg<PK_SignWrite_CMD>(SignWrite_CMD);
+        Reg<PK_CanEatPeach_CMD>(pk => UI<Activity_2>(ui => { ui.EatBtn.SetActive(true); ui.TimeBg.SetActive(false); }));
+        Reg<PK_EatPeach_CMD>(pk => { Hero.playerData.activityData.EatPeachTime = DateTime.Now; UI<Activity_2>(ui => { ui.EatBtn.SetActive(false); ui.TimeBg.SetActive(true); }); });
+        Reg<PK_PlayTree_CMD>(pk => { Hero.playerData.activityData.PlanTreeTime = pk.PlanTreeTime; UI<Activity_11>(ui => ui.UpdateEnd()); });
+        Reg<PK_Activity_GetCard_CMD>(pk => { Hero.playerData.activityData.GetCardTime = pk.GetCardTime; UI<Activity_5>(ui => ui.UpdateTime()); });
+        Reg<PK_PlanLevelBuy_CMD>(pk => { Hero.playerData.activityData.Plan_BuyTime = pk.Plan_BuyTime; UI<Activity_1>(ui => ui.UpdateAchievement_GrowUp()); });
         #endregion
     }
 
@@ -154,6 +161,11 @@ public static class Game_RecvState
         info.ToLocalTime();
         Hero.playerData.MyAchevementInfo = info;
         GameGlobal.UpdateAchieveList();
+        // 领取后重画所点的成就项
+        if (GameGlobal.curAchievementItem != null)
+        {
+            GameGlobal.curAchievementItem.UpdateItem();
+        }
     }
 
     static void ItemCompose_ACK(PK_ItemCompose_ACK pk)
@@ -185,9 +197,13 @@ public static class Game_RecvState
     static void CardGet_ACK(PK_CardGet_ACK pk)
     {
         GameGlobal.newCardPlayData = pk.CardPlayData_FinishList;
+        // 活动抽将
+        UI<Activity_5>(ui => ui.UpdateRoleCard());
         if (GameGlobal.IsSnatchCard)
         {
+            // 连续抢夺在合成界面翻牌，单次抢夺与下线PVP胜利在战斗结算界面翻牌
             UI<UI_Compose>(ui => ui.UpdateSnatchCardItem());
+            UI<UI_SnatchEnd>(ui => ui.GoToUpdateCard());
         }
         else if (GameGlobal.isOneTimeCard)
         {
@@ -228,6 +244,43 @@ public static class Game_RecvState
         GameGlobal.OtherMachineDataList = pk.OtherMachineDataList;
         GameGlobal.OtherMachinePosList = pk.OtherMachinePosList;
         GameGlobal.OreRewardMoney = new int[] { pk.SnatchMoney_1, pk.SnatchMoney_3, pk.SnatchMoney_4 };
+    }
+
+    // 单次抢夺在战斗场景打开结算界面，十次抢夺在合成界面列出每次结果
+    static void BattleSnatchFinish_ACK(PK_BattleSnatchFinish_ACK pk)
+    {
+        GameGlobal.IsSnatchWin = pk.bFinish;
+        if (GameGlobal.IsSnatchOneTime)
+        {
+            UI<UiCtrl>(ctrl => { ctrl.UI_SnatchEndUI.SetActive(true); ctrl.UI_SnatchEndUI.GetComponent<UI_SnatchEnd>().UpdateSnatchEndUI(); });
+        }
+        else
+        {
+            UI<UI_Compose>(ui => { ui.SnatchNum = pk.WinNum; ui.OpenSnatchTenTimeUI(); });
+        }
+    }
+
+    // 可以战斗: 在矿洞场景里与Ore_SelectOther_ACK查到的对手开战
+    static void Ore_SnatchCheck_CMD(PK_Ore_SnatchCheck_CMD pk)
+    {
+        GameGlobal.EnterBattleType = GameGlobal.BattleType.PVP_Ore;
+        GameGlobal.IsVsOtherPlayer = true;
+        UI<GameCtrl>(ctrl => { ctrl.ResetBattleInfo(); ctrl.LoadAllBundleFinish("UnLinePVP"); });
+    }
+
+    // 服务器发回签到的日子与补签次数
+    static void SignWrite_CMD(PK_SignWrite_CMD pk)
+    {
+        SignData sign = Hero.playerData.signData;
+        sign.SignList[pk.DayIndex] = 1;
+        sign.RepairSignNum = pk.RepairSignNum;
+        GameGlobal.UpdateSignBeginIndex();
+        foreach (SignBtn btn in Object.FindObjectsOfType<SignBtn>())
+        {
+            btn.OnEnable();
+        }
+        UI<UI_Sign>(ui => ui.UpdateShowSignRewardInfo());
+        UI<UI_MainCity>(ui => ui.UpdateCurrItems());
     }
 
     static void RankingSelect_CMD(PK_RankingSelect_CMD pk)
