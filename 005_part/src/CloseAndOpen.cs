@@ -3509,7 +3509,7 @@ public class CloseAndOpen : MonoBehaviour {
 			break;
 		//清除聊天列表
 		case "ClearChatList":
-			GameGlobal.ChatList.Clear();
+			GameGlobal.NowChatList.Clear();
 			FindObjectOfType<UI_Chat>().UpdateChat();
 			break;
 		//聊天发送
@@ -3603,12 +3603,14 @@ public class CloseAndOpen : MonoBehaviour {
 		//切换好友中心
 		case "SelectGoodFriend":
 			GameGlobal.DoSomethingBeforeLoadMore(0, false);
+			GameGlobal.AddSomeItem("FriendOffset", "FriendItem");
 			GameGlobal.MyFriendType = FriendType.GoodFriend;
 			FindObjectOfType<UI_Friend>().OpenFriendList(true);
 			break;
 		//切换黑名单中心
 		case "SelectBadFriend":
 			GameGlobal.DoSomethingBeforeLoadMore(0, false);
+			GameGlobal.AddSomeItem("FriendOffset", "FriendItem");
 			GameGlobal.MyFriendType = FriendType.BadFriend;
 			FindObjectOfType<UI_Friend>().OpenFriendList(true);
 			break;

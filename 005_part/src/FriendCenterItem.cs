@@ -15,6 +15,7 @@ public class FriendCenterItem : MonoBehaviour {
 	public GameObject AddBtn;
 	public void UpdateItem ()
 	{
+		ChangName(curFriendCenterData);
 	}
 	
 	/// <summary>
@@ -36,10 +37,8 @@ public class FriendCenterItem : MonoBehaviour {
 	}
 	void  AddBlackFriend()
 	{
-		// Uses the global search name, not this row's name, so the blacklist target is whatever
-		// was last searched.
 		Common.PK_AddFriend_SYN Content = new Common.PK_AddFriend_SYN();
-		Content.FriendName = GameGlobal.SearchFriendName;
+		Content.FriendName = NameTxt.text;
 		Content.friendType = Common.FriendType.FRIEND_BAD;
 		Global.Send(Content);
 	}

@@ -146,6 +146,7 @@ public static partial class GameGlobal
             // and the grid is not repositioned.
             if (item == null) return;
             item.info = Data;
+            item.MailIndex = Robot.Hero.playerData.MyMailList.IndexOf(Data);
             item.UpdateItem(false);
         }
 		Offset.GetComponent<UIGrid>().repositionNow = true;

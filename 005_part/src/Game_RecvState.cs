@@ -83,6 +83,13 @@ public static class Game_RecvState
         Reg<PK_GuildSerch_CMD>(pk => { GameGlobal.GuildList = pk.GuildList; UI<UI_GuildList>(ui => ui.UpdateGuildList()); });
         Reg<PK_SelectFriend_ACK>(pk => { Hero.playerData.MyFriendList = pk.info; UI<UI_Friend>(ui => ui.OpenFriend()); });
         Reg<PK_SelectFriendCenter_ACK>(pk => { Hero.MyFriendCenterList = pk.info; UI<UI_Friend>(ui => ui.ShowFriendItems()); });
+        Reg<PK_SerchFriend_ACK>(pk => UI<UI_Friend>(ui => GameGlobal.AddFriend()));
+        Reg<PK_SelectMail_ACK>(SelectMail_ACK);
+        Reg<PK_GuildJoinMember_CMD>(pk => { Hero.playerData.GuildID = pk.JoinGuildID; Hero.MyGuildData.MemberList.Add(pk.JoinMemberData); GameGlobal.UpdateMemberList(); });
+        Reg<PK_GuildInviteMember_CMD>(pk => Hero.playerData.GuildID = pk.InviteMemberGuild);
+        Reg<PK_GuildExit_CMD>(pk => GuildMemberLeave(pk.ExitUserID));
+        Reg<PK_GuildKickMember_CMD>(pk => GuildMemberLeave(pk.KickUserID));
+        Reg<PK_GuildDismiss_CMD>(pk => Hero.playerData.GuildID = 0);
         #endregion
         #region 活动
         Reg<PK_GetSecretShop_ACK>(pk => { Hero.playerData.activityData.SecretShopTime = pk.SecretShopTime; GameGlobal.CurrSecretShopIndexs = pk.ShopIndexList; UI<Activity_6>(ui => ui.UpdateSecretShop()); });
@@ -240,6 +247,34 @@ public static class Game_RecvState
         GameGlobal.CurrRankingList.Clear();
         GameGlobal.CurrRankingList.AddRange(pk.RankingDataList);
         UI<UI_Ranking>(ui => ui.UpdateRankingList());
+    }
+
+    // 领取或删除邮件后服务器发回邮件列表: 刷新领取的那一行(GetMail记下的)，否则重建列表
+    static void SelectMail_ACK(PK_SelectMail_ACK pk)
+    {
+        Hero.playerData.MyMailList = pk.info;
+        if (GameGlobal.SelectMailItem != null)
+        {
+            GameGlobal.SelectMailItem.GetComponent<MailItem>().UpdateItem(true);
+            GameGlobal.SelectMailItem = null;
+        }
+        else
+        {
+            UI<UI_Mail>(ui => ui.UpdateMail());
+        }
+        UI<UI_MainCity>(ui => ui.UpdateMail());
+    }
+
+    // 成员退出或被踢: 自己离开时不再有公会
+    static void GuildMemberLeave(int UserID)
+    {
+        Hero.MyGuildData.Remove(UserID);
+        if (UserID == Hero.playerData._id)
+        {
+            Hero.playerData.GuildID = 0;
+        }
+        GameGlobal.UpdateMemberList();
+        UI<UI_Guild>(ui => ui.UpdateGuildInfo());
     }
 
     #region 本地命令

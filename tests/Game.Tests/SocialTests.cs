@@ -1,0 +1,215 @@
+using System.Collections.Generic;
+using System.Linq;
+using Common;
+using Robot;
+using UnityEngine;
+using Xunit;
+
+// Mail, friends, chat and guild: the screens' scripts on the objects they bind, clicks as NGUI
+// sends them, the server's answers through Game_RecvState.OnRecvPacket.
+[Collection("statics")]
+public class SocialTests : System.IDisposable
+{
+    readonly PlayerData p = new PlayerData();
+
+    public SocialTests()
+    {
+        GlobalFuncTests.Tables();
+        GlobalFunc.RegPacket();
+        p.MachineDataList.Add(GlobalFunc.GetMachine(100));
+        Hero.playerData = p;
+        GameGlobal.SelectMailItem = null;
+        new GameObject("GameCtrl"); // Global.Send finds it; nothing goes out
+    }
+
+    public void Dispose()
+    {
+        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Object.Destroy(t.gameObject);
+        Engine.RunFrame();
+    }
+
+    static GameObject Obj(string name, GameObject parent = null)
+    {
+        var g = new GameObject(name);
+        if (parent != null) g.transform.parent = parent.transform;
+        return g;
+    }
+
+    static T Add<T>(string name, GameObject parent) where T : Component { return Obj(name, parent).AddComponent<T>(); }
+
+    static void Click(string eventName)
+    {
+        var b = Obj(eventName).AddComponent<CloseAndOpen>();
+        b.EventName = eventName;
+        b.OnClick();
+    }
+
+    static string[] Names<T>(GameObject parent, System.Func<T, UILabel> label) where T : Component
+    {
+        return parent.GetComponentsInChildren<T>().Select(r => label(r).text).ToArray();
+    }
+
+    static MailData Mail(int id, string name, int gold = 0, bool read = false)
+    {
+        var m = new MailData { _id = id, MailName = name, IsRead = read };
+        m.Money[0] = gold;
+        return m;
+    }
+
+    [Fact]
+    public void MailListRowsAndTakingAMail()
+    {
+        var row = Engine.NewPrefab(GameGlobal.GameUIPath + "MailItem");
+        row.AddComponent<UIDragScrollView>();
+        var m = row.AddComponent<MailItem>();
+        m.MailNameTxt = Add<UILabel>("MailNameTxt", row);
+        m.SendPlayerNameTxt = Add<UILabel>("SendPlayerNameTxt", row);
+        m.TimeTxt = Add<UILabel>("TimeTxt", row);
+        m.GetCurrMail = Obj("GetCurrMail", row);
+        m.LoadMoreItem = Obj("LoadMoreItem", row);
+        m.LoadLessItem = Obj("LoadLessItem", row);
+        m.GoToPvPBtn = Obj("GoToPvPBtn", row);
+        m.GoToSnatchBtn = Obj("GoToSnatchBtn", row);
+        m.GoToPlanetBtn = Obj("GoToPlanetBtn", row);
+        var slot = Obj("Item", row);
+        Obj("Background", slot);
+        Add<UILabel>("Label", slot);
+        Add<UILabel>("Num", slot);
+        m.Items.Add(slot);
+        p.MyMailList.AddRange(new[] { Mail(1, "A", 100), Mail(2, "B", 0, true) });
+        var ui = Obj("UI_Mail");
+        Add<UIScrollView>("MailUIDrag", ui);
+        var offset = Add<UIGrid>("MailOffset", ui).gameObject;
+        ui.AddComponent<UI_Mail>();
+        Engine.RunFrame();
+        var rows = GameGlobal.BagItems.Where(g => g.activeSelf).Select(g => g.GetComponent<MailItem>()).ToArray();
+        Assert.Equal(new[] { "B", "A" }, rows.Select(r => r.MailNameTxt.text));
+        Assert.True(rows[1].GetCurrMail.activeSelf);
+
+        // The row's collect button; the answer redraws that row
+        rows[1].gameObject.SendMessage("GetMail");
+        RecvStateTests.Recv(new PK_SelectMail_ACK { info = { Mail(1, "A"), Mail(2, "B", 0, true) } });
+        Assert.False(rows[1].GetCurrMail.activeSelf);
+
+        // Get all / delete all remember no row: the list is rebuilt
+        RecvStateTests.Recv(new PK_SelectMail_ACK { info = { Mail(2, "B", 0, true), Mail(3, "C") } });
+        Assert.Equal(new[] { "C", "B" }, GameGlobal.BagItems.Where(g => g.activeSelf).Select(g => g.GetComponent<MailItem>().MailNameTxt.text));
+
+        Click("MailListShow_NoRead");
+        Engine.RunFrame();
+        Assert.Equal(new[] { "C" }, Names<MailItem>(offset, r => r.MailNameTxt));
+    }
+
+    static FriendCenterItem CenterRow(GameObject g)
+    {
+        var r = g.AddComponent<FriendCenterItem>();
+        r.NameTxt = Add<UILabel>("NameTxt", g);
+        r.LevelTxt = Add<UILabel>("LevelTxt", g);
+        r.FightValue = Add<UILabel>("FightValue", g);
+        r.AddBtn = Add<UITexture>("AddBtn", g).gameObject;
+        r.AddBtn.AddComponent<BoxCollider>();
+        r.AddBtn.AddComponent<UIButton>().tweenTarget = r.AddBtn;
+        Obj("Black", r.AddBtn);
+        return r;
+    }
+
+    // The friend screen as UI_Friend binds it, opened on the kept friend list
+    static UI_Friend FriendScreen()
+    {
+        GameGlobal.IsGetFriend = true;
+        var row = Engine.NewPrefab(GameGlobal.GameUIPath + "FriendItem").AddComponent<FriendItem>();
+        row.NameTxt = Add<UILabel>("NameTxt", row.gameObject);
+        row.mLevel = Add<UILabel>("mLevel", row.gameObject);
+        row.mFightValue = Add<UILabel>("mFightValue", row.gameObject);
+        row.Communite = Obj("Communite", row.gameObject);
+        row.DeleteBadFriend = Obj("DeleteBadFriend", row.gameObject);
+        var centre = Engine.NewPrefab(GameGlobal.GameUIPath + "FriendCenterItem");
+        centre.AddComponent<UIDragScrollView>();
+        CenterRow(centre);
+        var ui = Obj("UI_Friend");
+        ui.SetActive(false);
+        Add<UIScrollView>("FriendUIDrag", ui);
+        var offset = Add<UIGrid>("FriendOffset", ui).gameObject;
+        offset.AddComponent<UITable>();
+        offset.AddComponent<UIScrollView>();
+        var f = ui.AddComponent<UI_Friend>();
+        f.GoodFriendNum = Add<UILabel>("GoodFriendNum", ui).gameObject;
+        f.TheFriendNotExist = Add<UILabel>("TheFriendNotExist", ui).gameObject;
+        f.FriendItemsParent = Obj("FriendItems", ui);
+        f.SearchedFriend = CenterRow(Obj("SearchedFriend", ui)).gameObject;
+        f.SearchedFriend.SetActive(false);
+        ui.SetActive(true);
+        return f;
+    }
+
+    [Fact]
+    public void FriendSearchShowsTheFoundPlayer()
+    {
+        Hero.MyFriendCenterList = new List<FriendCenterData> { new FriendCenterData { _id = 9, playername = "Bob", level = 5 } };
+        var f = FriendScreen();
+        Add<UILabel>("GoodFriendNameTxt", f.gameObject).text = "Bob";
+        Click("SerchFiend");
+        RecvStateTests.Recv(new PK_SerchFriend_ACK { FriendName = "Bob" });
+        var found = f.SearchedFriend.GetComponent<FriendCenterItem>();
+        Assert.Equal((true, false), (f.SearchedFriend.activeSelf, f.FriendItemsParent.activeSelf));
+        Assert.Equal(("Bob", "LV:5"), (found.NameTxt.text, found.LevelTxt.text));
+    }
+
+    [Fact]
+    public void StrangerRowsShowPlayersAndTheFriendListComesBack()
+    {
+        p.MyFriendList.Add(new FriendData { userId = 8, name = "Ann" });
+        Hero.MyFriendCenterList = new List<FriendCenterData>
+        {
+            new FriendCenterData { _id = 8, playername = "Ann" },
+            new FriendCenterData { _id = 9, playername = "Cid", isOnline = true },
+        };
+        var offset = FriendScreen().transform.Find("FriendOffset").gameObject;
+        Click("SelectStrangerFriend");
+        Engine.RunFrame();
+        Assert.Equal(new[] { "Cid" }, Names<FriendCenterItem>(offset, r => r.NameTxt));
+        Click("SelectGoodFriend");
+        Engine.RunFrame();
+        Assert.Equal(new[] { "Ann" }, Names<FriendItem>(offset, r => r.NameTxt));
+    }
+
+    [Fact]
+    public void ClearChatEmptiesTheShownChannel()
+    {
+        var slot = Engine.NewPrefab(GameGlobal.GameUIPath + "ChatSlot").AddComponent<ChatSlot>();
+        slot.nTalker = Add<UILabel>("nTalker", slot.gameObject);
+        slot.nTalkInfo = Add<UILabel>("nTalkInfo", slot.gameObject);
+        slot.nTalkerHead = Obj("nHead", Obj("nSide", slot.gameObject));
+        slot.mTalker = Add<UILabel>("mTalker", slot.gameObject);
+        slot.mTalkInfo = Add<UILabel>("mTalkInfo", slot.gameObject);
+        slot.mTalkerHead = Obj("mHead", Obj("mSide", slot.gameObject));
+        var ui = Obj("UI_Chat");
+        Add<UIScrollBar>("ChatBar", ui).gameObject.AddComponent<ListAwaysDown>();
+        Add<UIScrollView>("ChatUIDrag", ui);
+        var offset = Add<UIGrid>("ChatOffset", ui).gameObject;
+        Engine.RunFrame();
+        ui.AddComponent<UI_Chat>();
+        RecvStateTests.Recv(new PK_ChatList { ChatList = { new ChatItem { channel = ChatChannel.General, talker = "Dan", text = "hi" } }, IsAuto = true });
+        Assert.Equal(new[] { "hi" }, Names<ChatSlot>(offset, s => s.nTalkInfo));
+        Click("ClearChatList");
+        Assert.Empty(Names<ChatSlot>(offset, s => s.nTalkInfo));
+    }
+
+    [Fact]
+    public void GuildJoinAndLeaveChangeTheKeptGuild()
+    {
+        p._id = 5;
+        Hero.MyGuildData = new GuildData();
+        RecvStateTests.Recv(new PK_GuildJoinMember_CMD { JoinGuildID = 7, JoinMemberData = new GuildMemberData { UserID = 5 } });
+        RecvStateTests.Recv(new PK_GuildJoinMember_CMD { JoinGuildID = 7, JoinMemberData = new GuildMemberData { UserID = 6 } });
+        RecvStateTests.Recv(new PK_GuildKickMember_CMD { KickUserID = 6 });
+        Assert.Equal(7, p.GuildID);
+        Assert.Equal(new[] { 5 }, Hero.MyGuildData.MemberList.Select(m => m.UserID));
+        RecvStateTests.Recv(new PK_GuildExit_CMD { ExitUserID = 5 });
+        Assert.Equal((0, 0), (p.GuildID, Hero.MyGuildData.MemberList.Count));
+        RecvStateTests.Recv(new PK_GuildInviteMember_CMD { InviteMemberGuild = 8 });
+        Assert.Equal(8, p.GuildID);
+        RecvStateTests.Recv(new PK_GuildDismiss_CMD());
+        Assert.Equal(0, p.GuildID);
+    }
+}
