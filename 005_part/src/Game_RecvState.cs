@@ -52,11 +52,14 @@ public static class Game_RecvState
         #region 道具
         Reg<PK_MoneyChange_CMD>(pk => GameGlobal.MoneyChange(pk.ChangeMoney.ToArray()));
         Reg<PK_ItemGive_CMD>(pk => { pk.ItemList.ForEach(AddItem); UI<UI_ItemGive>(ui => { ui.ItemDatas.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); }); });
-        Reg<PK_ItemLose_CMD>(pk => pk.ItemList.ForEach(i => BagOf(i.ItemID).DelItemByCode(i.ItemID, i.ItemNum)));
+        Reg<PK_ItemLose_CMD>(ItemLose_CMD);
         Reg<PK_GivePlayer_CMD>(pk => { Hero.playerData.MachineDataList.Add(pk.newMachineData); UI<UI_ItemGive>(ui => { ui.MachineDataList.Add(pk.newMachineData); ui.StartUpdateItemEffect(); }); });
         Reg<PK_ItemCompose_ACK>(ItemCompose_ACK);
         Reg<PK_ItemInlay_ACK>(ItemInlay_ACK);
-        Reg<PK_Buy_ACK>(pk => UI<UI_Shop>(ui => ui.UpdateShop()));
+        Reg<PK_ItemSmeltUp_CMD>(pk => UI<EquiptmentItemSmelt>(ui => { ui.newItemData = pk.SmeltUpItem; ui.UpdateItem(); ui.StartSmelt.SetActive(false); ui.ConfirmSmelt.SetActive(true); }));
+        Reg<PK_ItemSmeltUpFinish_CMD>(ItemSmeltUpFinish_CMD);
+        Reg<PK_Buy_ACK>(Buy_ACK);
+        Reg<PK_UpdateMonthCardTime_CMD>(pk => { Hero.playerData.activityData.MonthCard_BuyTime = pk.MonthCard_BuyTime.ToLocalTime(); UI<UI_Shop>(ui => ui.UpdateShop()); });
         Reg<PK_CardGet_ACK>(CardGet_ACK);
         #endregion
         #region 战斗
@@ -93,7 +96,7 @@ public static class Game_RecvState
         Reg<PK_GuildDismiss_CMD>(pk => Hero.playerData.GuildID = 0);
         #endregion
         #region 活动
-        Reg<PK_GetSecretShop_ACK>(pk => { Hero.playerData.activityData.SecretShopTime = pk.SecretShopTime; GameGlobal.CurrSecretShopIndexs = pk.ShopIndexList; UI<Activity_6>(ui => ui.UpdateSecretShop()); });
+        Reg<PK_GetSecretShop_ACK>(pk => { Hero.playerData.activityData.SecretShopTime = pk.SecretShopTime.ToLocalTime(); GameGlobal.CurrSecretShopIndexs = pk.ShopIndexList; UI<Activity_6>(ui => ui.UpdateSecretShop()); });
         Reg<PK_CardTime_RankingList_CMD>(pk => UI<Activity_5>(ui => { ui.StringList = pk.RankingList; ui.UpdateList(); }));
         Reg<PK_Activity_GetExpMoneyVIT_AddNum_CMD>(pk =>
         {
@@ -141,6 +144,7 @@ public static class Game_RecvState
         {
             return;
         }
+        data.activityData.ToLocalTime();
         Hero.playerData = data;
         Global.UserID = data._id;
         GameGlobal.IsExhibition = false;
@@ -175,6 +179,33 @@ public static class Game_RecvState
         }
     }
 
+    // 卖出、使用、消耗的道具: 播放失去提示，刷新背包
+    static void ItemLose_CMD(PK_ItemLose_CMD pk)
+    {
+        pk.ItemList.ForEach(i => BagOf(i.ItemID).DelItemByCode(i.ItemID, i.ItemNum));
+        GameGlobal.UpdateCurrShowItemDefIDs();
+        GameGlobal.UpdateBag = true;
+        UI<UI_ItemGive>(ui => { ui.ItemArrayDefs.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); });
+        ReloadBag();
+    }
+
+    // 背包打开时按当前页签重新加载本页(同LoadMoreEvent)
+    static void ReloadBag()
+    {
+        UI<UI_Bag>(ui =>
+        {
+            GameGlobal.DoSomethingBeforeLoadMore(0, true);
+            if (GameGlobal.SelectItemTypeList.Count == 0)
+            {
+                GameGlobal.LoadCouldSellItem(false);
+            }
+            else
+            {
+                GameGlobal.LoadInventoryBag(GameGlobal.SelectItemTypeList, false);
+            }
+        });
+    }
+
     static void ItemCompose_ACK(PK_ItemCompose_ACK pk)
     {
         List<MachineData> list = Hero.playerData.MachineDataList;
@@ -186,6 +217,32 @@ public static class Game_RecvState
         {
             list.Add(pk.newMachineData);
         }
+        UI<UI_Compose>(ui => ui.OpenCurrCompose());
+        ReloadBag();
+    }
+
+    // 洗练确认后的最终数值写回道具
+    static void ItemSmeltUpFinish_CMD(PK_ItemSmeltUpFinish_CMD pk)
+    {
+        ItemData item = GameGlobal.GetItemData(pk.MachineIndex, pk.ItemIndex);
+        if (pk.IsOK && item != null)
+        {
+            item.SmeltUpNum = pk.SmeltUpItem.SmeltUpNum;
+        }
+        UI<EquiptmentItemSmelt>(ui => { ui.StartSmelt.SetActive(true); ui.ConfirmSmelt.SetActive(false); ui.UpdateItem(); });
+    }
+
+    // 记录每日购买次数，刷新打开的商店
+    static void Buy_ACK(PK_Buy_ACK pk)
+    {
+        List<ShopDef> list;
+        if (ShopParser.ShopDefInfos.TryGetValue(pk.ShopIndex, out list))
+        {
+            Hero.playerData.MyAchevementInfo.AddShopItemNum(list[pk.BuyItemIndex].DefId);
+        }
+        UI<UI_Shop>(ui => ui.UpdateShop());
+        UI<Activity_6>(ui => ui.UpdateMoney());
+        GameGlobal.UpdateGuildShop(false);
     }
 
     static void ItemInlay_ACK(PK_ItemInlay_ACK pk)
@@ -214,11 +271,11 @@ public static class Game_RecvState
         }
         else if (GameGlobal.isOneTimeCard)
         {
-            UI<UI_Card>(ui => ui.OpenOneCardUI());
+            UI<UI_Card>(ui => ui.AllSelectCardItems.ForEach(c => c.UpdateSelectCard()));
         }
         else
         {
-            UI<UI_Card>(ui => { ui.OpenTenCardUI(); ui.UpdateTenCard(); });
+            UI<UI_Card>(ui => ui.UpdateTenCard());
         }
     }
 
@@ -357,20 +414,44 @@ public static class Game_RecvState
             return false;
         }
         pd.Money[0] -= CostMoney;
+        UI<EquipmentItemSlot>(ui => ui.UpdateItem());
         return true;
     }
 
     public static bool ItemPhaseUp_CMD(PK_ItemPhaseUp_CMD pk)
     {
         PlayerData pd = Hero.playerData;
-        return GlobalFunc.PhaseUp(pd.Money, pk.MachineIndex, pd.MachineDataList, pk.ItemIndex, pd.InventoryBag, pd.TeamManager);
+        if (!GlobalFunc.PhaseUp(pd.Money, pk.MachineIndex, pd.MachineDataList, pk.ItemIndex, pd.InventoryBag, pd.TeamManager))
+        {
+            return false;
+        }
+        UI<PhaseMachine>(ui =>
+        {
+            if (GameGlobal.IsPhaseUpItem)
+            {
+                ui.UpdateItemPhaseUp();
+            }
+            else
+            {
+                ui.UpdatePhaseInfo();
+            }
+            ui.ShowTeXiao();
+        });
+        return true;
     }
 
     public static bool ItemAnalyze_CMD(PK_ItemAnalyze_CMD pk)
     {
         PlayerData pd = Hero.playerData;
         int ExpItemNum;
-        return GlobalFunc.Analyze(pk.IsItem, pk.ID_List, pd.Money, pd.MachineDataList, pd.InventoryBag, pd.TeamManager, out ExpItemNum);
+        if (!GlobalFunc.Analyze(pk.IsItem, pk.ID_List, pd.Money, pd.MachineDataList, pd.InventoryBag, pd.TeamManager, out ExpItemNum))
+        {
+            return false;
+        }
+        GameGlobal.UpdateCurrShowItemDefIDs();
+        GameGlobal.UpdateCurrShowMachineDatas();
+        UI<UI_Analyze>(ui => { ui.UpdateAnalyzeItem(); ui.ShowTeXiao(); });
+        return true;
     }
 
     public static bool EditTeam_CMD(PK_EditTeam_CMD pk)
@@ -394,22 +475,38 @@ public static class Game_RecvState
                 md.AddPoint(item.ItemID, item.ItemNum);
             }
         }
+        UI<UI_AddPoint>(ui => ui.ShowPlayerInfo());
         return true;
     }
 
     public static bool UseExpItem_CMD(PK_UseExpItem_CMD pk)
     {
-        return GlobalFunc.UseExpItem(pk.MachineIndex, Hero.playerData.MachineDataList, Hero.playerData.InventoryBag, pk.ItemDefID, pk.ItemCount);
+        if (!GlobalFunc.UseExpItem(pk.MachineIndex, Hero.playerData.MachineDataList, Hero.playerData.InventoryBag, pk.ItemDefID, pk.ItemCount))
+        {
+            return false;
+        }
+        UI<PhaseMachine>(ui => { ui.UpdateLevelUpInfo(); ui.ShowTeXiao(); });
+        return true;
     }
 
     public static bool BreachUp_CMD(PK_BreachUp_CMD pk)
     {
-        return GlobalFunc.BreachUp(pk.MachineIndex, Hero.playerData.MachineDataList);
+        return Breach(GlobalFunc.BreachUp(pk.MachineIndex, Hero.playerData.MachineDataList));
     }
 
     public static bool UnderstandBreachUp_CMD(PK_UnderstandBreachUp_CMD pk)
     {
-        return GlobalFunc.UnderstandBreachUp(pk.MachineIndex, Hero.playerData.Money, Hero.playerData.MachineDataList);
+        return Breach(GlobalFunc.UnderstandBreachUp(pk.MachineIndex, Hero.playerData.Money, Hero.playerData.MachineDataList));
+    }
+
+    // 突破/参悟成功后刷新突破界面
+    static bool Breach(bool ok)
+    {
+        if (ok)
+        {
+            UI<PhaseMachine>(ui => ui.UpdateBreachUp());
+        }
+        return ok;
     }
 
     // 记录已领取，奖励由服务器发回

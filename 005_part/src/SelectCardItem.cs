@@ -229,6 +229,7 @@ public class SelectCardItem : MonoBehaviour
         {
             return;
         }
+        StartCoroutine(LoadCardMachine());
         StartCoroutine(WaitTeXiaoOver());
     }
 

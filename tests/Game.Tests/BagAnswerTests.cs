@@ -1,0 +1,318 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Common;
+using Robot;
+using UnityEngine;
+using Xunit;
+
+// Bag, equipment, shop and card-draw screens: their server answers or local commands reach the screen's refresh.
+[Collection("statics")]
+public class BagAnswerTests : System.IDisposable
+{
+    readonly PlayerData p = new PlayerData();
+    readonly List<GameObject> roots = new List<GameObject>();
+    List<MachineData> units { get { return p.MachineDataList; } }
+    List<ItemData> bag { get { return p.InventoryBag.items; } }
+
+    public BagAnswerTests()
+    {
+        GlobalFuncTests.Tables();
+        ItemParser.ItemDefInfos[7000] = new ItemDef { itemType = ItemType.OtherItem, itemName = "灵草", SellPrice = 5 };
+        for (int i = 0; i < 4; i++) units.Add(GlobalFunc.GetMachine(100));
+        for (int i = 0; i < 4; i++) units[i]._id = i + 1;
+        Hero.playerData = p;
+        GlobalFunc.RegPacket();
+        roots.Add(new GameObject("GameCtrl"));
+    }
+
+    public void Dispose()
+    {
+        roots.Add(GameGlobal.CurCardObj);
+        roots.ForEach(Object.Destroy);
+        Engine.RunFrame();
+        GameGlobal.CurCardObj = null;
+        GameGlobal.BagItems.Clear();
+        GameGlobal.isUpdate = true;
+        GameGlobal.SelectBtnName = string.Empty;
+        GameGlobal.ShopID = 6;
+    }
+
+    // The screen's script on a new object, its unset GameObject and widget fields bound to children named after them.
+    T Screen<T>(GameObject parent = null, string name = null) where T : MonoBehaviour
+    {
+        var go = new GameObject(name ?? typeof(T).Name);
+        if (parent == null) roots.Add(go); else go.transform.parent = parent.transform;
+        go.SetActive(false);
+        T ui = go.AddComponent<T>();
+        Bind(ui);
+        go.SetActive(true);
+        return ui;
+    }
+
+    static void Bind(Component ui)
+    {
+        foreach (FieldInfo f in ui.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            bool widget = typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != typeof(GameGlobal).Assembly;
+            if (f.GetValue(ui) != null || !(widget || f.FieldType == typeof(GameObject))) continue;
+            var child = new GameObject(f.Name);
+            child.transform.parent = ui.transform;
+            f.SetValue(ui, widget ? (object)child.AddComponent(f.FieldType) : child);
+        }
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name);
+        go.transform.parent = parent.transform;
+        return go;
+    }
+
+    [Fact]
+    public void SellingFromTheBagRelistsItAndTellsWhatWasLost()
+    {
+        bag.AddRange(new[] { GlobalFuncTests.Have(7000, 3), GlobalFuncTests.Have(1) });
+        var slot = Engine.NewPrefab(GameGlobal.GameUIPath + "BagItem").AddComponent<BagItem>();
+        Bind(slot);
+        slot.Img.AddComponent<BoxCollider>();
+        var give = Screen<UI_ItemGive>();
+        GameGlobal.SelectBtnName = "SellBtn";
+        GameGlobal.isUpdate = true;
+        var ui = Screen<UI_Bag>();
+        Child(ui.gameObject, "BagView").AddComponent<UIScrollView>();
+        Child(ui.gameObject, "BagOffset_1").AddComponent<UIGrid>();
+        var tab = Child(ui.gameObject, "SellBtn");
+        tab.AddComponent<UIToggle>();
+        tab.AddComponent<BagItemBtn>().curBagItemBtnType = ItemType.CouldSell;
+        Engine.RunFrame();
+        Engine.RunFrame();
+        Assert.Equal(2, GameGlobal.BagItems.Count(b => b.activeSelf));
+
+        var sell = Screen<SellItem>();
+        sell.ItemDefID = 7000;
+        sell.curSelectItemNum = 3;
+        sell.SendMessage("Sell", SendMessageOptions.RequireReceiver);
+        RecvStateTests.Recv(new PK_ItemLose_CMD { ItemList = { new ItemArrayDef { ItemID = 7000, ItemNum = 3 } } });
+        Engine.RunFrame();
+
+        Assert.Equal(new[] { 1 }, GameGlobal.BagItems.Where(b => b.activeSelf).Select(b => b.GetComponent<BagItem>().Itemdefid));
+        Assert.Equal("1/200", ui.CurrBagItemNum.text);
+        Assert.DoesNotContain(7000, GameGlobal.CurShowItemDefIDs);
+        Assert.Contains(give.CurHuDText.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("失去[ffffff]了3[ffffff]个[ffffff]灵草"));
+    }
+
+    [Fact]
+    public void AnalyzingShowsTheNewSoulMoneyAndPlaysTheEffect()
+    {
+        bag.Add(GlobalFuncTests.Have(1));
+        GameGlobal.CurShowItemDefIDs.Add(1);
+        GameGlobal.isUpdate = false;
+        var ui = Screen<UI_Analyze>();
+        GameGlobal.CurrAnalyzeType = AnalyzeBtn.AnalyzeType.Item;
+        GameGlobal.ConfirmAnalyzeItems.Clear();
+        GameGlobal.ConfirmAnalyzeItems.Add(0);
+        ui.ConfirmAnalyzeCurrItems();
+
+        Assert.Empty(bag);
+        Assert.Equal(p.Money[2].ToString(), ui.MoneyLabel.text);
+        Assert.NotEqual("0", ui.MoneyLabel.text);
+        Assert.True(ui.TeXiaoObject.activeSelf && ui.BgBoxCollider.activeSelf);
+        Assert.DoesNotContain(1, GameGlobal.CurShowItemDefIDs);
+    }
+
+    [Fact]
+    public void SmeltShowsTheRollThenKeepsTheConfirmedValues()
+    {
+        bag.Add(GlobalFuncTests.Have(1));
+        GameGlobal.isEquipItem = false;
+        var ui = Screen<EquiptmentItemSmelt>();
+        ui.ConfirmSmelt.SetActive(false);
+        ui.EquipmentIndex = 0;
+        ui.curItemData = bag[0];
+        ui.UpdateItem();
+        var roll = GlobalFuncTests.Have(1);
+        roll.SmeltUpNum[0] = 5;
+
+        RecvStateTests.Recv(new PK_ItemSmeltUp_CMD { ItemIndex = 0, SmeltUpItem = roll });
+        Assert.Equal("+5", ui.AddTexta_1.text);
+        Assert.True(ui.ConfirmSmelt.activeSelf && !ui.StartSmelt.activeSelf);
+
+        ui.ConfirmSmeltItem();
+        RecvStateTests.Recv(new PK_ItemSmeltUpFinish_CMD { ItemIndex = 0, IsOK = true, SmeltUpItem = roll });
+        Assert.Equal(5, bag[0].SmeltUpNum[0]);
+        Assert.Equal("攻击：15", ui.TitText_1.text);
+        Assert.True(!ui.ConfirmSmelt.activeSelf && ui.StartSmelt.activeSelf);
+    }
+
+    [Fact]
+    public void ComposeAnswerRedrawsThePiecesThatWereUsed()
+    {
+        var items = ItemParser.ItemDefInfos;
+        items[8001] = new ItemDef { itemType = ItemType.Book, itemName = "天书" };
+        var need = new ComposeItem[8];
+        for (int i = 0; i < 8; i++) need[i] = new ComposeItem();
+        for (int i = 0; i < 3; i++)
+        {
+            items[8101 + i] = new ItemDef { itemType = ItemType.Piece_BookMagic };
+            need[i] = new ComposeItem { NeedItem = 8101 + i, NeedItemNum = 1 };
+            p.InventoryBag_PieceItem.items.Add(GlobalFuncTests.Have(8101 + i));
+        }
+        ComposeParser.ComposeDefInfos.Clear();
+        ComposeParser.ComposeDefInfos[101] = new ComposeDef { _id = 101, ComposeFinishID = 8001, NeedComposeItems = need };
+        ComposeParser.ComposeDefInfos[102] = new ComposeDef { _id = 102 };
+        var slot = Engine.NewPrefab(GameGlobal.GameUIPath + "ComposeSlot").AddComponent<ComposeSlot>();
+        Bind(slot);
+        slot.gameObject.AddComponent<TweenAlpha>();
+        GameGlobal.isUpdate = false;
+        GameGlobal.curItemType = ItemType.Book;
+        var ui = Screen<UI_Compose>();
+        Child(ui.gameObject, "BookOffest").AddComponent<UIGrid>();
+        Bind(ui.CenterBG.AddComponent<ComposePiece>());
+        for (int i = 0; i < 3; i++)
+        {
+            var piece = Child(ui.ThreeItems, "Piece" + i);
+            Bind(piece.AddComponent<ComposePiece>());
+            piece.GetComponent<ComposePiece>().Image.AddComponent<UITexture>();
+            ui.Items_Three.Add(piece);
+        }
+        ui.OpenComposeList();
+        Engine.RunFrame();
+        Engine.RunFrame();
+        Assert.Equal("[00FF00]1/1", ui.Items_Three[2].GetComponent<ComposePiece>().mNum.text);
+        Assert.True(ui.TeXiao.activeSelf);
+
+        ui.ComposeFinish();
+        RecvStateTests.Recv(new PK_ItemLose_CMD { ItemList = need.Take(3).Select(n => new ItemArrayDef { ItemID = n.NeedItem, ItemNum = 1 }).ToList() });
+        RecvStateTests.Recv(new PK_ItemCompose_ACK { ComposeID = 101 });
+        Assert.Equal("[FF0000]0/1", ui.Items_Three[2].GetComponent<ComposePiece>().mNum.text);
+        Assert.False(ui.TeXiao.activeSelf);
+    }
+
+    [Fact]
+    public void PhaseUpAndLevelUpRedrawTheColumnsAndSweepThemOpen()
+    {
+        p.Money[0] = 5000;
+        units[0].Level = 3;
+        bag.Add(GlobalFuncTests.Have(9000));
+        MachineParser.MachineDefInfos[100].itemLevel = ItemLevel.ItemLevel_3;
+        GameGlobal.curOpenMachineInfoType = string.Empty;
+        var screen = Screen<UI_PlayerPhaseUp>();
+        var ui = Screen<PhaseMachine>(screen.UIPhaseUp);
+        ui.CurrLabelInfoPanel.AddComponent<UIPanel>();
+        ui.NextLabelInfoPanel.AddComponent<UIPanel>();
+        foreach (var n in new[] { "Img", "Num", "Num_1", "MachineName" }) Child(ui.Head, n).AddComponent<UILabel>();
+        foreach (var list in new[] { ui.CurrLabels, ui.CurrLabelInfos, ui.NextLabels, ui.NextLabelInfos })
+            for (int i = 0; i < 4; i++) list.Add(Child(ui.Attr_1_1.transform.parent.gameObject, "L" + i).AddComponent<UILabel>());
+        foreach (var b in new[] { ui.ExpBtn_1, ui.ExpBtn_2 })
+        {
+            Bind(b.AddComponent<ExpBtn>());
+            b.AddComponent<TweenAlpha>();
+        }
+        GameGlobal.SelectMachineIndex = 1;
+        ui.curMachineData = units[1];
+        ui.UpdatePhaseInfo();
+        var clip = ui.CurrLabelInfoPanel.GetComponent<UIPanel>();
+
+        ui.ConfirmPhaseUp();
+        Assert.EndsWith(" +1", ui.TitLabel_1.text);
+        Assert.True(ui.TeXiaoSprite.activeSelf);
+        float x = clip.baseClipRegion.x;
+        Engine.RunFrame();
+        Assert.True(clip.baseClipRegion.x > x);
+
+        GameGlobal.curExpBtnType = ExpBtn.BtnType.SmallExp;
+        ui.ConfirmLevelUpOneTime();
+        Assert.Equal("50/100", ui.ExpLabel.text);
+        x = clip.baseClipRegion.x;
+        Engine.RunFrame();
+        Assert.True(clip.baseClipRegion.x > x);
+    }
+
+    [Fact]
+    public void EquipLevelUpAndAddPointsRedrawTheirScreens()
+    {
+        units[0].Level = 3;
+        p.Money[0] = 1000;
+        GameGlobal.isEquipItem = true;
+        GameGlobal.SelectMachineIndex = 0;
+        GameGlobal.LeveUpAddNum = 1;
+        var slot = Screen<EquipmentItemSlot>();
+        slot.EquipmentIndex = (int)EquipPos.Item_Weapon;
+        slot.curItemData = units[0].EquipBag.items[slot.EquipmentIndex];
+        slot.UpdateItem();
+        Assert.Equal("等级:1/3", slot.Lv_1.text);
+        slot.LevelUpItem();
+        Assert.Equal("等级:2/3", slot.Lv_1.text);
+
+        var points = Screen<UI_AddPoint>();
+        Assert.Equal("+0", points.DefInfo.text);
+        bag.Add(GlobalFuncTests.Have(3001, 2));
+        points.AddAllItems();
+        Assert.Equal("+2", points.DefInfo.text);
+        Assert.True(points.NoneItem.activeSelf);
+    }
+
+    [Fact]
+    public void BuyingLowersTheDailyLimitAndTheMonthCardWaits()
+    {
+        ShopParser.ShopDefInfos.Clear();
+        ShopParser.ShopDefInfos[1] = new List<ShopDef> { new ShopDef { DefId = 1, CurStack = 1, BuyNum = 3 }, new ShopDef { DefId = GlobalDefine.MonthCardItemDefID } };
+        var row = Engine.NewPrefab(GameGlobal.GameUIPath + "ShopItem").AddComponent<ShopItem>();
+        Bind(row);
+        row.ItemName.AddComponent<UILabel>();
+        row.GetObj.AddComponent<BoxCollider>();
+        ItemParser.ItemDefInfos[GlobalDefine.MonthCardItemDefID] = new ItemDef();
+        GameGlobal.ShopID = 1;
+        var ui = Screen<UI_Shop>();
+        Child(ui.gameObject, "ShopItems").AddComponent<UIScrollView>();
+        Child(ui.gameObject, "Grid").AddComponent<UIGrid>();
+        Engine.RunFrame();
+        Engine.RunFrame();
+        var rows = GameGlobal.BagItems.Take(2).Select(r => r.GetComponent<ShopItem>()).ToArray();
+        Assert.Equal(("还能购买3次", ""), (rows[0].LimitBuyNum.text, rows[1].TimeLabel.text));
+        var secret = Screen<Activity_6>();
+
+        rows[0].Ok();
+        p.Money[3] = 7;
+        RecvStateTests.Recv(new PK_Buy_ACK { ShopIndex = 1, BuyItemIndex = 0 });
+        Assert.Equal("还能购买2次", rows[0].LimitBuyNum.text);
+        Assert.Equal("7", secret.MoneyLabel.text);
+
+        RecvStateTests.Recv(new PK_UpdateMonthCardTime_CMD { MonthCard_BuyTime = System.DateTime.Now });
+        Assert.Equal("30天后才可购买", rows[1].TimeLabel.text);
+    }
+
+    [Fact]
+    public void OneCardDrawRevealsOnTheStageItOpenedAndOffersAnother()
+    {
+        var pool = new CardPlayDef { RandomMin = 1, RandomMax = 999, RandomNumList = { 1, 2, 3, 4 } };
+        pool.ObjRef.CardType = CardPlayType.Item;
+        CardPlayParser.CardPlayDefInfos.Clear();
+        CardPlayParser.CardPlayDefInfos[1] = new List<CardPlayDef> { pool };
+        var stage = Child(Engine.NewPrefab(GameGlobal.GameScene + "CardPos"), "OneCard");
+        stage.SetActive(false);
+        for (int i = 0; i < 4; i++)
+        {
+            var c = Child(stage, "Card" + i).AddComponent<SelectCardItem>();
+            Bind(c);
+            c.RobotPos.AddComponent<RotationObj>();
+            c.isSelect = i == 0;
+        }
+        var ui = Screen<UI_Card>();
+        ui.CloseBtn.transform.parent = Child(ui.gameObject, "CloseRoot").transform;
+        ui.CloseSelectCard.AddComponent<BoxCollider>();
+        ui.CloseSelectCard.AddComponent<CloseAndOpen>();
+        ui.BodyClickBtn.AddComponent<BoxCollider>();
+        var menu = Screen<EnableEvent>(null, "UI_Card_1_Items");
+        GameGlobal.IsSnatchCard = false;
+
+        Screen<CardItem>(menu.gameObject, "1").GetOneCard();
+        RecvStateTests.Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { new CardPlayData_Finish { curCardPlayData = { CardType = CardPlayType.Item, ObjRandomNum = 2 } } } });
+        for (int i = 0; i < 10; i++) Engine.RunFrame();
+
+        Assert.Equal(4, Object.FindObjectsOfType<SelectCardItem>().Length);
+        Assert.Equal(3, ui.AllSelectCardItems.Where(c => !c.isSelect).Select(c => c.OtherCardRandomNum).Distinct().Count());
+        Assert.True(ui.GetCardBtnAgain.activeSelf && !GameGlobal.IsGetCarding);
+    }
+}
