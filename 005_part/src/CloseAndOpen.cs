@@ -3189,7 +3189,7 @@ public class CloseAndOpen : MonoBehaviour {
 				return;
 			}
 			PK_ItemLevelUp_CMD levelUpInfo = new PK_ItemLevelUp_CMD();
-			levelUpInfo.MachineIndex = GameGlobal.SelectItem_ItemIndex;
+			levelUpInfo.MachineIndex = GameGlobal.SelectItem_MachineIndex;
 			levelUpInfo.ItemIndex = GameGlobal.SelectItem_ItemIndex;
 			levelUpInfo.AddNum = 1;
 			if(!Game_RecvState.ItemLevelUp_CMD(levelUpInfo))

@@ -28,6 +28,7 @@ public class ItemSlotSell : MonoBehaviour {
 		}
 
         PK_ItemSell_CMD tSell = new PK_ItemSell_CMD();
+        tSell.ItemSellList.Add(new ItemArrayDef { ItemID = curItemData.DefId, ItemNum = curItemData.CurStack });
         Global.Send(tSell, true);
 	}
 }

@@ -106,7 +106,7 @@ public class SellItem : MonoBehaviour
             itemDef.ItemNum = ItemDictionary[curItemId];
             itemDef.ItemID = curItemId;
             curPK_ItemSell_CMD.ItemSellList.Add(itemDef);
-            GameGlobal.CurRemoveItemDefIDs.Add(ItemDefID);
+            GameGlobal.CurRemoveItemDefIDs.Add(curItemId);
         }
 
 		Global.Send(curPK_ItemSell_CMD);

@@ -146,7 +146,7 @@ public class UI_Compose : MonoBehaviour
         ComposeDef MagicDef = null;
         if (GameGlobal.curItemType == ItemType.Book)
         {
-            // Recipes 101 and 102 (books) or 201 and 202 (weapons) are taken out of the parsed
+            // Recipes 101 and 102 (books) or 201 and 202 (magic items) are taken out of the parsed
             // list and re-added at the front. This keeps them in the first two slots whatever
             // order the parser returns.
             BookDef = ComposeParser.ComposeDefInfos[101];
@@ -156,7 +156,7 @@ public class UI_Compose : MonoBehaviour
             if (CurrComposeDefs.Contains(MagicDef))
                 CurrComposeDefs.Remove(MagicDef);
         }
-        else if (GameGlobal.curItemType == ItemType.Weapon)
+        else if (GameGlobal.curItemType == ItemType.Magic)
         {
             BookDef = ComposeParser.ComposeDefInfos[201];
             MagicDef = ComposeParser.ComposeDefInfos[202];
@@ -355,7 +355,7 @@ public class UI_Compose : MonoBehaviour
         {
             Tit.text = "合成天书";
         }
-        else if (GameGlobal.curItemType == ItemType.Weapon)
+        else if (GameGlobal.curItemType == ItemType.Magic)
         {
             Tit.text = "合成法宝";
         }
