@@ -153,6 +153,7 @@ public static class GameServer
                 GlobalFunc.ChangeMachineName(pd.MachineDataList, p.playername);
                 pd.TeamManager.CreateTeam(pd.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0 } }, "", 1);
                 pd.TeamManager.CreateTeam(pd.MachineDataList, null, "", 2);
+                pd.TeamManager.CreateTeam(pd.MachineDataList, null, "", 3);
                 pd.InventoryBag.items.Add(new ItemData { _id = 1, DefId = 4001, CurStack = 5 });
                 answer.Add(Pack(new PK_Reg_2_ACK(), pd._id));
                 break;
