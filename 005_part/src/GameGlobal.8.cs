@@ -1146,6 +1146,7 @@ public static partial class GameGlobal
         {
             Netmsg.StarNum = 1;
         }
+        BattleStarNum = Netmsg.StarNum;
 
         if (IsGoTestingBattle)//闯关战斗
         {

@@ -1061,6 +1061,7 @@ public static partial class GameGlobal {
 	public static int QuitTime=0;
     public static bool IsBattleFailGoto = false;
     public static int AddMachineID=0;
+    public static int BattleStarNum=0;//本次战斗获得的星数
 	#region 内存优化
 	/// <summary>
 	/// Keeps WWW objects keyed by string. An entry stays in the dictionary until it is removed, so

@@ -51,7 +51,7 @@ public static class Game_RecvState
         #endregion
         #region 道具
         Reg<PK_MoneyChange_CMD>(pk => GameGlobal.MoneyChange(pk.ChangeMoney.ToArray()));
-        Reg<PK_ItemGive_CMD>(pk => { pk.ItemList.ForEach(AddItem); UI<UI_ItemGive>(ui => { ui.ItemDatas.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); }); });
+        Reg<PK_ItemGive_CMD>(pk => { pk.ItemList.ForEach(AddItem); BattleReward(pk.ItemList); UI<UI_ItemGive>(ui => { ui.ItemDatas.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); }); });
         Reg<PK_ItemLose_CMD>(ItemLose_CMD);
         Reg<PK_GivePlayer_CMD>(pk => { Hero.playerData.MachineDataList.Add(pk.newMachineData); UI<UI_ItemGive>(ui => { ui.MachineDataList.Add(pk.newMachineData); ui.StartUpdateItemEffect(); }); });
         Reg<PK_ItemCompose_ACK>(ItemCompose_ACK);
@@ -63,7 +63,8 @@ public static class Game_RecvState
         Reg<PK_CardGet_ACK>(CardGet_ACK);
         #endregion
         #region 战斗
-        Reg<PK_BattleFinish_ACK>(pk => GameGlobal.newMachineData = pk.GiveMachine);
+        Reg<PK_BattleFinish_ACK>(BattleFinish_ACK);
+        Reg<PK_BattleFinish_Quick_ACK>(BattleFinish_Quick_ACK);
         Reg<PK_BattleEnter_ACK>(BattleEnter_ACK);
         Reg<PK_BattleSnatchSelect_ACK>(pk => { GameGlobal.SnatchComposeID = pk.ItemDefID; UI<UI_Compose>(ui => ui.OpenTeamList(pk.UserMachineList_1, pk.UserMachineList_2, pk.OtherMachinePosList_1, pk.OtherMachinePosList_2,
             pk.TargetUserID_1, pk.TargetUserID_2, pk.AttackPower_1, pk.AttackPower_2)); });
@@ -277,6 +278,59 @@ public static class Game_RecvState
         {
             UI<UI_Card>(ui => ui.UpdateTenCard());
         }
+    }
+
+    // 关卡战斗中获得的道具在结算界面显示
+    static void BattleReward(List<ItemData> ItemList)
+    {
+        if (GameGlobal.EnterBattleType == GameGlobal.BattleType.PVE && !GameGlobal.IsGoTestingBattle)
+        {
+            GameGlobal.BattleRewardItem.AddRange(ItemList);
+        }
+    }
+
+    // 战斗结算: 试炼记下最高波数; 关卡记下星数, 开放下一关, 显示胜利与奖励
+    static void BattleFinish_ACK(PK_BattleFinish_ACK pk)
+    {
+        GameGlobal.newMachineData = pk.GiveMachine;
+        BattleData data = Hero.playerData.battleData;
+        if (GameGlobal.IsGoTestingBattle)
+        {
+            data.BattleTestingNum = pk.BattleTestingNum;
+            UI<UiCtrl>(ui => ui.TeingEndUI.SetActive(true));
+            return;
+        }
+        int star;
+        GameGlobal.IsFirstPast = !data.BattleList.TryGetValue(pk.BattleID, out star);
+        data.BattleList[pk.BattleID] = Mathf.Max(star, GameGlobal.BattleStarNum);
+        BattleDef def;
+        if (BattleParser.BattleDefInfos.TryGetValue(pk.BattleID, out def) && def.NextBattleID != 0 && !data.CanAttackBattleIDList.Contains(def.NextBattleID))
+        {
+            data.CanAttackBattleIDList.Add(def.NextBattleID);
+        }
+        GameGlobal.AddMachineID = pk.GiveMachine.MachineDefID;
+        UI<UiCtrl>(ui => ui.ShowWinUIEffect(pk.BattleID));
+    }
+
+    // 扫荡结算: 显示扫荡奖励(道具由PK_ItemGive_CMD放入背包), 之后的道具提示照常显示
+    static void BattleFinish_Quick_ACK(PK_BattleFinish_Quick_ACK pk)
+    {
+        GameGlobal.isSaoDang = false;
+        GameGlobal.BattleRewardItem.AddRange(pk.ItemList);
+        List<int> ItemIDList = new List<int>();
+        List<int> ItemNumList = new List<int>();
+        GameGlobal.DifferentItemIDList.Clear();
+        foreach (ItemData item in pk.ItemList)
+        {
+            int num = GameGlobal.SameItemReward(item.DefId, pk.ItemList);
+            if (num > 0)
+            {
+                ItemIDList.Add(item.DefId);
+                ItemNumList.Add(num);
+            }
+        }
+        UI<RewardSaoDangItem>(ui => GameGlobal.SetSaoDangRewardUI(ui.gameObject, ItemIDList, ItemNumList));
+        UI<UiCtrl>(ui => ui.UpdateSaoDangReward());
     }
 
     static void GoPVP(List<MachineData> MachineList, List<int> PosList)

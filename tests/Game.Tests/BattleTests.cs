@@ -1,0 +1,241 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Common;
+using Newtonsoft.Json;
+using Robot;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+// Battle results as the program reaches them: a table battle from GoBattle through the skipped
+// simulation to its BattleFinish_SYN and the answer; the sweep answer; the end of a battle-testing run.
+// The battle map is engine content: the test puts its scripts on objects as the scene holds them.
+[Collection("statics")]
+public class BattleTests : IDisposable
+{
+    static string Table(string name) { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ConfigParser", name + ".txt")); }
+
+    // The packets the game hands to GameCtrl.Send, as the wire would carry them.
+    class Wire : MonoBehaviour
+    {
+        public readonly List<PK_JsonPack> Sent = new List<PK_JsonPack>();
+        void Send(string json) { Sent.Add(JsonConvert.DeserializeObject<PK_JsonPack>(json)); }
+    }
+
+    public BattleTests()
+    {
+        ConfigTests.Load((new ItemParser(), Table("ItemInfo")), (new SkillParser(), Table("SkillInfo")), (new MachineParser(), Table("MachineInfo")),
+            (new FettersParser(), Table("FettersInfo")), (new ExpParser(), Table("ExpInfo")), (new BattleParser(), Table("BattleInfo")),
+            (new LoadingNoticeParser(), Table("LoadingNoticeInfo")));
+        Hero.playerData = new PlayerData { VIT = 100 };
+        GlobalFunc.RegPacket();
+    }
+
+    public void Dispose()
+    {
+        Application.LoadLevel("");
+        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Object.Destroy(t.gameObject);
+        Engine.RunFrame();
+        GameGlobal.IsChangingScene = false;
+        GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
+        GameGlobal.EnterBattleID = 0;
+        GameGlobal.IsGoTestingBattle = false;
+        GameGlobal.BattleRewardItem.Clear();
+        GameGlobal.AttackPosList.Clear();
+        GameGlobal.AttackObj = GameGlobal.TargetObj = GameGlobal.Attack_S = GameGlobal.Target_S = null;
+    }
+
+    static GameObject Go(string name, GameObject parent = null, bool active = true)
+    {
+        var g = new GameObject(name);
+        if (parent != null) g.transform.SetParent(parent.transform, false);
+        g.SetActive(active);
+        return g;
+    }
+
+    // A reward slot as the win and sweep screens hold them: ItemInfo with its name and count labels.
+    static ItemInfo Slot(string name, GameObject parent)
+    {
+        var g = Go(name, parent);
+        Go("NameLabel", g).AddComponent<UILabel>();
+        Go("NumLabel", g).AddComponent<UILabel>();
+        g.AddComponent<TweenScale>().enabled = false;
+        return g.AddComponent<ItemInfo>();
+    }
+
+    static string Shown(ItemInfo slot) { return slot.transform.FindChild("NameLabel").GetComponent<UILabel>().text + slot.transform.FindChild("NumLabel").GetComponent<UILabel>().text; }
+
+    // The prefabs and bundles the battle loads: the loading screen, HP bar and each machine's model.
+    static void Prefabs()
+    {
+        var loading = Engine.NewPrefab(GameGlobal.GameUIPath + "UI_Loading");
+        loading.AddComponent<UI_Loading>();
+        loading.AddComponent<TweenAlpha>();
+        var bar = Engine.NewPrefab(GameGlobal.GameUIPath + "HpBar").AddComponent<Hp_barContrl>();
+        foreach (var f in new[] { "Command_Hp", "Command_Mp", "Command_MoreMp", "Command_Name", "HpBg" })
+            typeof(Hp_barContrl).GetField(f).SetValue(bar, Go(f, bar.gameObject));
+        bar.FaBaoDec = Go("FaBaoDec", bar.gameObject).AddComponent<UILabel>();
+        Directory.CreateDirectory(Application.persistentDataPath);
+        foreach (var m in MachineParser.MachineDefInfos.Values)
+        {
+            var model = Engine.NewPrefab(m.PrefabName);
+            model.AddComponent<Animator>();
+            model.AddComponent<CharacterStatus>();
+            File.WriteAllBytes(Path.Combine(Application.persistentDataPath, m.PrefabName + ".assetbundle"), new byte[0]);
+        }
+    }
+
+    // The battle map: GameCtrl, the battle UI with its win screen, twelve robot slots with their
+    // target orders, the cameras and the music.
+    static UiCtrl Scene()
+    {
+        Go("GameCtrl").AddComponent<GameCtrl>().gameObject.AddComponent<Wire>();
+        var root = Go("UI_Root");
+        Go("UI_Anchor_Center", root);
+        Go("HUDRoot", root).AddComponent<HUDRoot>();
+        var ui = Go("UiCtrl", root).AddComponent<UiCtrl>();
+        foreach (var f in new[] { "SkipBtn", "RoundCount", "ChangeSpeedBtn", "MagicUI", "KaiZhanText", "TeachBtn", "MyTeam", "OtherTeam", "TeingEndUI" })
+            typeof(UiCtrl).GetField(f).SetValue(ui, Go(f, ui.gameObject, false));
+        ui.RoundCount.AddComponent<UILabel>();
+        ui.KaiZhanText.AddComponent<UILabel>();
+        var skip = ui.SkipBtn.AddComponent<CloseAndOpen>();
+        skip.EventName = "Skip";
+        skip.gameObject.AddComponent<BoxCollider>();
+        for (int i = 0; i < 10; i++)
+        {
+            ui.MagicList.Add(Go("Magic_" + i, ui.gameObject));
+            ui.MagicNameList.Add(Go("MagicName_" + i, ui.gameObject));
+        }
+        var slots = Enumerable.Range(0, 12).Select(i => Go("RobotPos_" + i)).ToArray();
+        for (int i = 0; i < 12; i++)
+        {
+            var pos = slots[i].AddComponent<CameraPos>();
+            pos.IsAI = i >= 6;
+            pos.TargetObjOrder.AddRange(slots.Skip(i < 6 ? 6 : 0).Take(6));
+            slots[i].AddComponent<SkipTestingData>();
+        }
+        var cam = Go("CameraPos");
+        cam.AddComponent<Animator>().enabled = false;
+        var end = cam.AddComponent<CameraEvent>().BattleEndCamera = Go("BattleEndCamera", null, false);
+        end.AddComponent<BattleEndCamera>();
+        var win = Go("RewardInfo", end);
+        win.AddComponent<TweenPosition>().enabled = false;
+        var stars = win.AddComponent<Win_Star>();
+        stars.WinStar_3 = Go("WinStar_3", win, false);
+        stars.WinStar_4 = Go("WinStar_4", win, false);
+        stars.WinStar_5 = Go("WinStar_5", win, false);
+        for (int i = 0; i < 3; i++) Slot("BattleRewardItem_" + i, win);
+        Go("OK", win).AddComponent<BoxCollider>().enabled = false;
+        Go("BGM").AddComponent<AudioSource>();
+        Go("CameraRoot").AddComponent<Camera>().gameObject.tag = "MainCamera";
+        return ui;
+    }
+
+    // A screen script on its object, with a child for every object or widget field it binds.
+    static T Screen<T>(GameObject go) where T : Component
+    {
+        var c = go.AddComponent<T>();
+        foreach (var f in typeof(T).GetFields().Where(f => f.GetValue(c) == null))
+            if (f.FieldType == typeof(GameObject)) f.SetValue(c, Go(f.Name, go));
+            else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Go(f.Name, go).AddComponent(f.FieldType));
+        return c;
+    }
+
+    static T Sent<T>() { return JsonConvert.DeserializeObject<T>(Object.FindObjectOfType<Wire>().Sent.Last().JsonStr); }
+
+    static void Until(Func<bool> done)
+    {
+        for (int i = 0; i < 3000 && !done(); i++) Engine.RunFrame();
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void TableBattleRunsToItsEndAndTheAnswerShowsAndKeepsTheWin()
+    {
+        var p = Hero.playerData;
+        p.vipData.Level = 1;
+        p.battleData.CanAttackBattleIDList.Add(101);
+        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
+        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+        Prefabs();
+        GameGlobal.EnterBattleID = 101;
+        GameGlobal.EnterBattleType = GameGlobal.BattleType.PVE;
+        GameGlobal.GoBattle();
+        Assert.Equal("Map_1", GameGlobal.WillChangeScene);
+        var ui = Scene();
+        // GameCtrl starts the battle and SkipBattle decides it before the map's camera path plays.
+        Until(() => GameGlobal.IsSkipBattleEnd);
+        Assert.True(GameGlobal.IsWin);
+        Assert.True(GameObject.Find("CameraPos").GetComponent<Animator>().enabled);
+        // The map's camera path ends (its animation event); the battle picks a target; the player skips.
+        Object.FindObjectOfType<CameraEvent>().CameraPathEnd();
+        Until(() => GameGlobal.TargetObj != null);
+        UICamera.Notify(ui.SkipBtn, "OnClick", null);
+        Until(() => GameObject.Find("BattleEndCamera") != null);
+        Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath(); // the end camera's path ends
+        Until(() => Object.FindObjectOfType<Wire>().Sent.Count > 0);
+        var syn = Sent<PK_BattleFinish_SYN>();
+        Assert.Equal((101, 3), (syn.BattleID, syn.StarNum));
+
+        // The server's answer: the drops, then the result with the machine won.
+        RecvStateTests.Recv(new PK_ItemGive_CMD { ItemList = new List<ItemData> { new ItemData { DefId = 4001, CurStack = 1 }, new ItemData { DefId = 4001, CurStack = 1 } } });
+        RecvStateTests.Recv(new PK_BattleFinish_ACK { BattleID = 101, GiveMachine = GlobalFunc.GetMachine(2002) });
+        Until(() => GameObject.Find("OK").GetComponent<BoxCollider>().enabled);
+        var win = Object.FindObjectOfType<Win_Star>();
+        Assert.True(win.WinStar_3.activeSelf && win.WinStar_4.activeSelf && win.WinStar_5.activeSelf);
+        Assert.Equal(new[] { "[ffffff]磨石2", "[ffffff]法师" }, new[] { 0, 1 }.Select(i => Shown(GameObject.Find("BattleRewardItem_" + i).GetComponent<ItemInfo>())));
+        Assert.Equal(3, p.battleData.BattleList[101]);
+        Assert.Contains(102, p.battleData.CanAttackBattleIDList);
+        Assert.True(GameGlobal.IsFirstPast);
+    }
+
+    [Fact]
+    public void SweepAnswerShowsItsRewardsAndEndsTheSweep()
+    {
+        var p = Hero.playerData;
+        p.battleData.BattleList[101] = 3;
+        Go("GameCtrl").AddComponent<Wire>();
+        Go("UiCtrl").AddComponent<UiCtrl>();
+        var stage = Screen<HardItem>(Go("HardItem"));
+        for (int i = 0; i < 3; i++) stage.StarList.Add(Go("Star_" + i, stage.gameObject, false));
+        stage.UpdateItem(101);
+        stage.QuickBattle2();
+        var syn = Sent<PK_BattleFinish_Quick_SYN>();
+        Assert.Equal((101, 10), (syn.BattleID, syn.BattleNum));
+        Assert.True(GameGlobal.isSaoDang);
+
+        var sweep = Go("UI_SaoDang").AddComponent<RewardSaoDangItem>();
+        for (int i = 0; i < 2; i++) sweep.RewardItemList.Add(Slot("RewardItem_" + i, sweep.gameObject).gameObject);
+        var shown = new[] { Slot("BattleRewardItem_0", sweep.gameObject), Slot("BattleRewardItem_1", sweep.gameObject) };
+        Go("OK", sweep.gameObject).AddComponent<BoxCollider>().enabled = false;
+        var items = new[] { 4001, 6001, 4001 }.Select(id => new ItemData { DefId = id, CurStack = 1 }).ToList();
+        RecvStateTests.Recv(new PK_BattleFinish_Quick_ACK { BattleID = 101, BattleNum = 10, ItemList = items });
+        Until(() => GameObject.Find("OK").GetComponent<BoxCollider>().enabled);
+        Assert.False(GameGlobal.isSaoDang);
+        var want = new[] { "[ffffff]磨石2", "[00ea2c]符文碎片" };
+        Assert.Equal(want, sweep.RewardItemList.Select(g => Shown(g.GetComponent<ItemInfo>())));
+        Assert.Equal(want, shown.Select(Shown));
+    }
+
+    [Fact]
+    public void BattleTestingRunEndsWithItsEndScreenAndKeepsTheBestWave()
+    {
+        Go("GameCtrl").AddComponent<Wire>();
+        var ui = Screen<UiCtrl>(Go("UiCtrl"));
+        ui.TeingEndUI.SetActive(false);
+        GameGlobal.TestingType = 1;
+        GameGlobal.TesingBattleID = 100007;
+        GameGlobal.EnterBattleID = 100000;
+        GameGlobal.IsGoTestingBattle = true;
+        GameGlobal.EnterBattleType = GameGlobal.BattleType.PVE;
+        GameGlobal.PVE_Lose();
+        var syn = Sent<PK_BattleFinish_SYN>();
+        Assert.Equal((100000, 7), (syn.BattleID, syn.BattleTestingNum));
+
+        RecvStateTests.Recv(new PK_BattleFinish_ACK { BattleID = 100000, BattleTestingNum = 7 });
+        Assert.True(ui.TeingEndUI.activeSelf);
+        Assert.Equal(7, Hero.playerData.battleData.BattleTestingNum);
+    }
+}
