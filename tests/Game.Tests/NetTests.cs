@@ -11,9 +11,16 @@ using Xunit;
 public class NetTests
 {
     // Echoes "METHOD ?query body"; /err answers 500 with body "failed".
-    static readonly string Url = Serve();
+    static readonly string Url = "http://" + Serve(c =>
+    {
+        string ans = c.Request.HttpMethod + " " + c.Request.Url.Query + new StreamReader(c.Request.InputStream).ReadToEnd();
+        if (c.Request.Url.AbsolutePath == "/err") { c.Response.StatusCode = 500; ans = "failed"; }
+        var b = Encoding.UTF8.GetBytes(ans);
+        c.Response.OutputStream.Write(b, 0, b.Length);
+    }) + "/";
 
-    static string Serve()
+    // A loopback HTTP server on a free port that answers each request with answer; gives "127.0.0.1:port".
+    internal static string Serve(System.Action<HttpListenerContext> answer)
     {
         var t = new TcpListener(IPAddress.Loopback, 0);
         t.Start();
@@ -27,14 +34,11 @@ public class NetTests
             while (true)
             {
                 var c = l.GetContext();
-                string ans = c.Request.HttpMethod + " " + c.Request.Url.Query + new StreamReader(c.Request.InputStream).ReadToEnd();
-                if (c.Request.Url.AbsolutePath == "/err") { c.Response.StatusCode = 500; ans = "failed"; }
-                var b = Encoding.UTF8.GetBytes(ans);
-                c.Response.OutputStream.Write(b, 0, b.Length);
+                answer(c);
                 c.Response.Close();
             }
         }) { IsBackground = true }.Start();
-        return "http://127.0.0.1:" + port + "/";
+        return "127.0.0.1:" + port;
     }
 
     [Fact]

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using Common;
@@ -19,34 +17,16 @@ using Object = UnityEngine.Object;
 public class TableJobTests : IDisposable
 {
     static readonly List<PK_JsonPack> Posted = new List<PK_JsonPack>();
-    static readonly string Ip = Listen();
+    // The game server's part: keeps each pack posted to it and answers nothing.
+    static readonly string Ip = NetTests.Serve(c =>
+    {
+        var ms = new MemoryStream();
+        c.Request.InputStream.CopyTo(ms);
+        lock (Posted) Posted.Add(JsonConvert.DeserializeObject<PK_JsonPack>(CompressHelper.DecompressString(ms.ToArray())));
+    });
     readonly GameObject root = new GameObject("TableJobs");
     readonly List<ServerListDef> servers = ServerListParser.ServerListDefInfos.ToList();
     readonly string serverIp;
-
-    // The game server's part: keeps each pack posted to it and answers nothing.
-    static string Listen()
-    {
-        var t = new TcpListener(IPAddress.Loopback, 0);
-        t.Start();
-        int port = ((IPEndPoint)t.LocalEndpoint).Port;
-        t.Stop();
-        var l = new HttpListener();
-        l.Prefixes.Add("http://127.0.0.1:" + port + "/");
-        l.Start();
-        new Thread(() =>
-        {
-            for (;;)
-            {
-                var c = l.GetContext();
-                var ms = new MemoryStream();
-                c.Request.InputStream.CopyTo(ms);
-                lock (Posted) Posted.Add(JsonConvert.DeserializeObject<PK_JsonPack>(CompressHelper.DecompressString(ms.ToArray())));
-                c.Response.Close();
-            }
-        }) { IsBackground = true }.Start();
-        return "127.0.0.1:" + port;
-    }
 
     public TableJobTests()
     {
