@@ -164,11 +164,13 @@ public class UIGrid : MonoBehaviour
     public Arrangement arrangement;
     public int maxPerLine;
     public float cellWidth = 200f, cellHeight = 200f;
-    public bool repositionNow;
+    bool mReposition;
+    // Setting it turns the grid on again; it repositions on its next update and turns itself off.
+    public bool repositionNow { get { return mReposition; } set { if (value) { mReposition = true; enabled = true; } } }
 
     void Start() { Reposition(); }
 
-    void Update() { if (repositionNow) { repositionNow = false; Reposition(); } }
+    void Update() { if (mReposition) { mReposition = false; Reposition(); } enabled = false; }
 
     void Reposition()
     {

@@ -174,7 +174,9 @@ namespace UnityEngine
                 if (p.Key is Component c && !(c is Transform))
                     for (var t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                         foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                            f.SetValue(p.Value, CopyValue(f.GetValue(c), map));
+                            // Unity does not copy dictionaries: each instance keeps the one it was made with.
+                            if (!(f.GetValue(c) is IDictionary))
+                                f.SetValue(p.Value, CopyValue(f.GetValue(c), map));
             Sync(copy);
             return (Object)map[o];
         }

@@ -37,7 +37,14 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)Engine.Clone(original);
         public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object[] FindObjectsOfType(Type type) => Engine.SceneObjects().Where(type.IsInstanceOfType).ToArray();
+        // As in Unity, the array is of the asked type, so callers may cast it (as ExpBtn[]).
+        public static Object[] FindObjectsOfType(Type type)
+        {
+            var found = Engine.SceneObjects().Where(type.IsInstanceOfType).ToArray();
+            var typed = (Object[])Array.CreateInstance(type, found.Length);
+            found.CopyTo(typed, 0);
+            return typed;
+        }
         public static T[] FindObjectsOfType<T>() where T : Object => FindObjectsOfType(typeof(T)).Cast<T>().ToArray();
     }
 

@@ -5,6 +5,7 @@ using Common;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 // Bag, equipment, shop and card-draw screens: their server answers or local commands reach the screen's refresh.
 [Collection("statics")]
@@ -23,7 +24,7 @@ public class BagAnswerTests : System.IDisposable
         for (int i = 0; i < 4; i++) units[i]._id = i + 1;
         Hero.playerData = p;
         GlobalFunc.RegPacket();
-        roots.Add(new GameObject("GameCtrl"));
+        roots.Add(GameCtrl());
     }
 
     public void Dispose()
@@ -207,8 +208,9 @@ public class BagAnswerTests : System.IDisposable
         foreach (var b in new[] { ui.ExpBtn_1, ui.ExpBtn_2 })
         {
             Bind(b.AddComponent<ExpBtn>());
-            b.AddComponent<TweenAlpha>();
+            b.AddComponent<TweenAlpha>().enabled = false;
         }
+        ui.ExpBtn_1.GetComponent<ExpBtn>().curBtnType = ExpBtn.BtnType.SmallExp;
         GameGlobal.SelectMachineIndex = 1;
         ui.curMachineData = units[1];
         ui.UpdatePhaseInfo();
@@ -221,9 +223,17 @@ public class BagAnswerTests : System.IDisposable
         Engine.RunFrame();
         Assert.True(clip.baseClipRegion.x > x);
 
-        GameGlobal.curExpBtnType = ExpBtn.BtnType.SmallExp;
-        ui.ConfirmLevelUpOneTime();
-        Assert.Equal("50/100", ui.ExpLabel.text);
+        // Each exp potion button lights up when tapped, and the level-up uses its potion.
+        ItemParser.ItemDefInfos[9001] = ItemParser.ItemDefInfos[9000];
+        bag.Add(GlobalFuncTests.Have(9001));
+        foreach (var (tapped, other, potion) in new[] { (ui.ExpBtn_2, ui.ExpBtn_1, 9001), (ui.ExpBtn_1, ui.ExpBtn_2, 9000) })
+        {
+            UICamera.Notify(tapped, "OnClick", null);
+            Assert.True(tapped.GetComponent<TweenAlpha>().enabled && !other.GetComponent<TweenAlpha>().enabled);
+            ui.ConfirmLevelUpOneTime();
+            Assert.Equal(potion, Sent<PK_UseExpItem_CMD>().Last().ItemDefID);
+        }
+        Assert.Equal("0/100", ui.ExpLabel.text);
         x = clip.baseClipRegion.x;
         Engine.RunFrame();
         Assert.True(clip.baseClipRegion.x > x);
@@ -314,5 +324,19 @@ public class BagAnswerTests : System.IDisposable
         Assert.Equal(4, Object.FindObjectsOfType<SelectCardItem>().Length);
         Assert.Equal(3, ui.AllSelectCardItems.Where(c => !c.isSelect).Select(c => c.OtherCardRandomNum).Distinct().Count());
         Assert.True(ui.GetCardBtnAgain.activeSelf && !GameGlobal.IsGetCarding);
+    }
+
+    [Fact]
+    public void TwoGainedItemAnswersShowTwoNoticesOneAfterTheOther()
+    {
+        var notice = Engine.NewPrefab(GameGlobal.GameUIPath + "ItemGive").AddComponent<ItemGive>();
+        Bind(notice);
+        var give = Screen<UI_ItemGive>();
+        give.ItemGiveGrid.AddComponent<UIGrid>();
+        give.ItemGiveRoot.SetActive(false);
+        Recv(new PK_ItemGive_CMD { ItemList = { GlobalFuncTests.Have(7000) } });
+        Recv(new PK_ItemGive_CMD { ItemList = { GlobalFuncTests.Have(1) } });
+        Until(() => GameGlobal.IsGiveOver);
+        Assert.Equal(new[] { 7000, 1 }.Select(i => ItemParser.ItemDefInfos[i].ItemName), give.ItemGiveGrid.GetComponentsInChildren<ItemGive>().Select(g => g.NameLabel.text));
     }
 }

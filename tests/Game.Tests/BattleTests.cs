@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 using Object = UnityEngine.Object;
 
 // Battle results as the program reaches them: a table battle from GoBattle through the skipped
@@ -237,5 +238,49 @@ public class BattleTests : IDisposable
         RecvStateTests.Recv(new PK_BattleFinish_ACK { BattleID = 100000, BattleTestingNum = 7 });
         Assert.True(ui.TeingEndUI.activeSelf);
         Assert.Equal(7, Hero.playerData.battleData.BattleTestingNum);
+    }
+
+    [Fact]
+    public void LevelMapShowsItsOpenStagesWithStarsAndTheStamina()
+    {
+        var p = Hero.playerData;
+        p.VIT = 60;
+        p.MachineDataList.Add(GlobalFunc.GetMachine(1991));
+        p.battleData.BattleList[101] = 3;
+        p.battleData.CanAttackBattleIDList.Add(102);
+        var page = Go("UI_LevelMap_1");
+        var stages = new[] { 101, 102, 103 }.Select(id =>
+        {
+            var s = On<LevelItem>(Go(id.ToString(), page));
+            Add<UITexture>("Background", s.gameObject);
+            s.StarList.Add(Go("Star", s.gameObject, false));
+            return s;
+        }).ToArray();
+        var map = On<UI_LevelMap>(Go("UI_LevelMap"), false);
+        foreach (var g in new[] { map.TotalStarCount, map.CurrentStarCount, map.ExpNum, map.VitNum }) g.AddComponent<UILabel>();
+        foreach (var g in new[] { map.ExpBar, map.VitBar, map.StarBar }) g.AddComponent<UISlider>();
+        map.gameObject.SetActive(true);
+        Frames(2);
+        Assert.Equal(new[] { true, true, false }, stages.Select(s => s.gameObject.activeSelf));
+        Assert.Equal(new[] { "初战", "再战" }, stages.Take(2).Select(s => s.MapName.text));
+        Assert.Equal(new[] { true, false }, stages.Take(2).Select(s => s.StarList[0].activeSelf));
+        Assert.Equal("60/100", map.VitNum.GetComponent<UILabel>().text);
+    }
+
+    [Fact]
+    public void TwoClonesOfOneModelKeepTheirOwnDeathAndTalents()
+    {
+        Prefabs();
+        Go("RobotPos_0").AddComponent<CameraPos>();
+        Go("RobotPos_6").AddComponent<CameraPos>().IsAI = true;
+        GameGlobal.LoadOneMonster(2001, "RobotPos_0");
+        var mine = GameGlobal.TargetObj.GetComponent<CharacterStatus>();
+        GameGlobal.LoadOneMonster(2001, "RobotPos_6");
+        var theirs = GameGlobal.TargetObj.GetComponent<CharacterStatus>();
+        theirs.HP = 0;
+        theirs.Dead();
+        Assert.True(theirs.GetAnimation("Dead"));
+        Assert.False(mine.GetAnimation("Dead"));
+        Assert.NotSame(mine.TalentAttributeList, theirs.TalentAttributeList);
     }
 }
