@@ -3504,6 +3504,8 @@ public class CloseAndOpen : MonoBehaviour {
 			break;
 		//返回好友中心
 		case "BackFriendCenter":
+			GameGlobal.DoSomethingBeforeLoadMore(0, false);
+			GameGlobal.AddSomeItem("FriendOffset", "FriendItem");
 			GameGlobal.MyFriendType = FriendType.GoodFriend;
 			FindObjectOfType<UI_Friend>().OpenFriend();
 			break;

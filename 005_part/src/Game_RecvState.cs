@@ -91,7 +91,7 @@ public static class Game_RecvState
         Reg<PK_SerchFriend_ACK>(pk => UI<UI_Friend>(ui => GameGlobal.AddFriend()));
         Reg<PK_SelectMail_ACK>(SelectMail_ACK);
         Reg<PK_GuildJoinMember_CMD>(pk => { Hero.playerData.GuildID = pk.JoinGuildID; Hero.MyGuildData.MemberList.Add(pk.JoinMemberData); GameGlobal.UpdateMemberList(); });
-        Reg<PK_GuildInviteMember_CMD>(pk => Hero.playerData.GuildID = pk.InviteMemberGuild);
+        Reg<PK_GuildChangeMemberType_CMD>(pk => { Hero.MyGuildData.GetMember(pk.OtherUserID).memberType = pk.ChangeType; GameGlobal.UpdateMemberList(); });
         Reg<PK_GuildExit_CMD>(pk => GuildMemberLeave(pk.ExitUserID));
         Reg<PK_GuildKickMember_CMD>(pk => GuildMemberLeave(pk.KickUserID));
         Reg<PK_GuildDismiss_CMD>(pk => Hero.playerData.GuildID = 0);

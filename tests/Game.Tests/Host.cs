@@ -25,29 +25,31 @@ static class Host
 
     public static UILabel Label(string name, GameObject parent = null) { return Add<UILabel>(name, parent); }
 
-    // T on go, its unset GameObject and widget fields bound to children named after them, then go
-    // shown (or left hidden) as the screen opens.
-    public static T On<T>(GameObject go, bool active = true) where T : Component
+    // T on go, its unset GameObject and widget fields bound to children named after them (a bound
+    // GameObject carries a label where the screen writes its text there), then go shown (or left
+    // hidden) as the screen opens.
+    public static T On<T>(GameObject go, bool active = true, bool labels = false) where T : Component
     {
         go.SetActive(false);
         T c = go.AddComponent<T>();
-        Bind(c);
+        Bind(c, labels);
         go.SetActive(active);
         return c;
     }
 
-    public static T Screen<T>(GameObject parent = null, string name = null, bool active = true) where T : Component
+    public static T Screen<T>(GameObject parent = null, string name = null, bool active = true, bool labels = false) where T : Component
     {
-        return On<T>(Go(name ?? typeof(T).Name, parent), active);
+        return On<T>(Go(name ?? typeof(T).Name, parent), active, labels);
     }
 
-    public static void Bind(Component c)
+    public static void Bind(Component c, bool labels = false)
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             bool widget = typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != typeof(GameGlobal).Assembly;
             if (f.GetValue(c) != null || !(widget || f.FieldType == typeof(GameObject))) continue;
             var child = Go(f.Name, c.gameObject);
+            if (labels && !widget) child.AddComponent<UILabel>();
             f.SetValue(c, widget ? (object)child.AddComponent(f.FieldType) : child);
         }
     }

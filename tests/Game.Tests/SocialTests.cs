@@ -4,6 +4,7 @@ using Common;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 // Mail, friends, chat and guild: the screens' scripts on the objects they bind, clicks as NGUI
 // sends them, the server's answers through Game_RecvState.OnRecvPacket.
@@ -19,7 +20,7 @@ public class SocialTests : System.IDisposable
         p.MachineDataList.Add(GlobalFunc.GetMachine(100));
         Hero.playerData = p;
         GameGlobal.SelectMailItem = null;
-        new GameObject("GameCtrl"); // Global.Send finds it; nothing goes out
+        GameCtrl();
     }
 
     public void Dispose()
@@ -168,9 +169,13 @@ public class SocialTests : System.IDisposable
         Click("SelectStrangerFriend");
         Engine.RunFrame();
         Assert.Equal(new[] { "Cid" }, Names<FriendCenterItem>(offset, r => r.NameTxt));
-        Click("SelectGoodFriend");
-        Engine.RunFrame();
-        Assert.Equal(new[] { "Ann" }, Names<FriendItem>(offset, r => r.NameTxt));
+        foreach (var back in new[] { "SelectGoodFriend", "BackFriendCenter" })
+        {
+            Click("SelectStrangerFriend");
+            Click(back);
+            Engine.RunFrame();
+            Assert.Equal(new[] { "Ann" }, Names<FriendItem>(offset, r => r.NameTxt));
+        }
     }
 
     [Fact]
@@ -207,9 +212,28 @@ public class SocialTests : System.IDisposable
         Assert.Equal(new[] { 5 }, Hero.MyGuildData.MemberList.Select(m => m.UserID));
         RecvStateTests.Recv(new PK_GuildExit_CMD { ExitUserID = 5 });
         Assert.Equal((0, 0), (p.GuildID, Hero.MyGuildData.MemberList.Count));
-        RecvStateTests.Recv(new PK_GuildInviteMember_CMD { InviteMemberGuild = 8 });
-        Assert.Equal(8, p.GuildID);
+        p.GuildID = 8;
         RecvStateTests.Recv(new PK_GuildDismiss_CMD());
         Assert.Equal(0, p.GuildID);
+    }
+
+    [Fact]
+    public void LeaderPromotesAMemberAndTheListShowsTheNewRank()
+    {
+        p._id = 8;
+        Hero.MyGuildData = new GuildData();
+        Hero.MyGuildData.MemberList.Add(new GuildMemberData { UserID = 8, memberType = GuildMemberType.Master, MachineDefID = 100 });
+        Hero.MyGuildData.MemberList.Add(new GuildMemberData { UserID = 10, memberType = GuildMemberType.member, MachineDefID = 100 });
+        On<MemberListItem>(Engine.NewPrefab(GameGlobal.GameUIPath + "MemberListItem"), true, true).HeadIcon.AddComponent<UISprite>();
+        var list = Host.Add<UIGrid>("MemberListOffset").gameObject;
+        GameGlobal.UpdateMemberList();
+        list.GetComponentsInChildren<MemberListItem>()[1].OnClickPositionUp();
+        GameGlobal.CurConfirmFunc();
+        var cmd = Sent<PK_GuildChangeMemberType_CMD>().Single();
+        Assert.Equal((10, GuildMemberType.elder), (cmd.OtherUserID, cmd.ChangeType));
+
+        Recv(cmd);
+        Engine.RunFrame();
+        Assert.Equal(new[] { "会长", "长老" }, list.GetComponentsInChildren<MemberListItem>().Select(r => r.Position.GetComponent<UILabel>().text));
     }
 }
