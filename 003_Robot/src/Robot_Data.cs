@@ -333,7 +333,7 @@ namespace Robot
 		Item_Pet = 7,				// 宠物
 		Item_Fashion = 8,			// 时装
 		BottomWeapon = Item_Weapon,	// 武器
-		Head = 10,					// 机甲头部(无道具行)
+		Head = 10,					// 机甲头部
 		EquipPos_RobotLeft = Item_Weapon,
 		EquipPos_RobotRight = Item_Equip,
 		EquipPos_RobotUp = Item_Book,
@@ -400,7 +400,7 @@ namespace Robot
 		Chest = Ring,			// 戒指(攻击、回避)
 		Clothes = Ring,			// 戒指(攻击、回避)
 		Collection = Piece_Item,	// 道具碎片
-		Consume = 23,			// 消耗品页签(无道具行)
+		Consume = 23,			// 消耗品页签
 		CouldSell = 24,			// 可出售页签(非道具类型)
 		Debris = Piece_Machine,	// 装备碎片
 		ExpBook = Piece_BookMagic,	// 魔典卷轴碎片
@@ -408,7 +408,7 @@ namespace Robot
 		Fragment = Piece_Machine,	// 装备碎片
 		Gun = Weapon,			// 武器
 		Hand = Necklace,			// 项链(生命、法防)
-		Head = 31,				// 机甲头部(无道具行)
+		Head = 31,				// 机甲头部
 		Heart = Equip,			// 装备(生命、物防)
 		Hero = Piece_Machine,		// 武将碎片
 		IT_ArmorDef = Equip,		// 装备(生命、物防)
@@ -418,7 +418,7 @@ namespace Robot
 		IT_Money = Waste,		// 杂质道具
 		IT_PavilionDef = Book,		// 天书
 		IT_Talisman = Magic,		// 法宝
-		IT_TalismanAttack = 41,	// 命中、法防道具(无道具行)
+		IT_TalismanAttack = 41,	// 命中、法防道具
 		IT_TalismanPart = Piece_BookMagic,	// 法宝碎片
 		IT_WeaponFar = Ring,		// 戒指(攻击、回避)
 		IT_WeaponNear = Weapon,	// 武器
@@ -431,14 +431,14 @@ namespace Robot
 		Mount = ZhaoMuLing,		// 招募令
 		OtherItem = Waste,		// 可叠加的杂质道具
 		Piece = Piece_Item,		// 道具碎片
-		Skill = 54,				// 命中、法防道具(无道具行)
+		Skill = 54,				// 命中、法防道具
 		Tab_Machine = 55,		// 符文页签(非道具类型)
 		TiShuBoard = Book,		// 天书
 		Warcraft = Book,			// 天书(百分比加成)
-		WeaponDebris = 58,		// 武器碎片(无道具行)
+		WeaponDebris = 58,		// 武器碎片
 		WeaponItem_PieceAux = WeaponDebris,	// 武器碎片
 		WeaponItem_PieceMain = WeaponDebris,	// 武器碎片
-		ZhaoMuLing = 61,			// 招募令(无道具行)
+		ZhaoMuLing = 61,			// 招募令
 		mcpet = Pet,				// 武宠
 		五经材料 = Waste,			// 杂质道具
 		任务 = Waste,				// 杂质道具
@@ -605,8 +605,8 @@ namespace Robot
 		CardPlayType_Machine = 1,	// 符文
 		CardPlayType_Item = 2,		// 道具
 		CARD_PLAY_TYPE_NUM = 3,		// 类型数量
-		CARD_PLAY_TYPE_RUNE = 4,	// 符文卡(与Machine分开处理,无表行)
-		CARD_PLAY_TYPE_SPIRIT = 5,	// 精灵(无表行)
+		CARD_PLAY_TYPE_RUNE = 4,	// 符文卡(与Machine分开处理)
+		CARD_PLAY_TYPE_SPIRIT = 5,	// 精灵
 		CARD_PLAY_TYPE_ITEM = CardPlayType_Item,
 		CARD_PLAY_TYPE_MACHINE = CardPlayType_Machine,
 		Item = CardPlayType_Item,
