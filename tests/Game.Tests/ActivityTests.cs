@@ -5,6 +5,7 @@ using Common;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 using Object = UnityEngine.Object;
 
 // Issue 12: answers after a win, ore and snatch, achievements, sign-in, activities and rename, each
@@ -25,35 +26,18 @@ public class ActivityTests : IDisposable
         p.TeamManager.TeamDataList.Add(new TeamData());
         p.TeamManager.SelectTeamID = 0;
         Hero.playerData = p;
-        Go("GameCtrl");
+        GameCtrl();
     }
 
-    // The screens are taken down without running their Start, and the flags the jobs set are reset.
+    // The flags the jobs set are reset.
     public void Dispose()
     {
-        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null))
-        {
-            t.gameObject.SetActive(false);
-            Object.Destroy(t.gameObject);
-        }
-        Engine.RunFrame();
+        Clear();
         GameGlobal.IsUnlinePvPWin = GameGlobal.IsSnatchCard = GameGlobal.IsVsOtherPlayer = GameGlobal.IsChangingScene = GameGlobal.IsInOreScene = false;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
         GameGlobal.WillChangeScene = string.Empty;
         GameGlobal.curAchievementItem = null;
     }
-
-    static GameObject Go(string name, GameObject parent = null, bool active = true)
-    {
-        var g = new GameObject(name);
-        if (parent != null) g.transform.parent = parent.transform;
-        g.SetActive(active);
-        return g;
-    }
-
-    static UILabel Label(string name, GameObject parent) { return Go(name, parent).AddComponent<UILabel>(); }
-
-    static GameObject Texture(string name, GameObject parent) { var g = Go(name, parent); g.AddComponent<UITexture>(); return g; }
 
     static CardPlayData_Finish Card(CardPlayType type, int id)
     {
@@ -82,8 +66,8 @@ public class ActivityTests : IDisposable
         {
             var c = Go("Card_" + i, end.gameObject).AddComponent<SnatchCardItem>();
             c.gameObject.AddComponent<TweenScale>();
-            c.Image = Texture("Image", c.gameObject);
-            c.BigImage = Texture("BigImage", c.gameObject);
+            c.Image = Add<UITexture>("Image", c.gameObject).gameObject;
+            c.BigImage = Add<UITexture>("BigImage", c.gameObject).gameObject;
             c.ItmeNameLabel = Label("Name", c.gameObject);
             end.CardItems.Add(c.gameObject);
             return c;
@@ -91,7 +75,7 @@ public class ActivityTests : IDisposable
         GameGlobal.IsUnlinePvPWin = true;
 
         cards[0].gameObject.SendMessage("OnClick");
-        RecvStateTests.Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { Card(CardPlayType.Item, 3001) } });
+        Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { Card(CardPlayType.Item, 3001) } });
 
         Assert.Equal(new[] { 3001, 3002 }.Select(i => ItemParser.ItemDefInfos[i].ItemName), cards.Select(c => c.ItmeNameLabel.text));
         Assert.True(end.ConfirmBtn.activeSelf);
@@ -109,7 +93,7 @@ public class ActivityTests : IDisposable
         GameGlobal.OtherMachineDataList = new List<MachineData>();
         GameGlobal.FightOver = true;
 
-        RecvStateTests.Recv(new PK_Ore_SnatchCheck_CMD());
+        Recv(new PK_Ore_SnatchCheck_CMD());
 
         Assert.Equal(GameGlobal.BattleType.PVP_Ore, GameGlobal.EnterBattleType);
         Assert.Same(ctrl, GameGlobal.curUictrl);
@@ -124,15 +108,13 @@ public class ActivityTests : IDisposable
         BattleParser.BattleDefInfos[50] = new BattleDef { MapName = "Snatch_Map" };
         LoadingNoticeParser.LoadingNoticeDefInfos.Add("tip");
         Player.Prefabs();
-        var go = Go("GoToSnatchScene").AddComponent<CloseAndOpen>();
-        go.EventName = "GoToSnatchScene";
-        go.OnClick();
+        Click("GoToSnatchScene");
         Assert.Equal("Snatch_Map", GameGlobal.WillChangeScene);
 
-        RecvStateTests.Recv(new PK_BattleSnatchSelect_ACK { ItemDefID = 3001 });
+        Recv(new PK_BattleSnatchSelect_ACK { ItemDefID = 3001 });
         var end = SnatchEnd(Go("UI_Battle").AddComponent<UiCtrl>());
         GameGlobal.IsSnatchOneTime = true;
-        RecvStateTests.Recv(new PK_BattleSnatchFinish_ACK { bFinish = true, WinNum = 1 });
+        Recv(new PK_BattleSnatchFinish_ACK { bFinish = true, WinNum = 1 });
         Assert.True(end.gameObject.activeSelf);
         Assert.Equal(ItemParser.ItemDefInfos[3001].ItemName, end.SnatchWin.transform.FindChild("Info").GetComponent<UILabel>().text);
 
@@ -145,7 +127,7 @@ public class ActivityTests : IDisposable
         Go("SnatchGrid", compose.UI_SnatchTenTime).AddComponent<UIGrid>();
         var info = Label("SnatchEndInfo", compose.UI_SnatchTenTime);
         GameGlobal.IsSnatchOneTime = false;
-        RecvStateTests.Recv(new PK_BattleSnatchFinish_ACK { bFinish = true, WinNum = 3 });
+        Recv(new PK_BattleSnatchFinish_ACK { bFinish = true, WinNum = 3 });
         Assert.StartsWith("抢夺3次, 第3次抢夺到", info.text);
         Assert.Equal(3, compose.UI_SnatchTenTime.transform.Find("SnatchGrid").childCount);
     }
@@ -166,7 +148,7 @@ public class ActivityTests : IDisposable
         item.gameObject.SendMessage("OnClick");
         var info = new AchievementBaseInfo();
         info.AchievementList.Add(new AchievementData { _id = 7, GetRewardsTime = DateTime.Now });
-        RecvStateTests.Recv(new PK_UpdateAchievement_CMD { BaseInfo = info });
+        Recv(new PK_UpdateAchievement_CMD { BaseInfo = info });
 
         Assert.True(item.FinishImage.activeSelf);
         Assert.False(item.GetRewardEffect.activeSelf);
@@ -181,15 +163,15 @@ public class ActivityTests : IDisposable
         var sign = Go("UI_Sign").AddComponent<UI_Sign>();
         sign.RewardItemName = Label("RewardItemName", sign.gameObject);
         sign.RewardMachineName = Label("RewardMachineName", sign.gameObject);
-        sign.RewardItemImage = Texture("RewardItemImage", sign.gameObject);
-        sign.RewardMachineImage = Texture("RewardMachineImage", sign.gameObject);
+        sign.RewardItemImage = Add<UITexture>("RewardItemImage", sign.gameObject).gameObject;
+        sign.RewardMachineImage = Add<UITexture>("RewardMachineImage", sign.gameObject).gameObject;
         sign.RewardUI = Go("RewardUI", sign.gameObject, false);
         var day = Go("7", sign.gameObject);
         day.AddComponent<BoxCollider>();
         var btn = day.AddComponent<SignBtn>();
         Assert.False(btn.IsSign);
 
-        RecvStateTests.Recv(new PK_SignWrite_CMD { DayIndex = 6, RepairSignNum = 2 });
+        Recv(new PK_SignWrite_CMD { DayIndex = 6, RepairSignNum = 2 });
 
         Assert.Equal((1, 2), (p.signData.SignList[6], p.signData.RepairSignNum));
         Assert.True(btn.IsSign);
@@ -206,11 +188,11 @@ public class ActivityTests : IDisposable
         peach.gameObject.SetActive(true);
         Assert.False(peach.EatBtn.activeSelf);
 
-        RecvStateTests.Recv(new PK_CanEatPeach_CMD());
+        Recv(new PK_CanEatPeach_CMD());
         Assert.True(peach.EatBtn.activeSelf);
 
         peach.gameObject.SendMessage("EatPeach");
-        RecvStateTests.Recv(new PK_EatPeach_CMD());
+        Recv(new PK_EatPeach_CMD());
         Assert.False(peach.EatBtn.activeSelf);
         Assert.True(DateTime.Now - p.activityData.EatPeachTime < TimeSpan.FromMinutes(1));
     }
@@ -226,7 +208,7 @@ public class ActivityTests : IDisposable
         tree.gameObject.SetActive(true);
         var time = new DateTime(2020, 1, 2, 3, 4, 5);
 
-        RecvStateTests.Recv(new PK_PlayTree_CMD { PlayTreeNum = 0, PlanTreeTime = time });
+        Recv(new PK_PlayTree_CMD { PlayTreeNum = 0, PlanTreeTime = time });
 
         Assert.Equal(time, p.activityData.PlanTreeTime);
         Assert.Equal(("点击次数：0", "获得银币奖励：0"), (tree.TotalText.text, tree.RewardText.text));
@@ -239,14 +221,14 @@ public class ActivityTests : IDisposable
         act.TimeText = Label("TimeText", act.gameObject);
         act.ListLabel = Label("ListLabel", act.gameObject);
         act.ConfirmCardReward = Go("ConfirmCardReward", act.gameObject, false);
-        RecvStateTests.Recv(new PK_CardTime_RankingList_CMD());
+        Recv(new PK_CardTime_RankingList_CMD());
         Assert.Equal("可免费抽取神将", act.TimeText.text);
 
-        RecvStateTests.Recv(new PK_Activity_GetCard_CMD { GetCardTime = DateTime.Now });
+        Recv(new PK_Activity_GetCard_CMD { GetCardTime = DateTime.Now });
         Engine.RunFrame();
         Assert.EndsWith("后可免费抽将", act.TimeText.text);
 
-        RecvStateTests.Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { Card(CardPlayType.Item, 3001) } });
+        Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { Card(CardPlayType.Item, 3001) } });
         Assert.True(act.ConfirmCardReward.activeSelf);
     }
 
@@ -265,9 +247,9 @@ public class ActivityTests : IDisposable
 
         var info = new AchievementBaseInfo();
         info.AchievementNum[(int)AchievementLimitType.AL_GROWTH] = 1;
-        RecvStateTests.Recv(new PK_UpdateAchievement_CMD { BaseInfo = info });
+        Recv(new PK_UpdateAchievement_CMD { BaseInfo = info });
         var time = new DateTime(2020, 1, 2, 3, 4, 5);
-        RecvStateTests.Recv(new PK_PlanLevelBuy_CMD { Plan_BuyTime = time });
+        Recv(new PK_PlanLevelBuy_CMD { Plan_BuyTime = time });
 
         Assert.Equal(time, p.activityData.Plan_BuyTime);
         Assert.Equal("已购买", buy.text);
@@ -282,7 +264,7 @@ public class ActivityTests : IDisposable
         Object.Instantiate(Resources.Load(GameGlobal.GameUIPath + "UI_City"));
         Assert.Equal("[ffffff]Old", GameObject.Find("MachineName").GetComponent<UILabel>().text);
 
-        RecvStateTests.Recv(new PK_ChangeName_ACK { ChangeName = "New" });
+        Recv(new PK_ChangeName_ACK { ChangeName = "New" });
 
         Assert.Equal("[ffffff]New", GameObject.Find("MachineName").GetComponent<UILabel>().text);
         Assert.StartsWith("主角:[ffffff]New", GameObject.Find("RoleInfoMessage").GetComponent<UILabel>().text);

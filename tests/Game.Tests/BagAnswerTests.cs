@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Common;
 using Robot;
 using UnityEngine;
@@ -12,7 +11,6 @@ using static Host;
 public class BagAnswerTests : System.IDisposable
 {
     readonly PlayerData p = new PlayerData();
-    readonly List<GameObject> roots = new List<GameObject>();
     List<MachineData> units { get { return p.MachineDataList; } }
     List<ItemData> bag { get { return p.InventoryBag.items; } }
 
@@ -24,50 +22,18 @@ public class BagAnswerTests : System.IDisposable
         for (int i = 0; i < 4; i++) units[i]._id = i + 1;
         Hero.playerData = p;
         GlobalFunc.RegPacket();
-        roots.Add(GameCtrl());
+        GameCtrl();
     }
 
     public void Dispose()
     {
-        roots.Add(GameGlobal.CurCardObj);
-        roots.ForEach(Object.Destroy);
-        Engine.RunFrame();
+        Clear();
+        Object.Destroy(GameGlobal.CurCardObj);
         GameGlobal.CurCardObj = null;
         GameGlobal.BagItems.Clear();
         GameGlobal.isUpdate = true;
         GameGlobal.SelectBtnName = string.Empty;
         GameGlobal.ShopID = 6;
-    }
-
-    // The screen's script on a new object, its unset GameObject and widget fields bound to children named after them.
-    T Screen<T>(GameObject parent = null, string name = null) where T : MonoBehaviour
-    {
-        var go = new GameObject(name ?? typeof(T).Name);
-        if (parent == null) roots.Add(go); else go.transform.parent = parent.transform;
-        go.SetActive(false);
-        T ui = go.AddComponent<T>();
-        Bind(ui);
-        go.SetActive(true);
-        return ui;
-    }
-
-    static void Bind(Component ui)
-    {
-        foreach (FieldInfo f in ui.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            bool widget = typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType.Assembly != typeof(GameGlobal).Assembly;
-            if (f.GetValue(ui) != null || !(widget || f.FieldType == typeof(GameObject))) continue;
-            var child = new GameObject(f.Name);
-            child.transform.parent = ui.transform;
-            f.SetValue(ui, widget ? (object)child.AddComponent(f.FieldType) : child);
-        }
-    }
-
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.parent = parent.transform;
-        return go;
     }
 
     [Fact]
@@ -81,9 +47,9 @@ public class BagAnswerTests : System.IDisposable
         GameGlobal.SelectBtnName = "SellBtn";
         GameGlobal.isUpdate = true;
         var ui = Screen<UI_Bag>();
-        Child(ui.gameObject, "BagView").AddComponent<UIScrollView>();
-        Child(ui.gameObject, "BagOffset_1").AddComponent<UIGrid>();
-        var tab = Child(ui.gameObject, "SellBtn");
+        Go("BagView", ui.gameObject).AddComponent<UIScrollView>();
+        Go("BagOffset_1", ui.gameObject).AddComponent<UIGrid>();
+        var tab = Go("SellBtn", ui.gameObject);
         tab.AddComponent<UIToggle>();
         tab.AddComponent<BagItemBtn>().curBagItemBtnType = ItemType.CouldSell;
         Engine.RunFrame();
@@ -94,7 +60,7 @@ public class BagAnswerTests : System.IDisposable
         sell.ItemDefID = 7000;
         sell.curSelectItemNum = 3;
         sell.SendMessage("Sell", SendMessageOptions.RequireReceiver);
-        RecvStateTests.Recv(new PK_ItemLose_CMD { ItemList = { new ItemArrayDef { ItemID = 7000, ItemNum = 3 } } });
+        Recv(new PK_ItemLose_CMD { ItemList = { new ItemArrayDef { ItemID = 7000, ItemNum = 3 } } });
         Engine.RunFrame();
 
         Assert.Equal(new[] { 1 }, GameGlobal.BagItems.Where(b => b.activeSelf).Select(b => b.GetComponent<BagItem>().Itemdefid));
@@ -135,59 +101,15 @@ public class BagAnswerTests : System.IDisposable
         var roll = GlobalFuncTests.Have(1);
         roll.SmeltUpNum[0] = 5;
 
-        RecvStateTests.Recv(new PK_ItemSmeltUp_CMD { ItemIndex = 0, SmeltUpItem = roll });
+        Recv(new PK_ItemSmeltUp_CMD { ItemIndex = 0, SmeltUpItem = roll });
         Assert.Equal("+5", ui.AddTexta_1.text);
         Assert.True(ui.ConfirmSmelt.activeSelf && !ui.StartSmelt.activeSelf);
 
         ui.ConfirmSmeltItem();
-        RecvStateTests.Recv(new PK_ItemSmeltUpFinish_CMD { ItemIndex = 0, IsOK = true, SmeltUpItem = roll });
+        Recv(new PK_ItemSmeltUpFinish_CMD { ItemIndex = 0, IsOK = true, SmeltUpItem = roll });
         Assert.Equal(5, bag[0].SmeltUpNum[0]);
         Assert.Equal("攻击：15", ui.TitText_1.text);
         Assert.True(!ui.ConfirmSmelt.activeSelf && ui.StartSmelt.activeSelf);
-    }
-
-    [Fact]
-    public void ComposeAnswerRedrawsThePiecesThatWereUsed()
-    {
-        var items = ItemParser.ItemDefInfos;
-        items[8001] = new ItemDef { itemType = ItemType.Book, itemName = "天书" };
-        var need = new ComposeItem[8];
-        for (int i = 0; i < 8; i++) need[i] = new ComposeItem();
-        for (int i = 0; i < 3; i++)
-        {
-            items[8101 + i] = new ItemDef { itemType = ItemType.Piece_BookMagic };
-            need[i] = new ComposeItem { NeedItem = 8101 + i, NeedItemNum = 1 };
-            p.InventoryBag_PieceItem.items.Add(GlobalFuncTests.Have(8101 + i));
-        }
-        ComposeParser.ComposeDefInfos.Clear();
-        ComposeParser.ComposeDefInfos[101] = new ComposeDef { _id = 101, ComposeFinishID = 8001, NeedComposeItems = need };
-        ComposeParser.ComposeDefInfos[102] = new ComposeDef { _id = 102 };
-        var slot = Engine.NewPrefab(GameGlobal.GameUIPath + "ComposeSlot").AddComponent<ComposeSlot>();
-        Bind(slot);
-        slot.gameObject.AddComponent<TweenAlpha>();
-        GameGlobal.isUpdate = false;
-        GameGlobal.curItemType = ItemType.Book;
-        var ui = Screen<UI_Compose>();
-        Child(ui.gameObject, "BookOffest").AddComponent<UIGrid>();
-        Bind(ui.CenterBG.AddComponent<ComposePiece>());
-        for (int i = 0; i < 3; i++)
-        {
-            var piece = Child(ui.ThreeItems, "Piece" + i);
-            Bind(piece.AddComponent<ComposePiece>());
-            piece.GetComponent<ComposePiece>().Image.AddComponent<UITexture>();
-            ui.Items_Three.Add(piece);
-        }
-        ui.OpenComposeList();
-        Engine.RunFrame();
-        Engine.RunFrame();
-        Assert.Equal("[00FF00]1/1", ui.Items_Three[2].GetComponent<ComposePiece>().mNum.text);
-        Assert.True(ui.TeXiao.activeSelf);
-
-        ui.ComposeFinish();
-        RecvStateTests.Recv(new PK_ItemLose_CMD { ItemList = need.Take(3).Select(n => new ItemArrayDef { ItemID = n.NeedItem, ItemNum = 1 }).ToList() });
-        RecvStateTests.Recv(new PK_ItemCompose_ACK { ComposeID = 101 });
-        Assert.Equal("[FF0000]0/1", ui.Items_Three[2].GetComponent<ComposePiece>().mNum.text);
-        Assert.False(ui.TeXiao.activeSelf);
     }
 
     [Fact]
@@ -202,9 +124,9 @@ public class BagAnswerTests : System.IDisposable
         var ui = Screen<PhaseMachine>(screen.UIPhaseUp);
         ui.CurrLabelInfoPanel.AddComponent<UIPanel>();
         ui.NextLabelInfoPanel.AddComponent<UIPanel>();
-        foreach (var n in new[] { "Img", "Num", "Num_1", "MachineName" }) Child(ui.Head, n).AddComponent<UILabel>();
+        foreach (var n in new[] { "Img", "Num", "Num_1", "MachineName" }) Label(n, ui.Head);
         foreach (var list in new[] { ui.CurrLabels, ui.CurrLabelInfos, ui.NextLabels, ui.NextLabelInfos })
-            for (int i = 0; i < 4; i++) list.Add(Child(ui.Attr_1_1.transform.parent.gameObject, "L" + i).AddComponent<UILabel>());
+            for (int i = 0; i < 4; i++) list.Add(Label("L" + i, ui.Attr_1_1.transform.parent.gameObject));
         foreach (var b in new[] { ui.ExpBtn_1, ui.ExpBtn_2 })
         {
             Bind(b.AddComponent<ExpBtn>());
@@ -275,8 +197,8 @@ public class BagAnswerTests : System.IDisposable
         ItemParser.ItemDefInfos[GlobalDefine.MonthCardItemDefID] = new ItemDef();
         GameGlobal.ShopID = 1;
         var ui = Screen<UI_Shop>();
-        Child(ui.gameObject, "ShopItems").AddComponent<UIScrollView>();
-        Child(ui.gameObject, "Grid").AddComponent<UIGrid>();
+        Go("ShopItems", ui.gameObject).AddComponent<UIScrollView>();
+        Go("Grid", ui.gameObject).AddComponent<UIGrid>();
         Engine.RunFrame();
         Engine.RunFrame();
         var rows = GameGlobal.BagItems.Take(2).Select(r => r.GetComponent<ShopItem>()).ToArray();
@@ -285,11 +207,11 @@ public class BagAnswerTests : System.IDisposable
 
         rows[0].Ok();
         p.Money[3] = 7;
-        RecvStateTests.Recv(new PK_Buy_ACK { ShopIndex = 1, BuyItemIndex = 0 });
+        Recv(new PK_Buy_ACK { ShopIndex = 1, BuyItemIndex = 0 });
         Assert.Equal("还能购买2次", rows[0].LimitBuyNum.text);
         Assert.Equal("7", secret.MoneyLabel.text);
 
-        RecvStateTests.Recv(new PK_UpdateMonthCardTime_CMD { MonthCard_BuyTime = System.DateTime.Now });
+        Recv(new PK_UpdateMonthCardTime_CMD { MonthCard_BuyTime = System.DateTime.Now });
         Assert.Equal("30天后才可购买", rows[1].TimeLabel.text);
     }
 
@@ -300,17 +222,17 @@ public class BagAnswerTests : System.IDisposable
         pool.ObjRef.CardType = CardPlayType.Item;
         CardPlayParser.CardPlayDefInfos.Clear();
         CardPlayParser.CardPlayDefInfos[1] = new List<CardPlayDef> { pool };
-        var stage = Child(Engine.NewPrefab(GameGlobal.GameScene + "CardPos"), "OneCard");
+        var stage = Go("OneCard", Engine.NewPrefab(GameGlobal.GameScene + "CardPos"));
         stage.SetActive(false);
         for (int i = 0; i < 4; i++)
         {
-            var c = Child(stage, "Card" + i).AddComponent<SelectCardItem>();
+            var c = Go("Card" + i, stage).AddComponent<SelectCardItem>();
             Bind(c);
             c.RobotPos.AddComponent<RotationObj>();
             c.isSelect = i == 0;
         }
         var ui = Screen<UI_Card>();
-        ui.CloseBtn.transform.parent = Child(ui.gameObject, "CloseRoot").transform;
+        ui.CloseBtn.transform.parent = Go("CloseRoot", ui.gameObject).transform;
         ui.CloseSelectCard.AddComponent<BoxCollider>();
         ui.CloseSelectCard.AddComponent<CloseAndOpen>();
         ui.BodyClickBtn.AddComponent<BoxCollider>();
@@ -318,7 +240,7 @@ public class BagAnswerTests : System.IDisposable
         GameGlobal.IsSnatchCard = false;
 
         Screen<CardItem>(menu.gameObject, "1").GetOneCard();
-        RecvStateTests.Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { new CardPlayData_Finish { curCardPlayData = { CardType = CardPlayType.Item, ObjRandomNum = 2 } } } });
+        Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { new CardPlayData_Finish { curCardPlayData = { CardType = CardPlayType.Item, ObjRandomNum = 2 } } } });
         for (int i = 0; i < 10; i++) Engine.RunFrame();
 
         Assert.Equal(4, Object.FindObjectsOfType<SelectCardItem>().Length);

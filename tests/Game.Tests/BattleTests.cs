@@ -16,29 +16,17 @@ using Object = UnityEngine.Object;
 [Collection("statics")]
 public class BattleTests : IDisposable
 {
-    static string Table(string name) { return File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ConfigParser", name + ".txt")); }
-
-    // The packets the game hands to GameCtrl.Send, as the wire would carry them.
-    class Wire : MonoBehaviour
-    {
-        public readonly List<PK_JsonPack> Sent = new List<PK_JsonPack>();
-        void Send(string json) { Sent.Add(JsonConvert.DeserializeObject<PK_JsonPack>(json)); }
-    }
-
     public BattleTests()
     {
-        ConfigTests.Load((new ItemParser(), Table("ItemInfo")), (new SkillParser(), Table("SkillInfo")), (new MachineParser(), Table("MachineInfo")),
-            (new FettersParser(), Table("FettersInfo")), (new ExpParser(), Table("ExpInfo")), (new BattleParser(), Table("BattleInfo")),
-            (new LoadingNoticeParser(), Table("LoadingNoticeInfo")));
+        Tables((new ItemParser(), "ItemInfo"), (new SkillParser(), "SkillInfo"), (new MachineParser(), "MachineInfo"), (new FettersParser(), "FettersInfo"),
+            (new ExpParser(), "ExpInfo"), (new BattleParser(), "BattleInfo"), (new LoadingNoticeParser(), "LoadingNoticeInfo"));
         Hero.playerData = new PlayerData { VIT = 100 };
         GlobalFunc.RegPacket();
     }
 
     public void Dispose()
     {
-        Application.LoadLevel("");
-        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Object.Destroy(t.gameObject);
-        Engine.RunFrame();
+        Clear();
         GameGlobal.IsChangingScene = false;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
         GameGlobal.EnterBattleID = 0;
@@ -46,14 +34,6 @@ public class BattleTests : IDisposable
         GameGlobal.BattleRewardItem.Clear();
         GameGlobal.AttackPosList.Clear();
         GameGlobal.AttackObj = GameGlobal.TargetObj = GameGlobal.Attack_S = GameGlobal.Target_S = null;
-    }
-
-    static GameObject Go(string name, GameObject parent = null, bool active = true)
-    {
-        var g = new GameObject(name);
-        if (parent != null) g.transform.SetParent(parent.transform, false);
-        g.SetActive(active);
-        return g;
     }
 
     // A reward slot as the win and sweep screens hold them: ItemInfo with its name and count labels.
@@ -92,7 +72,7 @@ public class BattleTests : IDisposable
     // target orders, the cameras and the music.
     static UiCtrl Scene()
     {
-        Go("GameCtrl").AddComponent<GameCtrl>().gameObject.AddComponent<Wire>();
+        GameCtrl(true);
         var root = Go("UI_Root");
         Go("UI_Anchor_Center", root);
         Go("HUDRoot", root).AddComponent<HUDRoot>();
@@ -134,24 +114,6 @@ public class BattleTests : IDisposable
         return ui;
     }
 
-    // A screen script on its object, with a child for every object or widget field it binds.
-    static T Screen<T>(GameObject go) where T : Component
-    {
-        var c = go.AddComponent<T>();
-        foreach (var f in typeof(T).GetFields().Where(f => f.GetValue(c) == null))
-            if (f.FieldType == typeof(GameObject)) f.SetValue(c, Go(f.Name, go));
-            else if (typeof(Component).IsAssignableFrom(f.FieldType)) f.SetValue(c, Go(f.Name, go).AddComponent(f.FieldType));
-        return c;
-    }
-
-    static T Sent<T>() { return JsonConvert.DeserializeObject<T>(Object.FindObjectOfType<Wire>().Sent.Last().JsonStr); }
-
-    static void Until(Func<bool> done)
-    {
-        for (int i = 0; i < 3000 && !done(); i++) Engine.RunFrame();
-        Assert.True(done());
-    }
-
     [Fact]
     public void TableBattleRunsToItsEndAndTheAnswerShowsAndKeepsTheWin()
     {
@@ -176,13 +138,13 @@ public class BattleTests : IDisposable
         UICamera.Notify(ui.SkipBtn, "OnClick", null);
         Until(() => GameObject.Find("BattleEndCamera") != null);
         Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath(); // the end camera's path ends
-        Until(() => Object.FindObjectOfType<Wire>().Sent.Count > 0);
-        var syn = Sent<PK_BattleFinish_SYN>();
+        Until(() => Sent<PK_BattleFinish_SYN>().Count > 0);
+        var syn = Sent<PK_BattleFinish_SYN>().Last();
         Assert.Equal((101, 3), (syn.BattleID, syn.StarNum));
 
         // The server's answer: the drops, then the result with the machine won.
-        RecvStateTests.Recv(new PK_ItemGive_CMD { ItemList = new List<ItemData> { new ItemData { DefId = 4001, CurStack = 1 }, new ItemData { DefId = 4001, CurStack = 1 } } });
-        RecvStateTests.Recv(new PK_BattleFinish_ACK { BattleID = 101, GiveMachine = GlobalFunc.GetMachine(2002) });
+        Recv(new PK_ItemGive_CMD { ItemList = new List<ItemData> { new ItemData { DefId = 4001, CurStack = 1 }, new ItemData { DefId = 4001, CurStack = 1 } } });
+        Recv(new PK_BattleFinish_ACK { BattleID = 101, GiveMachine = GlobalFunc.GetMachine(2002) });
         Until(() => GameObject.Find("OK").GetComponent<BoxCollider>().enabled);
         var win = Object.FindObjectOfType<Win_Star>();
         Assert.True(win.WinStar_3.activeSelf && win.WinStar_4.activeSelf && win.WinStar_5.activeSelf);
@@ -197,13 +159,13 @@ public class BattleTests : IDisposable
     {
         var p = Hero.playerData;
         p.battleData.BattleList[101] = 3;
-        Go("GameCtrl").AddComponent<Wire>();
+        GameCtrl();
         Go("UiCtrl").AddComponent<UiCtrl>();
-        var stage = Screen<HardItem>(Go("HardItem"));
+        var stage = Screen<HardItem>();
         for (int i = 0; i < 3; i++) stage.StarList.Add(Go("Star_" + i, stage.gameObject, false));
         stage.UpdateItem(101);
         stage.QuickBattle2();
-        var syn = Sent<PK_BattleFinish_Quick_SYN>();
+        var syn = Sent<PK_BattleFinish_Quick_SYN>().Last();
         Assert.Equal((101, 10), (syn.BattleID, syn.BattleNum));
         Assert.True(GameGlobal.isSaoDang);
 
@@ -212,7 +174,7 @@ public class BattleTests : IDisposable
         var shown = new[] { Slot("BattleRewardItem_0", sweep.gameObject), Slot("BattleRewardItem_1", sweep.gameObject) };
         Go("OK", sweep.gameObject).AddComponent<BoxCollider>().enabled = false;
         var items = new[] { 4001, 6001, 4001 }.Select(id => new ItemData { DefId = id, CurStack = 1 }).ToList();
-        RecvStateTests.Recv(new PK_BattleFinish_Quick_ACK { BattleID = 101, BattleNum = 10, ItemList = items });
+        Recv(new PK_BattleFinish_Quick_ACK { BattleID = 101, BattleNum = 10, ItemList = items });
         Until(() => GameObject.Find("OK").GetComponent<BoxCollider>().enabled);
         Assert.False(GameGlobal.isSaoDang);
         var want = new[] { "[ffffff]磨石2", "[00ea2c]符文碎片" };
@@ -223,8 +185,8 @@ public class BattleTests : IDisposable
     [Fact]
     public void BattleTestingRunEndsWithItsEndScreenAndKeepsTheBestWave()
     {
-        Go("GameCtrl").AddComponent<Wire>();
-        var ui = Screen<UiCtrl>(Go("UiCtrl"));
+        GameCtrl();
+        var ui = Screen<UiCtrl>();
         ui.TeingEndUI.SetActive(false);
         GameGlobal.TestingType = 1;
         GameGlobal.TesingBattleID = 100007;
@@ -232,10 +194,10 @@ public class BattleTests : IDisposable
         GameGlobal.IsGoTestingBattle = true;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.PVE;
         GameGlobal.PVE_Lose();
-        var syn = Sent<PK_BattleFinish_SYN>();
+        var syn = Sent<PK_BattleFinish_SYN>().Last();
         Assert.Equal((100000, 7), (syn.BattleID, syn.BattleTestingNum));
 
-        RecvStateTests.Recv(new PK_BattleFinish_ACK { BattleID = 100000, BattleTestingNum = 7 });
+        Recv(new PK_BattleFinish_ACK { BattleID = 100000, BattleTestingNum = 7 });
         Assert.True(ui.TeingEndUI.activeSelf);
         Assert.Equal(7, Hero.playerData.battleData.BattleTestingNum);
     }

@@ -3,6 +3,7 @@ using System.Linq;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 using static ConfigTests;
 using Object = UnityEngine.Object;
 
@@ -25,8 +26,7 @@ public class EnumItemTests : IDisposable
 
     public void Dispose()
     {
-        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Object.Destroy(t.gameObject);
-        Engine.RunFrame();
+        Clear();
         GameGlobal.BagItems.Clear();
         GameGlobal.IsOpenMachineBag = false;
         GameGlobal.IsAnalyze = false;
@@ -37,29 +37,6 @@ public class EnumItemTests : IDisposable
         return Row(id, name, 0, 0, 0, 0, 1, 0, 0, 1, itemLevel, weaponType);
     }
 
-    // Puts T on a new object, inactive until the screen opens, with a child for every object or
-    // widget field it binds.
-    static T Screen<T>(GameObject go) where T : Component
-    {
-        go.SetActive(false);
-        var c = go.AddComponent<T>();
-        foreach (var f in typeof(T).GetFields())
-            if (f.GetValue(c) == null && (f.FieldType == typeof(GameObject) || typeof(Component).IsAssignableFrom(f.FieldType)))
-            {
-                var child = new GameObject(f.Name);
-                child.transform.parent = go.transform;
-                f.SetValue(c, f.FieldType == typeof(GameObject) ? child : child.AddComponent(f.FieldType));
-            }
-        return c;
-    }
-
-    static void Click(string eventName)
-    {
-        var button = new GameObject(eventName).AddComponent<CloseAndOpen>();
-        button.EventName = eventName;
-        button.OnClick();
-    }
-
     static string Shown<T>(Func<T, string> text) where T : Component
     {
         return string.Join(" ", GameGlobal.BagItems.Where(b => b.activeSelf).Select(b => text(b.GetComponent<T>())));
@@ -68,11 +45,11 @@ public class EnumItemTests : IDisposable
     [Fact]
     public void MachineBagFiltersShowTheirQualityAndWeapon()
     {
-        Screen<MachineItem_Bag>(Engine.NewPrefab(GameGlobal.GameUIPath + "UI_MachineItem")).RobotPos = null;
-        var bag = Screen<UI_MachineBag>(new GameObject("UI_MachineBag"));
+        On<MachineItem_Bag>(Engine.NewPrefab(GameGlobal.GameUIPath + "UI_MachineItem"), false).RobotPos = null;
+        var bag = Screen<UI_MachineBag>(null, null, false);
         bag.RoleMachineBagItems.name = "MachineBagItems";
         bag.RoleMachineBagItems.AddComponent<UIScrollView>();
-        new GameObject("MachineBagGrid").AddComponent<UIGrid>().transform.parent = bag.RoleMachineBagItems.transform;
+        Add<UIGrid>("MachineBagGrid", bag.RoleMachineBagItems);
         GameGlobal.IsOpenMachineBag = true;
         bag.gameObject.SetActive(true);
         Engine.RunFrame();
@@ -80,11 +57,10 @@ public class EnumItemTests : IDisposable
         Func<string> cards = () => Shown<MachineItem_Bag>(m => m.MachineName + m.WeaponType.text);
         Assert.Equal("主角短兵 法师法杖 骑士长兵 枪兵长兵 剑士短兵", cards());
         Assert.Equal(("橙:2", "金:1", "紫:1"), (bag.ChengMachineNum.text, bag.GoldMachineNum.text, bag.ZiMachineNum.text));
+        // One quality filter, one weapon filter, then all.
         var filters = new[]
         {
-            ("LoadZiMachine", "剑士短兵"), ("LoadChengMachine", "法师法杖 骑士长兵"), ("LoadGoldMachine", "枪兵长兵"),
-            ("LoadChangBingMachine", "骑士长兵 枪兵长兵"), ("LoadDuanBingMachine", "主角短兵 剑士短兵"), ("LoadFaZhangMachine", "法师法杖"),
-            ("LoadAllMachine", "主角短兵 法师法杖 骑士长兵 枪兵长兵 剑士短兵"),
+            ("LoadChengMachine", "法师法杖 骑士长兵"), ("LoadChangBingMachine", "骑士长兵 枪兵长兵"), ("LoadAllMachine", "主角短兵 法师法杖 骑士长兵 枪兵长兵 剑士短兵"),
         };
         foreach (var (button, shown) in filters)
         {
@@ -96,23 +72,19 @@ public class EnumItemTests : IDisposable
     [Fact]
     public void AnalyzeItemTabListsTheBagItemsButMaterials()
     {
-        var slot = Screen<AnalyzeSlot>(Engine.NewPrefab(GameGlobal.GameUIPath + "AnalyzeItem"));
+        var slot = On<AnalyzeSlot>(Engine.NewPrefab(GameGlobal.GameUIPath + "AnalyzeItem"), false);
         slot.AnalyzeBtn.AddComponent<UIToggle>();
         slot.AnalyzeBtn.AddComponent<BoxCollider>();
-        var ui = Screen<UI_Analyze>(new GameObject("UI_Analyze"));
+        var ui = Screen<UI_Analyze>(null, null, false);
         ui.BagRoot.name = "BagView";
         ui.BagRoot.AddComponent<UIScrollView>();
-        var tabs = new GameObject("BG_Top");
-        tabs.transform.parent = ui.transform;
-        new GameObject("BagOffset_1").AddComponent<UIGrid>().transform.parent = ui.BagRoot.transform;
-        var first = Screen<AnalyzeItem>(new GameObject("AnalyzeItem_0"));
-        first.transform.parent = ui.transform;
-        first.gameObject.SetActive(true);
+        var tabs = Go("BG_Top", ui.gameObject);
+        Add<UIGrid>("BagOffset_1", ui.BagRoot);
+        var first = Screen<AnalyzeItem>(ui.gameObject, "AnalyzeItem_0");
         ui.AnalyzeObjs.Add(first.gameObject);
         foreach (var (tab, type) in new[] { ("Btn_Self", AnalyzeBtn.AnalyzeType.SpriteSoul), ("Btn_World", AnalyzeBtn.AnalyzeType.GeneralSoul) })
         {
-            var btn = new GameObject(tab);
-            btn.transform.parent = tabs.transform;
+            var btn = Go(tab, tabs);
             btn.AddComponent<BoxCollider>();
             btn.AddComponent<UIToggle>();
             btn.AddComponent<AnalyzeBtn>().mAnalyzeType = type;

@@ -1,9 +1,8 @@
-using System;
-using System.IO;
 using System.Linq;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 using Object = UnityEngine.Object;
 
 // Skill targets as the battle asks for them: the first ability's target type from SkillInfo.txt,
@@ -14,7 +13,7 @@ public class EnumSkillTests
     [Fact]
     public void TableSkillsFindTheirTargetsInLiveAndSkippedBattle()
     {
-        ConfigTests.Load((new SkillParser(), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "ConfigParser", "SkillInfo.txt"))));
+        Tables((new SkillParser(), "SkillInfo"));
         // Player side in slots 0-5, monsters in 6-11; 0 leaves a slot empty, a negative HP is dead.
         int[] hp = { 200, 50, 120, 0, 0, 0, 90, 200, 200, -5, 0, 0 };
         var slots = new GameObject[12];

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Common;
-using Newtonsoft.Json;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 using Object = UnityEngine.Object;
 
 // Issue 8, social screens: the values the table rows and the server hold reach the screens'
@@ -14,42 +13,18 @@ using Object = UnityEngine.Object;
 [Collection("statics")]
 public class EnumSocialTests : IDisposable
 {
-    readonly List<GameObject> roots = new List<GameObject>();
-
     public EnumSocialTests()
     {
         GlobalFuncTests.Tables();
         Hero.playerData = new PlayerData { _id = 8, GuildID = 70 };
-        roots.Add(new GameObject("GameCtrl"));
+        GameCtrl();
         GlobalFunc.RegPacket();
-        Game_RecvState.RegRecvFuncs();
     }
 
     public void Dispose()
     {
-        foreach (var g in roots) Object.Destroy(g);
-        Engine.RunFrame();
+        Clear();
         GameGlobal.CurrRankingList = GameGlobal.RankingLv;
-    }
-
-    // An object (inactive until set up) whose script has a child for every object field it binds;
-    // a bound GameObject carries a label.
-    T Make<T>(string name, Action<T> set = null, GameObject go = null) where T : Component
-    {
-        if (go == null) { go = new GameObject(name); roots.Add(go); }
-        go.SetActive(false);
-        var c = go.AddComponent<T>();
-        foreach (var f in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance))
-            if (f.GetValue(c) == null && (f.FieldType == typeof(GameObject) || f.FieldType.IsSubclassOf(typeof(Component))))
-            {
-                var child = new GameObject(f.Name);
-                child.transform.parent = go.transform;
-                var part = child.AddComponent(f.FieldType == typeof(GameObject) ? typeof(UILabel) : f.FieldType);
-                f.SetValue(c, f.FieldType == typeof(GameObject) ? child : part);
-            }
-        set?.Invoke(c);
-        go.SetActive(true);
-        return c;
     }
 
     // An AchievementInfo.txt row: id, name, achievementType, IsShow, LimitType, MaxNum, no rewards.
@@ -58,23 +33,24 @@ public class EnumSocialTests : IDisposable
         return string.Join("\t", id, name, type, show, limit, 5) + string.Concat(Enumerable.Repeat("\t0", 11)) + "\n";
     }
 
-    static void Recv(IPacket pk)
-    {
-        PackTool.SetPackType(pk);
-        Game_RecvState.OnRecvPacket(new PK_JsonPack { type = pk.type, JsonStr = JsonConvert.SerializeObject(pk) });
-    }
-
     [Fact]
     public void AchievementPagesListTheirTableRows()
     {
         // Types 1 once, 2 every day; limits 0 battles, 2 player level, 25 diamonds spent (a hidden row).
         ConfigTests.Load((new AchievementParser(), Row(1, "初战告捷", 1, 1, 0) + Row(2, "成长之路", 1, 1, 2) + Row(3, "每日战斗", 2, 1, 0) + Row(4, "消费", 1, 0, 25)));
-        Make<AchievementItem>(null, null, Engine.NewPrefab(GameGlobal.GameUIPath + "AchievementItem"));
+        On<AchievementItem>(Engine.NewPrefab(GameGlobal.GameUIPath + "AchievementItem"), true, true);
 
+        UI_Achievement Achievements(string name, AchievementType type)
+        {
+            var u = Screen<UI_Achievement>(null, name, false, true);
+            u.type = type;
+            u.gameObject.SetActive(true);
+            return u;
+        }
         Func<Func<MonoBehaviour>, string[]> page = open =>
         {
-            var view = Make<UIScrollView>("AchievementView");
-            var offset = Make<UIGrid>("AchievementOffset");
+            var view = Add<UIScrollView>("AchievementView");
+            var offset = Add<UIGrid>("AchievementOffset");
             var ui = open();
             Engine.RunFrame();
             var shown = offset.GetComponentsInChildren<AchievementItem>().Select(i => i.NameTxt.text).ToArray();
@@ -82,30 +58,29 @@ public class EnumSocialTests : IDisposable
             Engine.RunFrame();
             return shown;
         };
-        Assert.Equal(new[] { "初战告捷" }, page(() => Make<UI_Achievement>("UI_Achievement_Other", u => u.type = AchievementType.C_Count)));
-        Assert.Equal(new[] { "成长之路" }, page(() => Make<UI_Achievement>("UI_Achievement_Level", u => u.type = AchievementType.C_Count)));
-        Assert.Equal(new[] { "每日战斗" }, page(() => Make<UI_Achievement>("UI_Achievement_EveryDay", u => u.type = AchievementType.C_Day)));
-        Assert.Equal(new[] { "消费" }, page(() => Make<Activity_8>("Activity_8")));
+        Assert.Equal(new[] { "初战告捷" }, page(() => Achievements("UI_Achievement_Other", AchievementType.C_Count)));
+        Assert.Equal(new[] { "成长之路" }, page(() => Achievements("UI_Achievement_Level", AchievementType.C_Count)));
+        Assert.Equal(new[] { "每日战斗" }, page(() => Achievements("UI_Achievement_EveryDay", AchievementType.C_Day)));
+        Assert.Equal(new[] { "消费" }, page(() => Screen<Activity_8>(null, null, true, true)));
     }
 
     [Fact]
     public void RankingTabsAskTheListTheServerAnswers()
     {
-        Make<UIGrid>("RankingGrid");
-        Make<UIScrollView>("RankingView");
-        Make<UI_RankingItem>(null, null, Engine.NewPrefab(GameGlobal.GameUIPath + "UI_RankingItem"));
-        var ui = Make<UI_Ranking>("UI_Ranking");
-        Action<string> tab = name => { var b = new GameObject(name).AddComponent<CloseAndOpen>(); roots.Add(b.gameObject); b.EventName = name; b.OnClick(); };
+        Add<UIGrid>("RankingGrid");
+        Add<UIScrollView>("RankingView");
+        On<UI_RankingItem>(Engine.NewPrefab(GameGlobal.GameUIPath + "UI_RankingItem"), true, true);
+        var ui = Screen<UI_Ranking>(null, null, true, true);
         var me = new RankingData { ID = 8, Level = 9, MachineDefID = 100 };
 
         // UI_Ranking asks 1 for the level list, and 3 is the guild list.
-        tab("RankingPower");
+        Click("RankingPower");
         Recv(new PK_RankingSelect_CMD { RankingSelectID = 2, RankingDataList = { new RankingData { ID = 5 }, me } });
         Assert.Equal(("您在游戏中的排名为:2", 2), (ui.RankingLevel.text, GameGlobal.RankingPower.Count));
-        tab("RankingGuild");
+        Click("RankingGuild");
         Recv(new PK_RankingSelect_CMD { RankingSelectID = 3, RankingDataList = { new RankingData { ID = 70, Level = 2 } } });
         Assert.Equal("您在公会中的排名为:1", ui.RankingLevel.text);
-        tab("RankingLv");
+        Click("RankingLv");
         Recv(new PK_RankingSelect_CMD { RankingSelectID = 1, RankingDataList = { me } });
         Assert.Equal(("您在游戏中的排名为:1", "您的等级:9"), (ui.RankingLevel.text, ui.LevelLabel.text));
     }
@@ -120,7 +95,9 @@ public class EnumSocialTests : IDisposable
         members.Add(new GuildMemberData { UserID = 10, memberType = GuildMemberType.Member_2, MachineDefID = 100 });
         Func<int, string> row = i =>
         {
-            var r = Make<MemberListItem>("Member" + i, m => { m.MemberData = members[i]; m.HeadIcon.AddComponent<UISprite>(); });
+            var r = Screen<MemberListItem>(null, "Member" + i, true, true);
+            r.MemberData = members[i];
+            r.HeadIcon.AddComponent<UISprite>();
             r.UpdateItem();
             return r.Position.GetComponent<UILabel>().text + (r.PositionUpBtn.activeSelf ? "+" : "") + (r.PositionDownBtn.activeSelf ? "-" : "") + (r.KickButton.activeSelf ? "x" : "");
         };
@@ -128,7 +105,7 @@ public class EnumSocialTests : IDisposable
 
         // The elder may kick; a plain member is refused.
         GameGlobal.RemindStr = "";
-        roots.Add(new GameObject("UI_Anchor_Center"));
+        Go("UI_Anchor_Center");
         GameGlobal.OperateMemberUserId = 10;
         members[0].UserID = 1;
         members[1].UserID = 8;

@@ -2,26 +2,21 @@ using System.Linq;
 using Common;
 using UnityEngine;
 using Xunit;
+using static Host;
 
 [Collection("statics")]
 public class HelperTests
 {
     // root { a { b, c }, d { b } }
     readonly GameObject root = new GameObject("h_root");
-    GameObject Add(string name, GameObject parent)
-    {
-        var g = new GameObject(name);
-        g.transform.parent = parent.transform;
-        return g;
-    }
     string Names(System.Collections.Generic.IEnumerable<GameObject> gs) { return string.Join(" ", gs.Select(g => g.name)); }
 
     public HelperTests()
     {
-        var a = Add("a", root);
-        Add("b", a).tag = "first";
-        Add("c", a).layer = 5;
-        Add("b", Add("d", root));
+        var a = Go("a", root);
+        Go("b", a).tag = "first";
+        Go("c", a).layer = 5;
+        Go("b", Go("d", root));
     }
 
     [Fact]

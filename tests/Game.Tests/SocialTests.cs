@@ -23,27 +23,7 @@ public class SocialTests : System.IDisposable
         GameCtrl();
     }
 
-    public void Dispose()
-    {
-        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Object.Destroy(t.gameObject);
-        Engine.RunFrame();
-    }
-
-    static GameObject Obj(string name, GameObject parent = null)
-    {
-        var g = new GameObject(name);
-        if (parent != null) g.transform.parent = parent.transform;
-        return g;
-    }
-
-    static T Add<T>(string name, GameObject parent) where T : Component { return Obj(name, parent).AddComponent<T>(); }
-
-    static void Click(string eventName)
-    {
-        var b = Obj(eventName).AddComponent<CloseAndOpen>();
-        b.EventName = eventName;
-        b.OnClick();
-    }
+    public void Dispose() { Clear(); }
 
     static string[] Names<T>(GameObject parent, System.Func<T, UILabel> label) where T : Component
     {
@@ -66,19 +46,19 @@ public class SocialTests : System.IDisposable
         m.MailNameTxt = Add<UILabel>("MailNameTxt", row);
         m.SendPlayerNameTxt = Add<UILabel>("SendPlayerNameTxt", row);
         m.TimeTxt = Add<UILabel>("TimeTxt", row);
-        m.GetCurrMail = Obj("GetCurrMail", row);
-        m.LoadMoreItem = Obj("LoadMoreItem", row);
-        m.LoadLessItem = Obj("LoadLessItem", row);
-        m.GoToPvPBtn = Obj("GoToPvPBtn", row);
-        m.GoToSnatchBtn = Obj("GoToSnatchBtn", row);
-        m.GoToPlanetBtn = Obj("GoToPlanetBtn", row);
-        var slot = Obj("Item", row);
-        Obj("Background", slot);
+        m.GetCurrMail = Go("GetCurrMail", row);
+        m.LoadMoreItem = Go("LoadMoreItem", row);
+        m.LoadLessItem = Go("LoadLessItem", row);
+        m.GoToPvPBtn = Go("GoToPvPBtn", row);
+        m.GoToSnatchBtn = Go("GoToSnatchBtn", row);
+        m.GoToPlanetBtn = Go("GoToPlanetBtn", row);
+        var slot = Go("Item", row);
+        Go("Background", slot);
         Add<UILabel>("Label", slot);
         Add<UILabel>("Num", slot);
         m.Items.Add(slot);
         p.MyMailList.AddRange(new[] { Mail(1, "A", 100), Mail(2, "B", 0, true) });
-        var ui = Obj("UI_Mail");
+        var ui = Go("UI_Mail");
         Add<UIScrollView>("MailUIDrag", ui);
         var offset = Add<UIGrid>("MailOffset", ui).gameObject;
         ui.AddComponent<UI_Mail>();
@@ -89,11 +69,11 @@ public class SocialTests : System.IDisposable
 
         // The row's collect button; the answer redraws that row
         rows[1].gameObject.SendMessage("GetMail");
-        RecvStateTests.Recv(new PK_SelectMail_ACK { info = { Mail(1, "A"), Mail(2, "B", 0, true) } });
+        Recv(new PK_SelectMail_ACK { info = { Mail(1, "A"), Mail(2, "B", 0, true) } });
         Assert.False(rows[1].GetCurrMail.activeSelf);
 
         // Get all / delete all remember no row: the list is rebuilt
-        RecvStateTests.Recv(new PK_SelectMail_ACK { info = { Mail(2, "B", 0, true), Mail(3, "C") } });
+        Recv(new PK_SelectMail_ACK { info = { Mail(2, "B", 0, true), Mail(3, "C") } });
         Assert.Equal(new[] { "C", "B" }, GameGlobal.BagItems.Where(g => g.activeSelf).Select(g => g.GetComponent<MailItem>().MailNameTxt.text));
 
         Click("MailListShow_NoRead");
@@ -110,7 +90,7 @@ public class SocialTests : System.IDisposable
         r.AddBtn = Add<UITexture>("AddBtn", g).gameObject;
         r.AddBtn.AddComponent<BoxCollider>();
         r.AddBtn.AddComponent<UIButton>().tweenTarget = r.AddBtn;
-        Obj("Black", r.AddBtn);
+        Go("Black", r.AddBtn);
         return r;
     }
 
@@ -122,12 +102,12 @@ public class SocialTests : System.IDisposable
         row.NameTxt = Add<UILabel>("NameTxt", row.gameObject);
         row.mLevel = Add<UILabel>("mLevel", row.gameObject);
         row.mFightValue = Add<UILabel>("mFightValue", row.gameObject);
-        row.Communite = Obj("Communite", row.gameObject);
-        row.DeleteBadFriend = Obj("DeleteBadFriend", row.gameObject);
+        row.Communite = Go("Communite", row.gameObject);
+        row.DeleteBadFriend = Go("DeleteBadFriend", row.gameObject);
         var centre = Engine.NewPrefab(GameGlobal.GameUIPath + "FriendCenterItem");
         centre.AddComponent<UIDragScrollView>();
         CenterRow(centre);
-        var ui = Obj("UI_Friend");
+        var ui = Go("UI_Friend");
         ui.SetActive(false);
         Add<UIScrollView>("FriendUIDrag", ui);
         var offset = Add<UIGrid>("FriendOffset", ui).gameObject;
@@ -136,8 +116,8 @@ public class SocialTests : System.IDisposable
         var f = ui.AddComponent<UI_Friend>();
         f.GoodFriendNum = Add<UILabel>("GoodFriendNum", ui).gameObject;
         f.TheFriendNotExist = Add<UILabel>("TheFriendNotExist", ui).gameObject;
-        f.FriendItemsParent = Obj("FriendItems", ui);
-        f.SearchedFriend = CenterRow(Obj("SearchedFriend", ui)).gameObject;
+        f.FriendItemsParent = Go("FriendItems", ui);
+        f.SearchedFriend = CenterRow(Go("SearchedFriend", ui)).gameObject;
         f.SearchedFriend.SetActive(false);
         ui.SetActive(true);
         return f;
@@ -150,7 +130,7 @@ public class SocialTests : System.IDisposable
         var f = FriendScreen();
         Add<UILabel>("GoodFriendNameTxt", f.gameObject).text = "Bob";
         Click("SerchFiend");
-        RecvStateTests.Recv(new PK_SerchFriend_ACK { FriendName = "Bob" });
+        Recv(new PK_SerchFriend_ACK { FriendName = "Bob" });
         var found = f.SearchedFriend.GetComponent<FriendCenterItem>();
         Assert.Equal((true, false), (f.SearchedFriend.activeSelf, f.FriendItemsParent.activeSelf));
         Assert.Equal(("Bob", "LV:5"), (found.NameTxt.text, found.LevelTxt.text));
@@ -184,17 +164,17 @@ public class SocialTests : System.IDisposable
         var slot = Engine.NewPrefab(GameGlobal.GameUIPath + "ChatSlot").AddComponent<ChatSlot>();
         slot.nTalker = Add<UILabel>("nTalker", slot.gameObject);
         slot.nTalkInfo = Add<UILabel>("nTalkInfo", slot.gameObject);
-        slot.nTalkerHead = Obj("nHead", Obj("nSide", slot.gameObject));
+        slot.nTalkerHead = Go("nHead", Go("nSide", slot.gameObject));
         slot.mTalker = Add<UILabel>("mTalker", slot.gameObject);
         slot.mTalkInfo = Add<UILabel>("mTalkInfo", slot.gameObject);
-        slot.mTalkerHead = Obj("mHead", Obj("mSide", slot.gameObject));
-        var ui = Obj("UI_Chat");
+        slot.mTalkerHead = Go("mHead", Go("mSide", slot.gameObject));
+        var ui = Go("UI_Chat");
         Add<UIScrollBar>("ChatBar", ui).gameObject.AddComponent<ListAwaysDown>();
         Add<UIScrollView>("ChatUIDrag", ui);
         var offset = Add<UIGrid>("ChatOffset", ui).gameObject;
         Engine.RunFrame();
         ui.AddComponent<UI_Chat>();
-        RecvStateTests.Recv(new PK_ChatList { ChatList = { new ChatItem { channel = ChatChannel.General, talker = "Dan", text = "hi" } }, IsAuto = true });
+        Recv(new PK_ChatList { ChatList = { new ChatItem { channel = ChatChannel.General, talker = "Dan", text = "hi" } }, IsAuto = true });
         Assert.Equal(new[] { "hi" }, Names<ChatSlot>(offset, s => s.nTalkInfo));
         Click("ClearChatList");
         Assert.Empty(Names<ChatSlot>(offset, s => s.nTalkInfo));
@@ -205,15 +185,15 @@ public class SocialTests : System.IDisposable
     {
         p._id = 5;
         Hero.MyGuildData = new GuildData();
-        RecvStateTests.Recv(new PK_GuildJoinMember_CMD { JoinGuildID = 7, JoinMemberData = new GuildMemberData { UserID = 5 } });
-        RecvStateTests.Recv(new PK_GuildJoinMember_CMD { JoinGuildID = 7, JoinMemberData = new GuildMemberData { UserID = 6 } });
-        RecvStateTests.Recv(new PK_GuildKickMember_CMD { KickUserID = 6 });
+        Hero.MyGuildData.MemberList.Add(new GuildMemberData { UserID = 6 });
+        Recv(new PK_GuildJoinMember_CMD { JoinGuildID = 7, JoinMemberData = new GuildMemberData { UserID = 5 } });
+        Recv(new PK_GuildKickMember_CMD { KickUserID = 6 });
         Assert.Equal(7, p.GuildID);
         Assert.Equal(new[] { 5 }, Hero.MyGuildData.MemberList.Select(m => m.UserID));
-        RecvStateTests.Recv(new PK_GuildExit_CMD { ExitUserID = 5 });
+        Recv(new PK_GuildExit_CMD { ExitUserID = 5 });
         Assert.Equal((0, 0), (p.GuildID, Hero.MyGuildData.MemberList.Count));
         p.GuildID = 8;
-        RecvStateTests.Recv(new PK_GuildDismiss_CMD());
+        Recv(new PK_GuildDismiss_CMD());
         Assert.Equal(0, p.GuildID);
     }
 
@@ -225,7 +205,7 @@ public class SocialTests : System.IDisposable
         Hero.MyGuildData.MemberList.Add(new GuildMemberData { UserID = 8, memberType = GuildMemberType.Master, MachineDefID = 100 });
         Hero.MyGuildData.MemberList.Add(new GuildMemberData { UserID = 10, memberType = GuildMemberType.member, MachineDefID = 100 });
         On<MemberListItem>(Engine.NewPrefab(GameGlobal.GameUIPath + "MemberListItem"), true, true).HeadIcon.AddComponent<UISprite>();
-        var list = Host.Add<UIGrid>("MemberListOffset").gameObject;
+        var list = Add<UIGrid>("MemberListOffset").gameObject;
         GameGlobal.UpdateMemberList();
         list.GetComponentsInChildren<MemberListItem>()[1].OnClickPositionUp();
         GameGlobal.CurConfirmFunc();

@@ -9,6 +9,7 @@ using Common;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 using Object = UnityEngine.Object;
 
 // The start path as the player drives it: the Player's scenes, prefabs and taps, the server stand-in
@@ -64,16 +65,11 @@ public class StartTests : IDisposable
         Global.UserID = 0;
         GameGlobal.IsChangingScene = false;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
+        GameGlobal.IsOreOpenMahineBag = GameGlobal.IsAddNewRole = GameGlobal.IsChangingRole = false;
+        GameGlobal.OreGuardianIndex = -1;
     }
 
-    // Destroys every scene object, kept ones too, at the end of a frame.
-    static void Clear()
-    {
-        Application.LoadLevel("");
-        foreach (var t in Object.FindObjectsOfType<Transform>().Where(t => t.parent == null)) Object.Destroy(t.gameObject);
-        Engine.RunFrame();
-    }
-
+    // The player's own wait: frames run until done, while the server stand-in answers in real time.
     static void Until(Func<bool> done) { Assert.True(Player.Until(done), "timed out"); }
 
     static void Tap(params string[] cmds) { foreach (var c in cmds) Player.Run(c); }
@@ -145,5 +141,26 @@ public class StartTests : IDisposable
         Until(() => Text("MachineName") == "[ffffff]Hero");
         Assert.Equal(("Hero", 1000), (Hero.playerData.playername, Hero.playerData.Money[0]));
         Assert.Equal(("Lv:1", "1000"), (Text("MachineLevel"), Text("CurrMoney")));
+    }
+
+    [Fact]
+    public void NewRolePutsAnOreGuardianIntoItsThirdTeam()
+    {
+        CreateRole("guard" + ++users, "Guard");
+        GameObject.Find("GameCtrl").AddComponent<Wire>();
+        Recv(new PK_GivePlayer_CMD { newMachineData = GlobalFunc.GetMachine(2001) });
+
+        // The guardian slot 0 of the ore was tapped (AddGuardian), then this machine in the bag.
+        GameGlobal.IsOreOpenMahineBag = GameGlobal.IsAddNewRole = true;
+        GameGlobal.OreGuardianIndex = 0;
+        GameGlobal.isFirstChange = false;
+        GameGlobal.SelectMachineIndex = -1; // no machine of another weapon opened before
+        var item = Add<MachineItem_Bag>("UI_MachineItem");
+        item.MachineIndex = 1;
+        Click("SelectEmptyMachineOK", item.gameObject);
+
+        var guard = Hero.playerData.TeamManager.TeamDataList[2];
+        Assert.Equal((1, 0), (guard.TeamPosList.Single().MachineIndex, guard.TeamPosList.Single().pos));
+        Assert.Equal(guard.TeamID, Sent<PK_EditTeam_CMD>().Last().TeamID);
     }
 }

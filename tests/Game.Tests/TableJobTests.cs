@@ -1,160 +1,71 @@
 using System;
-using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Threading;
 using Common;
-using Newtonsoft.Json;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 using Object = UnityEngine.Object;
 
-// Jobs that stood on missing table rows, teams or slips: over the shipped tables, with the screens'
-// scripts on objects and the game's sends reaching a loopback listener in the game server's place.
+// Jobs that stood on missing table rows or slips: over the shipped tables, with the screens'
+// scripts on objects and the game's sends kept by the wire in the game server's place.
 [Collection("statics")]
 public class TableJobTests : IDisposable
 {
-    static readonly List<PK_JsonPack> Posted = new List<PK_JsonPack>();
-    // The game server's part: keeps each pack posted to it and answers nothing.
-    static readonly string Ip = NetTests.Serve(c =>
-    {
-        var ms = new MemoryStream();
-        c.Request.InputStream.CopyTo(ms);
-        lock (Posted) Posted.Add(JsonConvert.DeserializeObject<PK_JsonPack>(CompressHelper.DecompressString(ms.ToArray())));
-    });
-    readonly GameObject root = new GameObject("TableJobs");
-    readonly List<ServerListDef> servers = ServerListParser.ServerListDefInfos.ToList();
-    readonly string serverIp;
-
     public TableJobTests()
     {
-        string dir = Path.Combine(AppContext.BaseDirectory, "ConfigParser");
-        ConfigTests.Load(new (ConfigParserBase p, string table)[] { (new ItemParser(), "ItemInfo"), (new SkillParser(), "SkillInfo"), (new MachineParser(), "MachineInfo"), (new ComposeParser(), "ComposeInfo") }
-            .Select(f => (f.p, File.ReadAllText(Path.Combine(dir, f.table + ".txt")))).ToArray());
+        Tables((new ItemParser(), "ItemInfo"), (new SkillParser(), "SkillInfo"), (new MachineParser(), "MachineInfo"), (new ComposeParser(), "ComposeInfo"));
         Hero.playerData = new PlayerData();
         GlobalFunc.RegPacket();
-        // GameCtrl sends to the chosen server of the list, or else to the configured one.
-        if (Global.Config == null) Global.LoadConfig();
-        serverIp = Global.Config.ServerIp;
-        Global.Config.ServerIp = Ip;
-        ServerListParser.ServerListDefInfos.Clear();
-        ServerListParser.ServerListDefInfos.AddRange(Enumerable.Range(0, PlayerPrefs.GetInt("serverIndex") + 1).Select(i => new ServerListDef { LinkIP = Ip }));
-        Go("GameCtrl").AddComponent<GameCtrl>();
+        GameCtrl();
     }
 
     public void Dispose()
     {
-        root.SetActive(false);
-        Object.Destroy(root);
-        Engine.RunFrame();
-        ServerListParser.ServerListDefInfos.Clear();
-        ServerListParser.ServerListDefInfos.AddRange(servers);
-        Global.Config.ServerIp = serverIp;
+        Clear();
         GameGlobal.BagItems.Clear();
         GameGlobal.isUpdate = true;
-        GameGlobal.IsOreOpenMahineBag = GameGlobal.IsAddNewRole = GameGlobal.IsChangingRole = false;
-        GameGlobal.OreGuardianIndex = -1;
-    }
-
-    GameObject Go(string name, GameObject parent = null, bool active = true)
-    {
-        var g = new GameObject(name);
-        g.transform.SetParent((parent ?? root).transform, false);
-        g.SetActive(active);
-        return g;
-    }
-
-    UILabel Label(string name, GameObject parent) { return Go(name, parent).AddComponent<UILabel>(); }
-
-    // A tap as NGUI delivers it.
-    void Click(string eventName, GameObject parent = null)
-    {
-        var b = Go(eventName, parent).AddComponent<CloseAndOpen>();
-        b.EventName = eventName;
-        UICamera.Notify(b.gameObject, "OnClick", null);
-    }
-
-    static List<T> Sent<T>(int count) where T : IPacket, new()
-    {
-        var t = new T();
-        PackTool.SetPackType(t);
-        Func<List<T>> sent = () => { lock (Posted) return Posted.Where(p => p.type == t.type).Select(p => JsonConvert.DeserializeObject<T>(p.JsonStr)).ToList(); };
-        for (int i = 0; i < 500 && sent().Count < count; i++) Thread.Sleep(10);
-        return sent();
-    }
-
-    // The game server stand-in's answers to a pack.
-    static List<PK_JsonPack> Server(IUserPacket p)
-    {
-        PackTool.SetPackType(p);
-        var pack = new PK_JsonPack { type = p.type, GameType = "Robot", userID = p.userID, JsonStr = JsonConvert.SerializeObject(p) };
-        return (List<PK_JsonPack>)typeof(GameServer).GetMethod("Recv", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { pack });
     }
 
     [Fact]
-    public void NewRoleTakesAnOreGuardianIntoItsThirdTeam()
-    {
-        string user = "guard" + Guid.NewGuid().ToString("N");
-        int id = Server(new PK_Reg_1_SYN { username = user })[0].userID;
-        Server(new PK_Reg_2_SYN { userID = id, playername = "Guard" });
-        Hero.playerData = JsonConvert.DeserializeObject<PK_Login_ACK>(Server(new PK_Login_SYN { username = user })[0].JsonStr).playerData;
-        RecvStateTests.Recv(new PK_GivePlayer_CMD { newMachineData = GlobalFunc.GetMachine(2001) });
-
-        // The guardian slot 0 of the ore was tapped (AddGuardian), then this machine in the bag.
-        GameGlobal.IsOreOpenMahineBag = GameGlobal.IsAddNewRole = true;
-        GameGlobal.OreGuardianIndex = 0;
-        GameGlobal.isFirstChange = false;
-        var item = Go("UI_MachineItem").AddComponent<MachineItem_Bag>();
-        item.MachineIndex = 1;
-        Click("SelectEmptyMachineOK", item.gameObject);
-
-        var guard = Hero.playerData.TeamManager.TeamDataList[2];
-        Assert.Equal((1, 0), (guard.TeamPosList.Single().MachineIndex, guard.TeamPosList.Single().pos));
-        Assert.Equal(guard.TeamID, Sent<PK_EditTeam_CMD>(1).Last().TeamID);
-    }
-
-    ComposePiece Piece(string name, GameObject parent)
-    {
-        var p = Go(name, parent).AddComponent<ComposePiece>();
-        p.mNum = Label("Num", p.gameObject);
-        p.mName = Label("Name", p.gameObject);
-        p.Image = Go("Image", p.gameObject);
-        p.Image.AddComponent<UITexture>();
-        return p;
-    }
-
-    [Fact]
-    public void ComposeScreenOpensOnBooksThenMagicItems()
+    public void ComposeScreenOpensOnBooksRedrawsTheUsedPiecesThenShowsMagicItems()
     {
         var slot = Engine.NewPrefab(GameGlobal.GameUIPath + "ComposeSlot");
-        var s = slot.AddComponent<ComposeSlot>();
+        Bind(slot.AddComponent<ComposeSlot>());
         slot.AddComponent<TweenAlpha>();
-        s.Dian = Go("Dian", slot);
-        s.BookName = Label("BookName", slot);
-        s.Image = Go("Image", slot);
-
-        var g = Go("UI_Compose", null, false);
-        var ui = g.AddComponent<UI_Compose>();
-        foreach (var f in new[] { "TeXiao", "SnatchUI", "BookAndMagicUI", "EightItems", "SixItems", "FourItems", "ThreeItems", "ComposeObj" })
-            typeof(UI_Compose).GetField(f).SetValue(ui, Go(f, g));
-        ui.CenterBG = Piece("CenterBG", g).gameObject;
-        ui.Items_Three = Enumerable.Range(0, 3).Select(i => Piece("Piece" + i, ui.ThreeItems).gameObject).ToList();
-        ui.MoneyLimit = Label("MoneyLimit", g);
-        Go("BookOffest", g).AddComponent<UIGrid>();
+        foreach (int id in new[] { 7111, 7112, 7113 }) Hero.playerData.InventoryBag_PieceItem.items.Add(GlobalFuncTests.Have(id));
+        var ui = Screen<UI_Compose>(null, null, false);
+        Go("BookOffest", ui.gameObject).AddComponent<UIGrid>();
+        Func<string, GameObject, ComposePiece> piece = (name, parent) =>
+        {
+            var c = On<ComposePiece>(Go(name, parent));
+            c.Image.AddComponent<UITexture>();
+            return c;
+        };
+        ui.CenterBG = piece("CenterBG", ui.gameObject).gameObject;
+        ui.Items_Three = Enumerable.Range(0, 3).Select(i => piece("Piece" + i, ui.ThreeItems).gameObject).ToList();
 
         Func<string[]> shown = () => GameGlobal.BagItems.Where(b => b.activeSelf).Select(b => b.GetComponent<ComposeSlot>().BookName.text).ToArray();
         Func<int[], string[]> names = ids => ids.Select(i => ItemParser.ItemDefInfos[i].ItemName).ToArray();
+        Func<string[]> pieces = () => ui.Items_Three.Select(p => p.GetComponent<ComposePiece>().mName.text + p.GetComponent<ComposePiece>().mNum.text).ToArray();
         GameGlobal.isUpdate = true;
-        g.SetActive(true);
-        for (int i = 0; i < 3; i++) Engine.RunFrame();
+        ui.gameObject.SetActive(true);
+        Frames(3);
         Assert.Equal(names(new[] { 7101, 7102 }), shown());
         Assert.Equal((101, "[FF0000]1000"), (GameGlobal.ComposeID, ui.MoneyLimit.text));
-        Assert.Equal(names(new[] { 7111, 7112, 7113 }), ui.Items_Three.Select(p => p.GetComponent<ComposePiece>().mName.text));
+        Assert.Equal(names(new[] { 7111, 7112, 7113 }).Select(n => n + "[00FF00]1/1"), pieces());
+        Assert.True(ui.TeXiao.activeSelf);
 
-        Click("OpenMagic", g);
-        for (int i = 0; i < 3; i++) Engine.RunFrame();
+        // The compose answer: the pieces are lost, the recipe is redrawn without them.
+        ui.ComposeFinish();
+        Assert.Equal(101, Sent<PK_ItemCompose_SYN>().Single().ComposeID);
+        Recv(new PK_ItemLose_CMD { ItemList = new[] { 7111, 7112, 7113 }.Select(id => new ItemArrayDef { ItemID = id, ItemNum = 1 }).ToList() });
+        Recv(new PK_ItemCompose_ACK { ComposeID = 101 });
+        Assert.Equal(names(new[] { 7111, 7112, 7113 }).Select(n => n + "[FF0000]0/1"), pieces());
+        Assert.False(ui.TeXiao.activeSelf);
+
+        Click("OpenMagic", ui.gameObject);
+        Frames(3);
         Assert.Equal(names(new[] { 7201, 7202 }), shown());
         Assert.Equal(201, GameGlobal.ComposeID);
         Assert.Equal(names(new[] { 7201 }), new[] { ui.CenterBG.GetComponent<ComposePiece>().mName.text });
@@ -164,13 +75,12 @@ public class TableJobTests : IDisposable
     public void SellCommandsCarryTheChosenItems()
     {
         Hero.playerData.InventoryBag.items.AddRange(new[] { GlobalFuncTests.Have(4001, 5), GlobalFuncTests.Have(3000, 2), GlobalFuncTests.Have(7102) });
-        int before = Sent<PK_ItemSell_CMD>(0).Count;
 
         var slot = Go("ItemSlotSell").AddComponent<ItemSlotSell>();
         slot.curBagItem = Go("BagItem").AddComponent<BagItem>();
         slot.curBagItem.ItemIndex = 1;
         UICamera.Notify(slot.gameObject, "OnClick", null);
-        var one = Sent<PK_ItemSell_CMD>(before + 1).Last().ItemSellList.Single();
+        var one = Sent<PK_ItemSell_CMD>().Last().ItemSellList.Single();
         Assert.Equal((3000, 2), (one.ItemID, one.ItemNum));
 
         // Sell all items up to green quality (level 2).
@@ -180,7 +90,7 @@ public class TableJobTests : IDisposable
         bag.gameObject.SetActive(true);
         GameGlobal.CurRemoveItemDefIDs.Clear();
         Go("SellItem", bag.AllSellItem).AddComponent<SellItem>().SendMessage("SellBeforeGreen", SendMessageOptions.DontRequireReceiver);
-        Assert.Equal(new[] { (4001, 5), (3000, 2) }, Sent<PK_ItemSell_CMD>(before + 2).Last().ItemSellList.Select(i => (i.ItemID, i.ItemNum)));
+        Assert.Equal(new[] { (4001, 5), (3000, 2) }, Sent<PK_ItemSell_CMD>().Last().ItemSellList.Select(i => (i.ItemID, i.ItemNum)));
         Assert.Equal(new[] { 4001, 3000 }, GameGlobal.CurRemoveItemDefIDs);
     }
 }
