@@ -75,7 +75,7 @@ public static class Game_RecvState
         Reg<PK_SelectUnLineSports_ACK>(pk => { GameGlobal.SelfSportID = pk.SportID; GameGlobal.UnLineSportsDataList = pk.UnLineSportsDataList; UI<UI_PvpUnline>(ui => ui.UpdateOtherTeam()); });
         Reg<PK_ChangeSelectTeam_ACK>(pk => Hero.playerData.TeamManager.ChangeSelectTeam(pk.TeamID));
         Reg<PK_DismissTeam_ACK>(pk => Hero.playerData.TeamManager.TeamDataList.RemoveAll(t => t.TeamID == pk.TeamID));
-        Reg<PK_Ore_UpdateDate_CMD>(pk => { pk.NewOreData.ToLocalTime(); Hero.playerData.MyOreData = pk.NewOreData; UI<UI_Ore>(ui => ui.UpdateItem()); });
+        Reg<PK_Ore_UpdateDate_CMD>(pk => { pk.NewOreData.ToLocalTime(); Hero.playerData.MyOreData = pk.NewOreData; UI<UI_Ore>(ui => { ui.UpdateItem(); if (ui.StoveLevelUp.activeSelf) foreach (StoveLevelUp s in Object.FindObjectsOfType<StoveLevelUp>()) if (s.StoveIndex == GameGlobal.StoveIndex) s.gameObject.SendMessage("OnClick"); }); });
         Reg<PK_Ore_SelectOther_ACK>(Ore_SelectOther_ACK);
         Reg<PK_Ore_SnatchCheck_CMD>(Ore_SnatchCheck_CMD);
         #endregion
@@ -109,9 +109,9 @@ public static class Game_RecvState
         Reg<PK_SignWrite_CMD>(SignWrite_CMD);
         Reg<PK_CanEatPeach_CMD>(pk => UI<Activity_2>(ui => { ui.EatBtn.SetActive(true); ui.TimeBg.SetActive(false); }));
         Reg<PK_EatPeach_CMD>(pk => { Hero.playerData.activityData.EatPeachTime = DateTime.Now; UI<Activity_2>(ui => { ui.EatBtn.SetActive(false); ui.TimeBg.SetActive(true); }); });
-        Reg<PK_PlayTree_CMD>(pk => { Hero.playerData.activityData.PlanTreeTime = pk.PlanTreeTime; UI<Activity_11>(ui => ui.UpdateEnd()); });
-        Reg<PK_Activity_GetCard_CMD>(pk => { Hero.playerData.activityData.GetCardTime = pk.GetCardTime; UI<Activity_5>(ui => ui.UpdateTime()); });
-        Reg<PK_PlanLevelBuy_CMD>(pk => { Hero.playerData.activityData.Plan_BuyTime = pk.Plan_BuyTime; UI<Activity_1>(ui => ui.UpdateAchievement_GrowUp()); });
+        Reg<PK_PlayTree_CMD>(pk => { Hero.playerData.activityData.PlanTreeTime = pk.PlanTreeTime.ToLocalTime(); UI<Activity_11>(ui => ui.UpdateEnd()); });
+        Reg<PK_Activity_GetCard_CMD>(pk => { Hero.playerData.activityData.GetCardTime = pk.GetCardTime.ToLocalTime(); UI<Activity_5>(ui => ui.UpdateTime()); });
+        Reg<PK_PlanLevelBuy_CMD>(pk => { Hero.playerData.activityData.Plan_BuyTime = pk.Plan_BuyTime.ToLocalTime(); UI<Activity_1>(ui => ui.UpdateAchievement_GrowUp()); });
         #endregion
     }
 
@@ -383,6 +383,12 @@ public static class Game_RecvState
     {
         GameGlobal.EnterBattleType = GameGlobal.BattleType.PVP_Ore;
         GameGlobal.IsVsOtherPlayer = true;
+        // 每场战斗开始时的重置, 同GameCtrl里其他战斗的开始
+        GameGlobal.IsSkipBattleEnd = GameGlobal.IsLose = GameGlobal.IsWin = GameGlobal.IsSkipBattle = GameGlobal.IsGoTestingBattle = GameGlobal.IsUseMagicSkill = false;
+        GameGlobal.BattleRound = GameGlobal.SkipRound = 0;
+        GameGlobal.SkipBattleId = 100000;
+        GameGlobal.AllMachineList.Clear();
+        GameGlobal.AllMachineListTest.Clear();
         UI<GameCtrl>(ctrl => { ctrl.ResetBattleInfo(); ctrl.LoadAllBundleFinish("UnLinePVP"); });
     }
 
@@ -397,7 +403,7 @@ public static class Game_RecvState
         {
             btn.OnEnable();
         }
-        UI<UI_Sign>(ui => ui.UpdateShowSignRewardInfo());
+        UI<UI_Sign>(ui => { ui.gameObject.SendMessage("OnEnable"); ui.UpdateShowSignRewardInfo(); });
         UI<UI_MainCity>(ui => ui.UpdateCurrItems());
     }
 

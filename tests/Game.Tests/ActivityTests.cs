@@ -5,6 +5,7 @@ using Common;
 using Robot;
 using UnityEngine;
 using Xunit;
+using static Host;
 using Object = UnityEngine.Object;
 
 // Issue 12: answers after a win, ore and snatch, achievements, sign-in, activities and rename, each
@@ -13,6 +14,7 @@ using Object = UnityEngine.Object;
 public class ActivityTests : IDisposable
 {
     readonly PlayerData p = new PlayerData();
+    readonly string tz = Environment.GetEnvironmentVariable("TZ");
 
     public ActivityTests()
     {
@@ -26,6 +28,9 @@ public class ActivityTests : IDisposable
         p.TeamManager.SelectTeamID = 0;
         Hero.playerData = p;
         Go("GameCtrl");
+        // The server sends UTC times to a player who is not on UTC.
+        Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+        TimeZoneInfo.ClearCachedData();
     }
 
     // The screens are taken down without running their Start, and the flags the jobs set are reset.
@@ -41,6 +46,12 @@ public class ActivityTests : IDisposable
         GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
         GameGlobal.WillChangeScene = string.Empty;
         GameGlobal.curAchievementItem = null;
+        GameGlobal.IsWin = GameGlobal.IsLose = GameGlobal.IsSkipBattleEnd = false;
+        GameGlobal.AttackPosList.Clear();
+        GameGlobal.AttackObj = GameGlobal.TargetObj = GameGlobal.Attack_S = GameGlobal.Target_S = null;
+        GameGlobal.StoveIndex = -1;
+        Environment.SetEnvironmentVariable("TZ", tz);
+        TimeZoneInfo.ClearCachedData();
     }
 
     static GameObject Go(string name, GameObject parent = null, bool active = true)
@@ -101,21 +112,83 @@ public class ActivityTests : IDisposable
     [Fact]
     public void OreCheckAnswerStartsTheRaidBattleInTheCave()
     {
-        var gc = Go("GameCtrl").AddComponent<GameCtrl>();
-        var ctrl = Go("UI_Battle").AddComponent<UiCtrl>();
-        for (int i = 0; i < 12; i++) Go("RobotPos_" + i).AddComponent<CameraPos>();
+        Tables((new ItemParser(), "ItemInfo"), (new SkillParser(), "SkillInfo"), (new MachineParser(), "MachineInfo"), (new FettersParser(), "FettersInfo"));
+        p.MachineDataList[0] = GlobalFunc.GetMachine(1991);
+        p.TeamManager.TeamDataList[0].TeamPosList.Add(new TeamPos { MachineIndex = 0, pos = 1 });
+        BattleTests.Prefabs();
+        GameObject.Find("GameCtrl").SetActive(false);
+        var ctrl = BattleTests.Scene();
+        var gc = Object.FindObjectOfType<GameCtrl>();
         GameGlobal.EnterBattleType = GameGlobal.BattleType.Cave;
         GameGlobal.IsInOreScene = true;
-        GameGlobal.OtherMachineDataList = new List<MachineData>();
-        GameGlobal.FightOver = true;
+        GameGlobal.OtherMachineDataList = new List<MachineData> { GlobalFunc.GetMachine(2001) };
+        GameGlobal.OtherMachinePosList = new List<int> { 0 };
+        // as an earlier battle of the session leaves them
+        GameGlobal.IsWin = GameGlobal.IsSkipBattleEnd = GameGlobal.FightOver = true;
 
-        RecvStateTests.Recv(new PK_Ore_SnatchCheck_CMD());
+        Recv(new PK_Ore_SnatchCheck_CMD());
 
         Assert.Equal(GameGlobal.BattleType.PVP_Ore, GameGlobal.EnterBattleType);
         Assert.Same(ctrl, GameGlobal.curUictrl);
-        Assert.Equal(12, GameGlobal.AttackPosList.Count);
         Assert.False(GameGlobal.FightOver);
-        Assert.Equal("GamePause", gc.machine.Peek().Name);
+        // the skipped fight is decided and the cave's battle begins
+        Assert.Equal("WaitGameBeforeEffect", gc.machine.Peek().Name);
+    }
+
+    [Fact]
+    public void ProtectCardShowsTheCardsHeldAndOpensTheirUse()
+    {
+        Tables((new ItemParser(), "ItemInfo"));
+        p.InventoryBag.items.Add(new ItemData { DefId = 9801, CurStack = 2 });
+        var ore = Screen<UI_Ore>();
+
+        Click("OpenProTect");
+        Assert.Equal("免战牌:2", ore.MianZhanPaiNum.text);
+        Click("MianZhanPai");
+        Assert.True(ore.OpenProtetct.activeSelf);
+        Assert.False(ore.ProtetctUse.activeSelf);
+    }
+
+    [Fact]
+    public void StoveLevelUpAnswerRedrawsTheOpenStovePanel()
+    {
+        p.TeamManager.TeamDataList.AddRange(new[] { new TeamData(), new TeamData() });
+        p.MyOreData.StoveDataList.Add(new StoveData { moneyType = MoneyType.TypeMoney_1 });
+        var ore = Screen<UI_Ore>();
+        ore.ChanNengType_0.AddComponent<UILabel>();
+        ore.ChanNengType_1.AddComponent<UILabel>();
+        Add<AddGuardian>("AddGuardian");
+        var stove = Add<StoveLevelUp>("Stove_0");
+        stove.Stove = stove.gameObject;
+        stove.gameObject.AddComponent<BoxCollider>();
+        stove.StoveIndex = 0;
+        stove.LimitLv = 1;
+        UICamera.Notify(stove.gameObject, "OnClick", null);
+        Assert.Equal("1", ore.StoveLevel.text);
+
+        var data = new OreData();
+        data.StoveDataList.Add(new StoveData { moneyType = MoneyType.TypeMoney_1, Level = 2 });
+        Recv(new PK_Ore_UpdateDate_CMD { NewOreData = data });
+
+        Assert.Equal(("2", "3", "220", "400000"), (ore.StoveLevel.text, ore.NextStoveLevel.text, ore.curChanNeng.text, ore.NeedMoney.text));
+    }
+
+    [Fact]
+    public void VipScreenShowsTheDailyRewardsOfTheVipLevel()
+    {
+        Tables((new ItemParser(), "ItemInfo"), (new AchievementParser(), "AchievementInfo"));
+        p.vipData.Level = 1;
+        var reward = On<AchievementItem>(Go("VIP_Reward"));
+        for (int i = 0; i < 3; i++)
+        {
+            reward.AchievePiece.Add(Go("Piece_" + i, reward.gameObject));
+            Label("Num", reward.AchievePiece[i]);
+            Label("Name", reward.AchievePiece[i]);
+        }
+
+        Screen<Activity_4>();
+
+        Assert.Equal(new[] { "[00ea2c]小经验丹1", "金币1000", "灵石10" }, reward.AchievePiece.Select(g => g.transform.FindChild("Name").GetComponent<UILabel>().text + g.transform.FindChild("Num").GetComponent<UILabel>().text));
     }
 
     [Fact]
@@ -177,7 +250,7 @@ public class ActivityTests : IDisposable
     {
         SignParser.SignDefInfos[7] = new SignDef { RewardsItem = { ItemID = 3001, ItemNum = 1 } };
         for (int i = 0; i < 6; i++) p.signData.SignList[i] = 1;
-        Label("RepairSginNum", Go("UI_Root"));
+        var repair = Label("RepairSginNum", Go("UI_Root"));
         var sign = Go("UI_Sign").AddComponent<UI_Sign>();
         sign.RewardItemName = Label("RewardItemName", sign.gameObject);
         sign.RewardMachineName = Label("RewardMachineName", sign.gameObject);
@@ -192,6 +265,7 @@ public class ActivityTests : IDisposable
         RecvStateTests.Recv(new PK_SignWrite_CMD { DayIndex = 6, RepairSignNum = 2 });
 
         Assert.Equal((1, 2), (p.signData.SignList[6], p.signData.RepairSignNum));
+        Assert.Equal("10", repair.text);
         Assert.True(btn.IsSign);
         Assert.True(sign.RewardUI.activeSelf);
         Assert.Equal(ItemParser.ItemDefInfos[3001].ItemName, sign.RewardItemName.text);
@@ -224,11 +298,11 @@ public class ActivityTests : IDisposable
         tree.TotalText = Label("TotalText", tree.gameObject);
         tree.RewardText = Label("RewardText", tree.gameObject);
         tree.gameObject.SetActive(true);
-        var time = new DateTime(2020, 1, 2, 3, 4, 5);
+        var time = new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Utc);
 
         RecvStateTests.Recv(new PK_PlayTree_CMD { PlayTreeNum = 0, PlanTreeTime = time });
 
-        Assert.Equal(time, p.activityData.PlanTreeTime);
+        Assert.Equal(time.ToLocalTime(), p.activityData.PlanTreeTime);
         Assert.Equal(("点击次数：0", "获得银币奖励：0"), (tree.TotalText.text, tree.RewardText.text));
     }
 
@@ -242,8 +316,9 @@ public class ActivityTests : IDisposable
         RecvStateTests.Recv(new PK_CardTime_RankingList_CMD());
         Assert.Equal("可免费抽取神将", act.TimeText.text);
 
-        RecvStateTests.Recv(new PK_Activity_GetCard_CMD { GetCardTime = DateTime.Now });
+        RecvStateTests.Recv(new PK_Activity_GetCard_CMD { GetCardTime = DateTime.UtcNow });
         Engine.RunFrame();
+        Assert.StartsWith("23:59:", act.TimeText.text);
         Assert.EndsWith("后可免费抽将", act.TimeText.text);
 
         RecvStateTests.Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { Card(CardPlayType.Item, 3001) } });
@@ -253,6 +328,11 @@ public class ActivityTests : IDisposable
     [Fact]
     public void GrowthPlanAnswerShowsItBought()
     {
+        Tables((new AchievementParser(), "AchievementInfo"));
+        var row = On<AchievementItem>(Engine.NewPrefab(GameGlobal.GameUIPath + "AchievementItem"));
+        row.AchievePiece.Add(Go("Piece", row.gameObject));
+        Label("Num", row.AchievePiece[0]);
+        Label("Name", row.AchievePiece[0]);
         var plan = Go("Activity_1", null, false).AddComponent<Activity_1>();
         plan.AchievementOffset = Go("AchievementOffset", plan.gameObject);
         plan.AchievementOffset.AddComponent<UIGrid>();
@@ -262,14 +342,15 @@ public class ActivityTests : IDisposable
         var buy = Label("BuyLabel", plan.BuyBtn);
         plan.gameObject.SetActive(true);
         Assert.Equal("购买", buy.text);
+        Assert.Equal(new[] { "成长计划1", "成长计划2", "成长计划3" }, plan.AchievementOffset.GetComponentsInChildren<AchievementItem>().Select(i => i.NameTxt.text));
 
         var info = new AchievementBaseInfo();
         info.AchievementNum[(int)AchievementLimitType.AL_GROWTH] = 1;
         RecvStateTests.Recv(new PK_UpdateAchievement_CMD { BaseInfo = info });
-        var time = new DateTime(2020, 1, 2, 3, 4, 5);
+        var time = new DateTime(2020, 1, 2, 3, 4, 5, DateTimeKind.Utc);
         RecvStateTests.Recv(new PK_PlanLevelBuy_CMD { Plan_BuyTime = time });
 
-        Assert.Equal(time, p.activityData.Plan_BuyTime);
+        Assert.Equal(time.ToLocalTime(), p.activityData.Plan_BuyTime);
         Assert.Equal("已购买", buy.text);
         Assert.False(plan.Money.activeSelf);
     }
@@ -278,7 +359,9 @@ public class ActivityTests : IDisposable
     public void RenameAnswerRedrawsTheCityHeader()
     {
         Player.Prefabs();
+        Tables((new ExpParser(), "ExpInfo"));
         p.MachineDataList[0].name = "Old";
+        p.MachineDataList[0].Level = 30;
         Object.Instantiate(Resources.Load(GameGlobal.GameUIPath + "UI_City"));
         Assert.Equal("[ffffff]Old", GameObject.Find("MachineName").GetComponent<UILabel>().text);
 

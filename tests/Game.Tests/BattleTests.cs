@@ -69,7 +69,7 @@ public class BattleTests : IDisposable
     static string Shown(ItemInfo slot) { return slot.transform.FindChild("NameLabel").GetComponent<UILabel>().text + slot.transform.FindChild("NumLabel").GetComponent<UILabel>().text; }
 
     // The prefabs and bundles the battle loads: the loading screen, HP bar and each machine's model.
-    static void Prefabs()
+    internal static void Prefabs()
     {
         var loading = Engine.NewPrefab(GameGlobal.GameUIPath + "UI_Loading");
         loading.AddComponent<UI_Loading>();
@@ -90,7 +90,7 @@ public class BattleTests : IDisposable
 
     // The battle map: GameCtrl, the battle UI with its win screen, twelve robot slots with their
     // target orders, the cameras and the music.
-    static UiCtrl Scene()
+    internal static UiCtrl Scene()
     {
         Go("GameCtrl").AddComponent<GameCtrl>().gameObject.AddComponent<Wire>();
         var root = Go("UI_Root");
