@@ -36,7 +36,8 @@ public static class Game_RecvState
         #region 账号
         Reg<PK_Kick>(pk => { GameGlobal.Remind(pk.reason); GameGlobal.EnterBattleType = GameGlobal.BattleType.Login; GameGlobal.LoadLevel("Login"); });
         Reg<PK_ErrorCMD>(pk => GameGlobal.Remind(pk.ErrorStr));
-        Reg<PK_Reg_1_ACK>(pk => { if (Ok(pk.message)) { PlayerPrefs.SetString("username", pk.username); UI<UI_Login>(ui => ui.OpenCreateRole()); } });
+        // 注册成功先播放表演(战斗100), 跳过后回到创建角色
+        Reg<PK_Reg_1_ACK>(pk => { if (Ok(pk.message)) { PlayerPrefs.SetString("username", pk.username); GameGlobal.EnterBattleID = 100; GameGlobal.EnterBattleType = GameGlobal.BattleType.PVE; GameGlobal.GoBattle(); } });
         Reg<PK_Reg_2_ACK>(pk => { if (Ok(pk.message)) Global.Send(new PK_Login_SYN() { username = PlayerPrefs.GetString("username") }); });
         Reg<PK_Login_ACK>(pk => Login(pk.message, pk.playerData));
         Reg<PK_ReLogin_ACK>(pk => Login(pk.message, pk.playerData));

@@ -1,4 +1,4 @@
-// Stand-in for the Unity player: builds the Login and city scenes and the prefabs the start path loads
+// Stand-in for the Unity player: builds the Login, city and opening-show scenes and the prefabs the start path loads
 // (only the objects and components the game's scripts look up or bind), runs frames, and takes taps
 // from standard input: click NAME, type NAME TEXT, show, quit.
 using System;
@@ -209,6 +209,23 @@ public static class Player
             var msg = create.gameObject.AddComponent<UIButtonMessage>();
             msg.target = g;
             msg.functionName = "FinishReg";
+        }
+        else if (scene == "Map_1")
+        {
+            // The battle map as the opening show (表演) looks it up: the HUD root, the battle interface with the
+            // controls the show hides and its skip button, twelve robot slots, the camera path's animator; and
+            // each machine's model, which its bundle gives. The skip button shows at once: the camera path and
+            // the talk that show it in the game are animation, not played here.
+            Go("HUDRoot", center.transform.parent.gameObject).AddComponent<HUDRoot>();
+            var ui = Go("UiCtrl", center.transform.parent.gameObject).AddComponent<UiCtrl>();
+            foreach (var f in new[] { "KaiZhanText", "ChangeSpeedBtn", "MagicUI", "TeachBtn" })
+                typeof(UiCtrl).GetField(f).SetValue(ui, Go(f, ui.gameObject));
+            var skip = Panels("SkipExhibition", ui.gameObject, null, null);
+            skip.EventName = "SkipExhibition";
+            ui.SkipExhibition = skip.gameObject;
+            for (int i = 0; i < 12; i++) Root("RobotPos_" + i).AddComponent<CameraPos>();
+            Root("CameraPos").AddComponent<Animator>();
+            foreach (var m in Robot.MachineParser.MachineDefInfos.Values) Engine.NewPrefab(m.PrefabName).AddComponent<CharacterStatus>();
         }
         foreach (var g in roots) g.SetActive(true);
     }

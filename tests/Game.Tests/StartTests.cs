@@ -41,29 +41,39 @@ public class StartTests : IDisposable
 
     public void Dispose() { Quit(); }
 
-    // A fresh start of the game: its config not yet loaded, the Login scene built, the download
-    // server pointed at the stand-in; waits until the login panel shows.
+    // A fresh start of the game: its config not yet loaded, the Login scene built; waits until the
+    // login panel shows.
     static void Boot()
     {
         Clear();
         typeof(Loader).GetField("IsLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         ConfigParserManager.Files.Clear();
         Hero.playerData = new PlayerData();
-        Engine.SceneLoad += Player.Build;
+        Engine.SceneLoad += Load;
         Player.Prefabs();
-        Player.Build("Login");
-        Global.Config.Download_IP = "127.0.0.1:" + Port;
+        Load("Login");
         Until(() => GameObject.Find("LoginEnterBtn") != null);
+    }
+
+    // The Player's scene; the config, which the Login scene reloads (CheckVersion), pointed at the stand-in.
+    static void Load(string scene)
+    {
+        Player.Build(scene);
+        Global.Config.Download_IP = Global.Config.ServerIp = "127.0.0.1:" + Port;
     }
 
     // The statics other tests read are reset.
     static void Quit()
     {
-        Engine.SceneLoad -= Player.Build;
+        Engine.SceneLoad -= Load;
         Clear();
         Global.UserID = 0;
         GameGlobal.IsChangingScene = false;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
+        GameGlobal.EnterBattleID = 0;
+        GameGlobal.IsExhibition = GameGlobal.BackToCreatRole = false;
+        GameGlobal.AttackPosList.Clear();
+        GameGlobal.AttackObj = null;
     }
 
     // Destroys every scene object, kept ones too, at the end of a frame.
@@ -80,13 +90,21 @@ public class StartTests : IDisposable
 
     static string Text(string name) { return GameObject.Find(name)?.GetComponent<UILabel>().text; }
 
-    // Registers a new account and its role, and waits until the city shows the role.
+    // Registers a new account, skips the opening show, creates the role and waits until the city shows it.
     static void CreateRole(string user, string role)
     {
-        Tap("click RegistBtn", "type InputUsernameTxt " + user, "type Input_Password1 123456", "type Input_Password2 123456", "click RegistCheck");
+        Register(user);
+        Tap("click SkipExhibition");
         Until(() => GameObject.Find("PlayerName") != null);
         Tap("type PlayerName " + role, "click CreateRoleBtn");
         Until(() => Text("MachineName") == "[ffffff]" + role);
+    }
+
+    // Registers a new account and waits until the opening show's map is up.
+    static void Register(string user)
+    {
+        Tap("click RegistBtn", "type InputUsernameTxt " + user, "type Input_Password1 123456", "type Input_Password2 123456", "click RegistCheck");
+        Until(() => GameObject.Find("SkipExhibition") != null);
     }
 
     [Fact]
@@ -145,5 +163,18 @@ public class StartTests : IDisposable
         Until(() => Text("MachineName") == "[ffffff]Hero");
         Assert.Equal(("Hero", 1000), (Hero.playerData.playername, Hero.playerData.Money[0]));
         Assert.Equal(("Lv:1", "1000"), (Text("MachineLevel"), Text("CurrMoney")));
+    }
+
+    [Fact]
+    public void RegistrationPlaysTheOpeningShowAndItsSkipReturnsToRoleCreation()
+    {
+        Register("show" + ++users);
+        Until(() => GameObject.Find("Robot_Guai") != null);
+        Assert.True(GameGlobal.IsExhibition);
+        var shown = new[] { 7, 1, 3, 4, 5 }.Select(i => GameObject.Find("RobotPos_" + i).GetComponent<CameraPos>().MyObj.GetComponent<CharacterStatus>().MachineData.MachineDefID);
+        Assert.Equal(new[] { 1005, 1001, 1002, 1003, 1004 }, shown);
+        Tap("click SkipExhibition");
+        Until(() => GameObject.Find("PlayerName") != null);
+        Assert.Null(GameObject.Find("CurUI_Login"));
     }
 }
