@@ -425,8 +425,8 @@ namespace Robot
 		ItemType_MagicAttribute = Magic,	// 魔法道具
 		MachineBody = Piece_Machine,	// 机体碎片
 		MachineCore = Piece_Machine,	// 机体碎片
-		MachineItem_PieceAux = Piece_Machine,	// 装备碎片
-		MachineItem_PieceMain = Piece_Machine,	// 装备碎片
+		MachineItem_PieceAux = PieceItem,	// 碎片页签
+		MachineItem_PieceMain = PieceItem,	// 碎片页签
 		Material = Waste,		// 杂质道具和磨石
 		Mount = ZhaoMuLing,		// 招募令
 		OtherItem = Waste,		// 可叠加的杂质道具
@@ -436,8 +436,8 @@ namespace Robot
 		TiShuBoard = Book,		// 天书
 		Warcraft = Book,			// 天书(百分比加成)
 		WeaponDebris = 58,		// 武器碎片(无道具行)
-		WeaponItem_PieceAux = WeaponDebris,	// 武器碎片
-		WeaponItem_PieceMain = WeaponDebris,	// 武器碎片
+		WeaponItem_PieceAux = Equip,	// 碎片合成的装备
+		WeaponItem_PieceMain = Weapon,	// 碎片合成的武器
 		ZhaoMuLing = 61,			// 招募令(无道具行)
 		mcpet = Pet,				// 武宠
 		五经材料 = Waste,			// 杂质道具

@@ -93,7 +93,7 @@ public class BagItem : MonoBehaviour {
         if (curSellItemData == null)
         {
             PhaseUpNum.text = "Lv:" + 1;
-            if (item.itemType == ItemType.PieceItem)
+            if (item.IsPieceItem())
             {
                 ItemNum = Hero.playerData.InventoryBag_PieceItem.GetItemNum(Itemdefid);
             }

@@ -1162,6 +1162,7 @@ public class CloseAndOpen : MonoBehaviour {
 				else if(slot.ItemIndex != -1)
 				{
 					GameGlobal.CurrSelectItemIndex = slot.ItemIndex;
+					GameGlobal.SelectMachineIndex = -1;
 					// Opening a new item clears its "new" mark.
 					if(GameGlobal.NewItemDefIDs.Contains(slot.curItemData.DefId))
 					{

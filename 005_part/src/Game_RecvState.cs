@@ -51,7 +51,7 @@ public static class Game_RecvState
         #endregion
         #region 道具
         Reg<PK_MoneyChange_CMD>(pk => GameGlobal.MoneyChange(pk.ChangeMoney.ToArray()));
-        Reg<PK_ItemGive_CMD>(pk => { pk.ItemList.ForEach(AddItem); BattleReward(pk.ItemList); UI<UI_ItemGive>(ui => { ui.ItemDatas.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); }); });
+        Reg<PK_ItemGive_CMD>(pk => { pk.ItemList.ForEach(AddItem); BattleReward(pk.ItemList); UI<UI_ItemGive>(ui => { ui.ItemDatas.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); }); ReloadBag(); });
         Reg<PK_ItemLose_CMD>(ItemLose_CMD);
         Reg<PK_GivePlayer_CMD>(pk => { Hero.playerData.MachineDataList.Add(pk.newMachineData); UI<UI_ItemGive>(ui => { ui.MachineDataList.Add(pk.newMachineData); ui.StartUpdateItemEffect(); }); });
         Reg<PK_ItemCompose_ACK>(ItemCompose_ACK);

@@ -17,7 +17,7 @@ public class SellItem : MonoBehaviour
         ItemDef curItemDef = ItemParser.ItemDefInfos[ItemDefID];
         if (curItemData == null)
 		{
-            if (curItemDef.itemType == ItemType.PieceItem)
+            if (curItemDef.IsPieceItem())
             {
                 num = Hero.playerData.InventoryBag_PieceItem.GetItemNum(ItemDefID);
             }

@@ -30,6 +30,7 @@ public class BagAnswerTests : System.IDisposable
     public void Dispose()
     {
         roots.Add(GameGlobal.CurCardObj);
+        roots.Add(GameGlobal.LastOpenInterface);
         roots.ForEach(Object.Destroy);
         Engine.RunFrame();
         GameGlobal.CurCardObj = null;
@@ -37,6 +38,7 @@ public class BagAnswerTests : System.IDisposable
         GameGlobal.isUpdate = true;
         GameGlobal.SelectBtnName = string.Empty;
         GameGlobal.ShopID = 6;
+        GameGlobal.SelectMachineIndex = -1;
     }
 
     // The screen's script on a new object, its unset GameObject and widget fields bound to children named after them.
@@ -101,6 +103,59 @@ public class BagAnswerTests : System.IDisposable
         Assert.Equal("1/200", ui.CurrBagItemNum.text);
         Assert.DoesNotContain(7000, GameGlobal.CurShowItemDefIDs);
         Assert.Contains(give.CurHuDText.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("失去[ffffff]了3[ffffff]个[ffffff]灵草"));
+    }
+
+    // The bag screen with its slot prefab, opening on the tab named tab.
+    UI_Bag OpenBag(string tab, ItemType type)
+    {
+        var slot = Engine.NewPrefab(GameGlobal.GameUIPath + "BagItem").AddComponent<BagItem>();
+        Bind(slot);
+        slot.Img.AddComponent<BoxCollider>();
+        slot.Img.AddComponent<CloseAndOpen>();
+        slot.ComposeBtn.AddComponent<UIButtonMessage>().target = slot.gameObject;
+        slot.ComposeBtn.GetComponent<UIButtonMessage>().functionName = "ComposeItemToItem";
+        GameGlobal.SelectBtnName = tab;
+        GameGlobal.isUpdate = true;
+        var ui = Screen<UI_Bag>();
+        Child(ui.gameObject, "BagView").AddComponent<UIScrollView>();
+        Child(ui.gameObject, "BagOffset_1").AddComponent<UIGrid>();
+        var btn = Child(ui.gameObject, tab);
+        btn.AddComponent<UIToggle>();
+        btn.AddComponent<BagItemBtn>().curBagItemBtnType = type;
+        Frames(2);
+        return ui;
+    }
+
+    [Fact]
+    public void GainedPiecesShowOnTheOpenSellTabWithTheirCount()
+    {
+        ItemParser.ItemDefInfos[7111] = new ItemDef { itemType = ItemType.Piece_BookMagic, itemName = "天书碎片" };
+        var ui = OpenBag("SellBtn", ItemType.CouldSell);
+        var sell = Screen<SellItem>(ui.SingleSellItem);
+        Recv(new PK_ItemGive_CMD { ItemList = { GlobalFuncTests.Have(7111, 2) } });
+
+        var slot = GameGlobal.BagItems.Where(b => b.activeSelf).Select(b => b.GetComponent<BagItem>()).Single();
+        Assert.Equal((7111, "2 "), (slot.Itemdefid, slot.Num.text));
+        slot.SendMessage("Sell", SendMessageOptions.RequireReceiver);
+        Assert.Equal("总数:2", sell.NumLabel.text);
+    }
+
+    [Fact]
+    public void PieceTabListsHeldPiecesAndComposesThem()
+    {
+        Tables((new ItemParser(), "ItemInfo"), (new ComposeParser(), "ComposeInfo"));
+        p.TeamManager.CreateTeam(units, null, "", 1);
+        p.Money[0] = 100;
+        p.InventoryBag_PieceItem.items.Add(GlobalFuncTests.Have(1102, 12));
+        OpenBag("PieceItem", ItemType.PieceItem);
+        var slot = GameGlobal.BagItems.Single(b => b.activeSelf).GetComponent<BagItem>();
+        Assert.Equal(("12/10", true), (slot.PieceNum.text, slot.ComposeBtn.activeSelf));
+
+        UICamera.Notify(slot.ComposeBtn, "OnClick", null);
+        Assert.Equal(301, Sent<PK_ItemCompose_SYN>().Single().ComposeID);
+        Recv(new PK_ItemLose_CMD { ItemList = { new ItemArrayDef { ItemID = 1102, ItemNum = 10 } } });
+        Recv(new PK_ItemCompose_ACK { ComposeID = 301 });
+        Assert.Equal(("2/10", false), (slot.PieceNum.text, slot.ComposeBtn.activeSelf));
     }
 
     [Fact]
@@ -237,6 +292,34 @@ public class BagAnswerTests : System.IDisposable
         x = clip.baseClipRegion.x;
         Engine.RunFrame();
         Assert.True(clip.baseClipRegion.x > x);
+    }
+
+    [Fact]
+    public void PhaseUpOfABagItemOpenedAfterAMachineTakesThatItem()
+    {
+        p.Money[0] = 1000;
+        bag.AddRange(new[] { GlobalFuncTests.Have(7000), GlobalFuncTests.Have(7000) });
+        GameGlobal.SelectMachineIndex = 1;
+        GameGlobal.isUpdate = false;
+        Screen<UI_Bag>();
+        var slot = Screen<BagItem>();
+        slot.ItemIndex = 0;
+        slot.curItemData = bag[0];
+        Click("ItemSelectDetail", slot.gameObject);
+
+        // The phase-up panel takes the selected bag item, as UI_PlayerPhaseUp's "ItemPhaseUp" does.
+        var ui = Screen<PhaseMachine>();
+        ui.CurrLabelInfoPanel.AddComponent<UIPanel>();
+        ui.NextLabelInfoPanel.AddComponent<UIPanel>();
+        foreach (var n in new[] { "Img", "Num", "Num_1", "MachineName" }) Child(ui.Head, n).AddComponent<UILabel>();
+        ui.ItemIndex = GameGlobal.CurrSelectItemIndex;
+        ui.curItemData = bag[GameGlobal.CurrSelectItemIndex];
+        ui.UpdateItemPhaseUp();
+        ui.ConfirmPhaseUp();
+
+        var sent = Sent<PK_ItemPhaseUp_CMD>().Single();
+        Assert.Equal((-1, 0), (sent.MachineIndex, sent.ItemIndex));
+        Assert.Equal((1, 1), (bag[0].PhaseUpNum, bag.Count));
     }
 
     [Fact]
