@@ -220,6 +220,8 @@ public static class Game_RecvState
         }
         UI<UI_Compose>(ui => ui.OpenCurrCompose());
         ReloadBag();
+        // 招募列表打开时重新加载本页(同LoadMoreMachineBag)
+        UI<EnableEvent>(ui => { if (ui.EventName == "OpenRecruitMachineList") { GameGlobal.DoSomethingBeforeLoadMore(0, true); GameGlobal.LoadMachineShardItem(false); } });
     }
 
     // 洗练确认后的最终数值写回道具
@@ -511,8 +513,15 @@ public static class Game_RecvState
     public static bool EditTeam_CMD(PK_EditTeam_CMD pk)
     {
         PlayerData pd = Hero.playerData;
-        return pd.TeamManager.EditTeam(pk.TeamID, pk.TeamKindID, pk.FirstAttackerIndex, pk.TeamPosList,
+        bool ok = pd.TeamManager.EditTeam(pk.TeamID, pk.TeamKindID, pk.FirstAttackerIndex, pk.TeamPosList,
             pd.MachineDataList, pd.InventoryBag, pk.CheckWeapon, PlayerLevel());
+        // 换上的机体原在另一队伍: 本队改完后把它从那一队换下
+        if (GameGlobal.isFirstChange)
+        {
+            GameGlobal.isFirstChange = false;
+            GameGlobal.UpdateOtherTeamMember();
+        }
+        return ok;
     }
 
     public static bool AddPoint_CMD(PK_AddPoint_CMD pk)

@@ -10,6 +10,7 @@ using Robot;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
+using static Host;
 
 // Jobs that stood on missing table rows, teams or slips: over the shipped tables, with the screens'
 // scripts on objects and the game's sends reaching a loopback listener in the game server's place.
@@ -56,6 +57,8 @@ public class TableJobTests : IDisposable
         GameGlobal.isUpdate = true;
         GameGlobal.IsOreOpenMahineBag = GameGlobal.IsAddNewRole = GameGlobal.IsChangingRole = false;
         GameGlobal.OreGuardianIndex = -1;
+        GameGlobal.MachinePieceItems.Clear();
+        GameGlobal.SelectMachineIndex = -1;
     }
 
     GameObject Go(string name, GameObject parent = null, bool active = true)
@@ -182,5 +185,98 @@ public class TableJobTests : IDisposable
         Go("SellItem", bag.AllSellItem).AddComponent<SellItem>().SendMessage("SellBeforeGreen", SendMessageOptions.DontRequireReceiver);
         Assert.Equal(new[] { (4001, 5), (3000, 2) }, Sent<PK_ItemSell_CMD>(before + 2).Last().ItemSellList.Select(i => (i.ItemID, i.ItemNum)));
         Assert.Equal(new[] { 4001, 3000 }, GameGlobal.CurRemoveItemDefIDs);
+    }
+
+    [Fact]
+    public void RoleBreaksThroughOnceItsUnderstandingIsFull()
+    {
+        var role = GlobalFunc.GetMachine(1991);
+        role.BreachUpNum = role.GetBreachUpMaxNum();
+        Hero.playerData.MachineDataList.Add(role);
+        var ui = Screen<PhaseMachine>(root);
+        foreach (var list in new[] { ui.CurrLabels, ui.CurrLabelInfos, ui.NextLabels, ui.NextLabelInfos })
+            for (int i = 0; i < 4; i++) list.Add(Label("L" + i, ui.gameObject));
+        ui.CurUIProgressBar.gameObject.AddComponent<UISlider>();
+        var tap = ui.BreachBtn.AddComponent<UIButtonMessage>();
+        (tap.target, tap.functionName) = (ui.gameObject, "BreachUpMachine");
+        ui.curMachineData = role;
+        ui.UpdateBreachUp();
+
+        UICamera.Notify(ui.BreachBtn, "OnClick", null);
+        Assert.Equal((1991, 1, "0 / 210"), (role.MachineDefID, role.BreachUpLevel, ui.ExpLabel.text));
+        Assert.True(ui.CanWuBtn.activeSelf && !ui.BreachBtn.activeSelf);
+    }
+
+    [Fact]
+    public void RecruitAnswerRedrawsTheOpenRecruitList()
+    {
+        Hero.playerData.InventoryBag_PieceItem.items.Add(GlobalFuncTests.Have(6001, 12));
+        var card = On<MachineItem_Bag>(Engine.NewPrefab(GameGlobal.GameUIPath + "UI_MachineItem"));
+        card.RobotPos = null;
+        var tap = card.RecruitBtn.AddComponent<UIButtonMessage>();
+        (tap.target, tap.functionName) = (card.gameObject, "Recruit");
+        var bag = Screen<UI_MachineBag>(root);
+        bag.RoleMachineBagItems.name = "MachineBagItems";
+        bag.RoleMachineBagItems.AddComponent<UIScrollView>();
+        Go("MachineBagGrid", bag.RoleMachineBagItems).AddComponent<UIGrid>();
+        var list = Go("RecruitList", bag.gameObject, false).AddComponent<EnableEvent>();
+        list.EventName = "OpenRecruitMachineList";
+        list.gameObject.SetActive(true);
+        card = GameGlobal.MachinePieceItems[0].GetComponent<MachineItem_Bag>();
+        Assert.Equal(("[00FF00]12/10", true), (card.PieceNum.text, card.RecruitBtn.activeSelf));
+
+        int before = Sent<PK_ItemCompose_SYN>(0).Count;
+        UICamera.Notify(card.RecruitBtn, "OnClick", null);
+        Assert.Equal(1, Sent<PK_ItemCompose_SYN>(before + 1).Last().ComposeID);
+        Recv(new PK_ItemLose_CMD { ItemList = { new ItemArrayDef { ItemID = 6001, ItemNum = 10 } } });
+        Recv(new PK_ItemCompose_ACK { ComposeID = 1, newMachineData = GlobalFunc.GetMachine(2001) });
+        Assert.Equal(("[FF0000]2/10", false), (card.PieceNum.text, card.RecruitBtn.activeSelf));
+    }
+
+    [Fact]
+    public void MachineMovedFromAnotherTeamLeavesItAndLaterPicksGoOn()
+    {
+        var p = Hero.playerData;
+        foreach (int id in new[] { 1991, 2001, 2002 }) p.MachineDataList.Add(GlobalFunc.GetMachine(id));
+        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0 } }, "", 1);
+        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 1 } }, "", 2);
+        p.TeamManager.CreateTeam(p.MachineDataList, null, "", 3);
+
+        // Ore guardian slots 0 and 1 are filled from the bag: first the second team's machine, then a free one.
+        GameGlobal.IsOreOpenMahineBag = GameGlobal.IsAddNewRole = true;
+        var item = Go("UI_MachineItem").AddComponent<MachineItem_Bag>();
+        int before = Sent<PK_EditTeam_CMD>(0).Count;
+        foreach (int m in new[] { 1, 2 })
+        {
+            (GameGlobal.OreGuardianIndex, item.MachineIndex) = (m - 1, m);
+            Click("SelectEmptyMachineOK", item.gameObject);
+        }
+        Assert.Empty(p.TeamManager.TeamDataList[1].TeamPosList);
+        Assert.Equal(new[] { 1, 2 }, p.TeamManager.TeamDataList[2].TeamPosList.Select(t => t.MachineIndex));
+        Assert.Contains(Sent<PK_EditTeam_CMD>(before + 3), c => c.TeamID == 2 && c.TeamPosList.Count == 0);
+    }
+
+    [Fact]
+    public void CommandPositionsPlaceTheTeamByDefence()
+    {
+        var p = Hero.playerData;
+        foreach (int id in new[] { 1991, 2001, 2002, 2003 }) p.MachineDataList.Add(GlobalFunc.GetMachine(id));
+        p.TeamManager.CreateTeam(p.MachineDataList, Enumerable.Range(0, 4).Select(i => new TeamPos { MachineIndex = i, pos = i }).ToList(), "", 1);
+        var team = Screen<UI_TeamEdit>(root);
+        for (int i = 0; i < 6; i++)
+        {
+            team.HeadRootList.Add(Go("HeadRoot_" + i, team.gameObject));
+            team.PosList.Add(On<CommandPos>(Go("Pos_" + i, team.gameObject)).gameObject);
+            Label("CommandName_" + i, team.gameObject);
+        }
+        var btn = Go("ZhenFa_0").AddComponent<ChangeTeamPos>();
+        (btn.TeamPosIndex, btn.AlphaImg) = (0, Go("AlphaImg", btn.gameObject));
+        int before = Sent<PK_EditTeam_CMD>(0).Count;
+
+        UICamera.Notify(btn.gameObject, "OnClick", null);
+        var cmd = Sent<PK_EditTeam_CMD>(before + 1).Last();
+        // Formation 0 puts the highest defence (牧师) in front, then 剑士, the role and 法师.
+        Assert.Equal(new[] { (0, 3), (1, 2), (2, 4), (3, 0) }, cmd.TeamPosList.Select(t => (t.MachineIndex, t.pos)));
+        Assert.Equal("[ffffff]牧师", GameObject.Find("CommandName_0").GetComponent<UILabel>().text);
     }
 }
