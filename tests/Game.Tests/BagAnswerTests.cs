@@ -39,6 +39,7 @@ public class BagAnswerTests : System.IDisposable
         GameGlobal.SelectBtnName = string.Empty;
         GameGlobal.ShopID = 6;
         GameGlobal.SelectMachineIndex = -1;
+        GameGlobal.CardObjRandomNum.Clear();
     }
 
     // The screen's script on a new object, its unset GameObject and widget fields bound to children named after them.
@@ -407,6 +408,32 @@ public class BagAnswerTests : System.IDisposable
         Assert.Equal(4, Object.FindObjectsOfType<SelectCardItem>().Length);
         Assert.Equal(3, ui.AllSelectCardItems.Where(c => !c.isSelect).Select(c => c.OtherCardRandomNum).Distinct().Count());
         Assert.True(ui.GetCardBtnAgain.activeSelf && !GameGlobal.IsGetCarding);
+    }
+
+    [Fact]
+    public void TutorialDrawAnswerGivesTheOtherCardsThreeResults()
+    {
+        Tables((new ItemParser(), "ItemInfo"), (new MachineParser(), "MachineInfo"), (new CardPlayParser(), "CardPlayInfo"));
+        // The drawn machine's model and the card effect, as their bundles give them.
+        System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+        foreach (var b in new[] { "Role_2001", "Effect_CardEffect_1" })
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.persistentDataPath, b + ".assetbundle"), new byte[0]);
+        Engine.NewPrefab("Role_2001").AddComponent<CharacterStatus>().gameObject.AddComponent<BoxCollider>();
+        Engine.NewPrefab("Effect_CardEffect_1");
+        var ui = Screen<UI_Card>();
+        for (int i = 0; i < 4; i++)
+        {
+            var c = Screen<SelectCardItem>(ui.gameObject, "Card" + i);
+            c.RobotPos.AddComponent<RotationObj>();
+            ui.AllSelectCardItems.Add(c);
+        }
+        // The tutorial step's draw (ClearOneCard) sets pool 98 on the first card, the one drawn.
+        (ui.AllSelectCardItems[0].isSelect, ui.AllSelectCardItems[0].cardIndex) = (true, 98);
+        GameGlobal.IsSnatchCard = false;
+        GameGlobal.isOneTimeCard = true;
+        Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { new CardPlayData_Finish { curCardPlayData = { CardType = CardPlayType.Machine, ObjRandomNum = 2001 } } } });
+        Frames(10);
+        Assert.Equal(3, ui.AllSelectCardItems.Skip(1).Select(c => c.OtherCardRandomNum).Distinct().Count());
     }
 
     [Fact]
