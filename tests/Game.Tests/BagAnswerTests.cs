@@ -33,7 +33,7 @@ public class BagAnswerTests : System.IDisposable
         roots.Add(GameGlobal.LastOpenInterface);
         roots.ForEach(Object.Destroy);
         Engine.RunFrame();
-        GameGlobal.CurCardObj = null;
+        GameGlobal.CurCardObj = GameGlobal.LastOpenInterface = null;
         GameGlobal.BagItems.Clear();
         GameGlobal.isUpdate = true;
         GameGlobal.SelectBtnName = string.Empty;
