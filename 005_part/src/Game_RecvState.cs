@@ -52,7 +52,7 @@ public static class Game_RecvState
         #endregion
         #region 道具
         Reg<PK_MoneyChange_CMD>(pk => GameGlobal.MoneyChange(pk.ChangeMoney.ToArray()));
-        Reg<PK_ItemGive_CMD>(pk => { pk.ItemList.ForEach(AddItem); BattleReward(pk.ItemList); UI<UI_ItemGive>(ui => { ui.ItemDatas.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); }); });
+        Reg<PK_ItemGive_CMD>(pk => { pk.ItemList.ForEach(AddItem); BattleReward(pk.ItemList); UI<UI_ItemGive>(ui => { ui.ItemDatas.AddRange(pk.ItemList); ui.StartUpdateItemEffect(); }); ReloadBag(); });
         Reg<PK_ItemLose_CMD>(ItemLose_CMD);
         Reg<PK_GivePlayer_CMD>(pk => { Hero.playerData.MachineDataList.Add(pk.newMachineData); UI<UI_ItemGive>(ui => { ui.MachineDataList.Add(pk.newMachineData); ui.StartUpdateItemEffect(); }); });
         Reg<PK_ItemCompose_ACK>(ItemCompose_ACK);
@@ -221,6 +221,8 @@ public static class Game_RecvState
         }
         UI<UI_Compose>(ui => ui.OpenCurrCompose());
         ReloadBag();
+        // 招募列表打开时重新加载本页(同LoadMoreMachineBag)
+        UI<EnableEvent>(ui => { if (ui.EventName == "OpenRecruitMachineList") { GameGlobal.DoSomethingBeforeLoadMore(0, true); GameGlobal.LoadMachineShardItem(false); } });
     }
 
     // 洗练确认后的最终数值写回道具
@@ -518,8 +520,15 @@ public static class Game_RecvState
     public static bool EditTeam_CMD(PK_EditTeam_CMD pk)
     {
         PlayerData pd = Hero.playerData;
-        return pd.TeamManager.EditTeam(pk.TeamID, pk.TeamKindID, pk.FirstAttackerIndex, pk.TeamPosList,
+        bool ok = pd.TeamManager.EditTeam(pk.TeamID, pk.TeamKindID, pk.FirstAttackerIndex, pk.TeamPosList,
             pd.MachineDataList, pd.InventoryBag, pk.CheckWeapon, PlayerLevel());
+        // 换上的机体原在另一队伍: 本队改完后把它从那一队换下
+        if (GameGlobal.isFirstChange)
+        {
+            GameGlobal.isFirstChange = false;
+            GameGlobal.UpdateOtherTeamMember();
+        }
+        return ok;
     }
 
     public static bool AddPoint_CMD(PK_AddPoint_CMD pk)

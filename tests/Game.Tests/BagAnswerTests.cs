@@ -29,11 +29,14 @@ public class BagAnswerTests : System.IDisposable
     {
         Clear();
         Object.Destroy(GameGlobal.CurCardObj);
-        GameGlobal.CurCardObj = null;
+        Object.Destroy(GameGlobal.LastOpenInterface);
+        GameGlobal.CurCardObj = GameGlobal.LastOpenInterface = null;
         GameGlobal.BagItems.Clear();
         GameGlobal.isUpdate = true;
         GameGlobal.SelectBtnName = string.Empty;
         GameGlobal.ShopID = 6;
+        GameGlobal.SelectMachineIndex = -1;
+        GameGlobal.CardObjRandomNum.Clear();
     }
 
     [Fact]
@@ -67,6 +70,59 @@ public class BagAnswerTests : System.IDisposable
         Assert.Equal("1/200", ui.CurrBagItemNum.text);
         Assert.DoesNotContain(7000, GameGlobal.CurShowItemDefIDs);
         Assert.Contains(give.CurHuDText.GetComponentsInChildren<UILabel>(), l => l.text.EndsWith("失去[ffffff]了3[ffffff]个[ffffff]灵草"));
+    }
+
+    // The bag screen with its slot prefab, opening on the tab named tab.
+    UI_Bag OpenBag(string tab, ItemType type)
+    {
+        var slot = Engine.NewPrefab(GameGlobal.GameUIPath + "BagItem").AddComponent<BagItem>();
+        Bind(slot);
+        slot.Img.AddComponent<BoxCollider>();
+        slot.Img.AddComponent<CloseAndOpen>();
+        slot.ComposeBtn.AddComponent<UIButtonMessage>().target = slot.gameObject;
+        slot.ComposeBtn.GetComponent<UIButtonMessage>().functionName = "ComposeItemToItem";
+        GameGlobal.SelectBtnName = tab;
+        GameGlobal.isUpdate = true;
+        var ui = Screen<UI_Bag>();
+        Go("BagView", ui.gameObject).AddComponent<UIScrollView>();
+        Go("BagOffset_1", ui.gameObject).AddComponent<UIGrid>();
+        var btn = Go(tab, ui.gameObject);
+        btn.AddComponent<UIToggle>();
+        btn.AddComponent<BagItemBtn>().curBagItemBtnType = type;
+        Frames(2);
+        return ui;
+    }
+
+    [Fact]
+    public void GainedPiecesShowOnTheOpenSellTabWithTheirCount()
+    {
+        ItemParser.ItemDefInfos[7111] = new ItemDef { itemType = ItemType.Piece_BookMagic, itemName = "天书碎片" };
+        var ui = OpenBag("SellBtn", ItemType.CouldSell);
+        var sell = Screen<SellItem>(ui.SingleSellItem);
+        Recv(new PK_ItemGive_CMD { ItemList = { GlobalFuncTests.Have(7111, 2) } });
+
+        var slot = GameGlobal.BagItems.Where(b => b.activeSelf).Select(b => b.GetComponent<BagItem>()).Single();
+        Assert.Equal((7111, "2 "), (slot.Itemdefid, slot.Num.text));
+        slot.SendMessage("Sell", SendMessageOptions.RequireReceiver);
+        Assert.Equal("总数:2", sell.NumLabel.text);
+    }
+
+    [Fact]
+    public void PieceTabListsHeldPiecesAndComposesThem()
+    {
+        Tables((new ItemParser(), "ItemInfo"), (new ComposeParser(), "ComposeInfo"));
+        p.TeamManager.CreateTeam(units, null, "", 1);
+        p.Money[0] = 100;
+        p.InventoryBag_PieceItem.items.Add(GlobalFuncTests.Have(1102, 12));
+        OpenBag("PieceItem", ItemType.PieceItem);
+        var slot = GameGlobal.BagItems.Single(b => b.activeSelf).GetComponent<BagItem>();
+        Assert.Equal(("12/10", true), (slot.PieceNum.text, slot.ComposeBtn.activeSelf));
+
+        UICamera.Notify(slot.ComposeBtn, "OnClick", null);
+        Assert.Equal(301, Sent<PK_ItemCompose_SYN>().Single().ComposeID);
+        Recv(new PK_ItemLose_CMD { ItemList = { new ItemArrayDef { ItemID = 1102, ItemNum = 10 } } });
+        Recv(new PK_ItemCompose_ACK { ComposeID = 301 });
+        Assert.Equal(("2/10", false), (slot.PieceNum.text, slot.ComposeBtn.activeSelf));
     }
 
     [Fact]
@@ -162,6 +218,34 @@ public class BagAnswerTests : System.IDisposable
     }
 
     [Fact]
+    public void PhaseUpOfABagItemOpenedAfterAMachineTakesThatItem()
+    {
+        p.Money[0] = 1000;
+        bag.AddRange(new[] { GlobalFuncTests.Have(7000), GlobalFuncTests.Have(7000) });
+        GameGlobal.SelectMachineIndex = 1;
+        GameGlobal.isUpdate = false;
+        Screen<UI_Bag>();
+        var slot = Screen<BagItem>();
+        slot.ItemIndex = 0;
+        slot.curItemData = bag[0];
+        Click("ItemSelectDetail", slot.gameObject);
+
+        // The phase-up panel takes the selected bag item, as UI_PlayerPhaseUp's "ItemPhaseUp" does.
+        var ui = Screen<PhaseMachine>();
+        ui.CurrLabelInfoPanel.AddComponent<UIPanel>();
+        ui.NextLabelInfoPanel.AddComponent<UIPanel>();
+        foreach (var n in new[] { "Img", "Num", "Num_1", "MachineName" }) Label(n, ui.Head);
+        ui.ItemIndex = GameGlobal.CurrSelectItemIndex;
+        ui.curItemData = bag[GameGlobal.CurrSelectItemIndex];
+        ui.UpdateItemPhaseUp();
+        ui.ConfirmPhaseUp();
+
+        var sent = Sent<PK_ItemPhaseUp_CMD>().Single();
+        Assert.Equal((-1, 0), (sent.MachineIndex, sent.ItemIndex));
+        Assert.Equal((1, 1), (bag[0].PhaseUpNum, bag.Count));
+    }
+
+    [Fact]
     public void EquipLevelUpAndAddPointsRedrawTheirScreens()
     {
         units[0].Level = 3;
@@ -246,6 +330,32 @@ public class BagAnswerTests : System.IDisposable
         Assert.Equal(4, Object.FindObjectsOfType<SelectCardItem>().Length);
         Assert.Equal(3, ui.AllSelectCardItems.Where(c => !c.isSelect).Select(c => c.OtherCardRandomNum).Distinct().Count());
         Assert.True(ui.GetCardBtnAgain.activeSelf && !GameGlobal.IsGetCarding);
+    }
+
+    [Fact]
+    public void TutorialDrawAnswerGivesTheOtherCardsThreeResults()
+    {
+        Tables((new ItemParser(), "ItemInfo"), (new MachineParser(), "MachineInfo"), (new CardPlayParser(), "CardPlayInfo"));
+        // The drawn machine's model and the card effect, as their bundles give them.
+        System.IO.Directory.CreateDirectory(Application.persistentDataPath);
+        foreach (var b in new[] { "Role_2001", "Effect_CardEffect_1" })
+            System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.persistentDataPath, b + ".assetbundle"), new byte[0]);
+        Engine.NewPrefab("Role_2001").AddComponent<CharacterStatus>().gameObject.AddComponent<BoxCollider>();
+        Engine.NewPrefab("Effect_CardEffect_1");
+        var ui = Screen<UI_Card>();
+        for (int i = 0; i < 4; i++)
+        {
+            var c = Screen<SelectCardItem>(ui.gameObject, "Card" + i);
+            c.RobotPos.AddComponent<RotationObj>();
+            ui.AllSelectCardItems.Add(c);
+        }
+        // The tutorial step's draw (ClearOneCard) sets pool 98 on the first card, the one drawn.
+        (ui.AllSelectCardItems[0].isSelect, ui.AllSelectCardItems[0].cardIndex) = (true, 98);
+        GameGlobal.IsSnatchCard = false;
+        GameGlobal.isOneTimeCard = true;
+        Recv(new PK_CardGet_ACK { CardPlayData_FinishList = { new CardPlayData_Finish { curCardPlayData = { CardType = CardPlayType.Machine, ObjRandomNum = 2001 } } } });
+        Frames(10);
+        Assert.Equal(3, ui.AllSelectCardItems.Skip(1).Select(c => c.OtherCardRandomNum).Distinct().Count());
     }
 
     [Fact]
