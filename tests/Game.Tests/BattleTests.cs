@@ -29,7 +29,7 @@ public class BattleTests : IDisposable
         Clear();
         GameGlobal.IsChangingScene = false;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
-        GameGlobal.EnterBattleID = 0;
+        GameGlobal.EnterBattleID = GameGlobal.starID = 0;
         GameGlobal.IsGoTestingBattle = false;
         GameGlobal.BattleRewardItem.Clear();
         GameGlobal.AttackPosList.Clear();
@@ -119,11 +119,11 @@ public class BattleTests : IDisposable
     {
         var p = Hero.playerData;
         p.vipData.Level = 1;
-        p.battleData.CanAttackBattleIDList.Add(101);
+        p.battleData.CanAttackBattleIDList.Add(111);
         foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
         p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
         Prefabs();
-        GameGlobal.EnterBattleID = 101;
+        GameGlobal.EnterBattleID = 111;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.PVE;
         GameGlobal.GoBattle();
         Assert.Equal("Map_1", GameGlobal.WillChangeScene);
@@ -140,17 +140,17 @@ public class BattleTests : IDisposable
         Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath(); // the end camera's path ends
         Until(() => Sent<PK_BattleFinish_SYN>().Count > 0);
         var syn = Sent<PK_BattleFinish_SYN>().Last();
-        Assert.Equal((101, 3), (syn.BattleID, syn.StarNum));
+        Assert.Equal((111, 3), (syn.BattleID, syn.StarNum));
 
         // The server's answer: the drops, then the result with the machine won.
         Recv(new PK_ItemGive_CMD { ItemList = new List<ItemData> { new ItemData { DefId = 4001, CurStack = 1 }, new ItemData { DefId = 4001, CurStack = 1 } } });
-        Recv(new PK_BattleFinish_ACK { BattleID = 101, GiveMachine = GlobalFunc.GetMachine(2002) });
+        Recv(new PK_BattleFinish_ACK { BattleID = 111, GiveMachine = GlobalFunc.GetMachine(2002) });
         Until(() => GameObject.Find("OK").GetComponent<BoxCollider>().enabled);
         var win = Object.FindObjectOfType<Win_Star>();
         Assert.True(win.WinStar_3.activeSelf && win.WinStar_4.activeSelf && win.WinStar_5.activeSelf);
         Assert.Equal(new[] { "[ffffff]磨石2", "[ffffff]法师" }, new[] { 0, 1 }.Select(i => Shown(GameObject.Find("BattleRewardItem_" + i).GetComponent<ItemInfo>())));
-        Assert.Equal(3, p.battleData.BattleList[101]);
-        Assert.Contains(102, p.battleData.CanAttackBattleIDList);
+        Assert.Equal(3, p.battleData.BattleList[111]);
+        Assert.Contains(121, p.battleData.CanAttackBattleIDList);
         Assert.True(GameGlobal.IsFirstPast);
     }
 
@@ -158,15 +158,15 @@ public class BattleTests : IDisposable
     public void SweepAnswerShowsItsRewardsAndEndsTheSweep()
     {
         var p = Hero.playerData;
-        p.battleData.BattleList[101] = 3;
+        p.battleData.BattleList[111] = 3;
         GameCtrl();
         Go("UiCtrl").AddComponent<UiCtrl>();
         var stage = Screen<HardItem>();
         for (int i = 0; i < 3; i++) stage.StarList.Add(Go("Star_" + i, stage.gameObject, false));
-        stage.UpdateItem(101);
+        stage.UpdateItem(111);
         stage.QuickBattle2();
         var syn = Sent<PK_BattleFinish_Quick_SYN>().Last();
-        Assert.Equal((101, 10), (syn.BattleID, syn.BattleNum));
+        Assert.Equal((111, 10), (syn.BattleID, syn.BattleNum));
         Assert.True(GameGlobal.isSaoDang);
 
         var sweep = Go("UI_SaoDang").AddComponent<RewardSaoDangItem>();
@@ -174,7 +174,7 @@ public class BattleTests : IDisposable
         var shown = new[] { Slot("BattleRewardItem_0", sweep.gameObject), Slot("BattleRewardItem_1", sweep.gameObject) };
         Go("OK", sweep.gameObject).AddComponent<BoxCollider>().enabled = false;
         var items = new[] { 4001, 6001, 4001 }.Select(id => new ItemData { DefId = id, CurStack = 1 }).ToList();
-        Recv(new PK_BattleFinish_Quick_ACK { BattleID = 101, BattleNum = 10, ItemList = items });
+        Recv(new PK_BattleFinish_Quick_ACK { BattleID = 111, BattleNum = 10, ItemList = items });
         Until(() => GameObject.Find("OK").GetComponent<BoxCollider>().enabled);
         Assert.False(GameGlobal.isSaoDang);
         var want = new[] { "[ffffff]磨石2", "[00ea2c]符文碎片" };
@@ -208,10 +208,11 @@ public class BattleTests : IDisposable
         var p = Hero.playerData;
         p.VIT = 60;
         p.MachineDataList.Add(GlobalFunc.GetMachine(1991));
-        p.battleData.BattleList[101] = 3;
-        p.battleData.CanAttackBattleIDList.Add(102);
+        p.battleData.BattleList[111] = 3;
+        p.battleData.CanAttackBattleIDList.Add(121);
+        GameGlobal.starID = 1; // chapter 1 tapped on the chapter map
         var page = Go("UI_LevelMap_1");
-        var stages = new[] { 101, 102, 103 }.Select(id =>
+        var stages = new[] { 111, 121, 131 }.Select(id =>
         {
             var s = On<LevelItem>(Go(id.ToString(), page));
             Add<UITexture>("Background", s.gameObject);
@@ -226,6 +227,7 @@ public class BattleTests : IDisposable
         Assert.Equal(new[] { true, true, false }, stages.Select(s => s.gameObject.activeSelf));
         Assert.Equal(new[] { "初战", "再战" }, stages.Take(2).Select(s => s.MapName.text));
         Assert.Equal(new[] { true, false }, stages.Take(2).Select(s => s.StarList[0].activeSelf));
+        Assert.Equal("1/2", map.CurrentStarCount.GetComponent<UILabel>().text); // stage 111 cleared of the chapter's 111 and 121
         Assert.Equal("60/100", map.VitNum.GetComponent<UILabel>().text);
     }
 
