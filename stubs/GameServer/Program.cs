@@ -155,6 +155,8 @@ public static class GameServer
                 pd.TeamManager.CreateTeam(pd.MachineDataList, null, "", 2);
                 pd.TeamManager.CreateTeam(pd.MachineDataList, null, "", 3);
                 pd.InventoryBag.items.Add(new ItemData { _id = 1, DefId = 4001, CurStack = 5 });
+                // The first stage is open; each win opens the next (NextBattleID).
+                pd.battleData.CanAttackBattleIDList.Add(111);
                 answer.Add(Pack(new PK_Reg_2_ACK(), pd._id));
                 break;
             }

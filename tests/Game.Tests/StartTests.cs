@@ -185,6 +185,16 @@ public class StartTests : IDisposable
     }
 
     [Fact]
+    public void NewRoleCanStartTheFirstStage()
+    {
+        CreateRole("stage" + ++users, "Stage");
+        GameGlobal.WillChangeScene = null;
+        UICamera.Notify(Add<LevelItem>("111").gameObject, "OnClick", null); // the chapter's first stage
+        Click("GoBattle");
+        Assert.Equal("Map_1", GameGlobal.WillChangeScene);
+    }
+
+    [Fact]
     public void RegistrationPlaysTheOpeningShowAndItsSkipReturnsToRoleCreation()
     {
         Register("show" + ++users);
