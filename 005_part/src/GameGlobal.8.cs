@@ -1079,9 +1079,8 @@ public static partial class GameGlobal
             {
                 skip = SkipBattleId - 101000;
             }
-            // Progress is measured from BattleTestingBeginID, while the skip value uses the fixed
-            // base for the trial type.
-            int cur1 = TesingBattleID - Common.GlobalDefine.BattleTestingBeginID;
+            // Progress and the skip value both use the fixed base for the trial type.
+            int cur1 = TesingBattleID - (TestingType == 1 ? 100000 : 101000);
             
             if (IsSkipBattle)
             {
@@ -1096,7 +1095,7 @@ public static partial class GameGlobal
             }
             else
             {
-                cur = TesingBattleID - Common.GlobalDefine.BattleTestingBeginID;
+                cur = cur1;
             }
 
             // BattleTestingNum is filled only when progress improves on the stored value.

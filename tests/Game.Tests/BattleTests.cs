@@ -30,7 +30,9 @@ public class BattleTests : IDisposable
         GameGlobal.IsChangingScene = false;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.Login;
         GameGlobal.EnterBattleID = GameGlobal.starID = 0;
-        GameGlobal.IsGoTestingBattle = false;
+        GameGlobal.IsGoTestingBattle = GameGlobal.IsSkipBattleEnd = false;
+        GameGlobal.TestingType = 0;
+        GameGlobal.TesingBattleID = GameGlobal.SkipBattleId = 100000;
         GameGlobal.BattleRewardItem.Clear();
         GameGlobal.AttackPosList.Clear();
         GameGlobal.AttackObj = GameGlobal.TargetObj = GameGlobal.Attack_S = GameGlobal.Target_S = null;
@@ -200,6 +202,36 @@ public class BattleTests : IDisposable
         Recv(new PK_BattleFinish_ACK { BattleID = 100000, BattleTestingNum = 7 });
         Assert.True(ui.TeingEndUI.activeSelf);
         Assert.Equal(7, Hero.playerData.battleData.BattleTestingNum);
+    }
+
+    // A testing floor from its screen: the skip plays wave after wave to the run's end (30 rounds),
+    // the player skips the animation, and the answer opens the end screen with the wave reached.
+    [Theory]
+    [InlineData(1, 100000)]
+    [InlineData(2, 101000)]
+    public void BattleTestingRunGoesPastTheFirstWaveAndReportsItsWave(int type, int floor)
+    {
+        var p = Hero.playerData;
+        p.vipData.Level = 1;
+        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
+        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+        Prefabs();
+        GameGlobal.TestingType = type;
+        Click("GoTestingBattle");
+        var ui = Scene();
+        Until(() => GameGlobal.IsSkipBattleEnd);
+        int wave = GameGlobal.SkipBattleId - floor;
+        Assert.True(wave > 1);
+        Object.FindObjectOfType<CameraEvent>().CameraPathEnd();
+        Until(() => GameGlobal.TargetObj != null);
+        UICamera.Notify(ui.SkipBtn, "OnClick", null);
+        Until(() => Sent<PK_BattleFinish_SYN>().Count > 0);
+        var syn = Sent<PK_BattleFinish_SYN>().Last();
+        Assert.Equal((floor, wave), (syn.BattleID, syn.BattleTestingNum));
+
+        Recv(new PK_BattleFinish_ACK { BattleID = floor, BattleTestingNum = wave });
+        Assert.True(ui.TeingEndUI.activeSelf);
+        Assert.Equal(wave, p.battleData.BattleTestingNum);
     }
 
     [Fact]
