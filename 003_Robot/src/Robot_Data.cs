@@ -39,6 +39,7 @@ namespace Robot
         Music = 5,
         SkillAttackType_DP = TargetType,  //敌方
         SkillAttackType_MP = FriendType,  //友方
+        SkillAttackType_Remote = TargetType,  //敌方
         Vertical = FriendType,    //友方
     }
 

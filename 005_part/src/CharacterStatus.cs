@@ -222,7 +222,7 @@ public class CharacterStatus : MonoBehaviour
             GameGlobal.Remind("GameGlobal.TargetObj == null");
             return;
         }
-        if (sd.skillDistanceType == SkillDistanceType.Distance_Range)
+        if (sd.skillAttackType == SkillAttackType.SkillAttackType_Remote)
         {
             if (!IsAI)
             {

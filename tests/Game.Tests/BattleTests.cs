@@ -32,10 +32,41 @@ public class BattleTests : IDisposable
         GameGlobal.EnterBattleID = GameGlobal.starID = 0;
         GameGlobal.IsGoTestingBattle = GameGlobal.IsSkipBattleEnd = false;
         GameGlobal.TestingType = 0;
+        GameGlobal.BattleSpeed = 1;
         GameGlobal.TesingBattleID = GameGlobal.SkipBattleId = 100000;
         GameGlobal.BattleRewardItem.Clear();
         GameGlobal.AttackPosList.Clear();
         GameGlobal.AttackObj = GameGlobal.TargetObj = GameGlobal.Attack_S = GameGlobal.Target_S = null;
+    }
+
+    // The models' animation clips as the engine plays them: a clip starts when its bool turns on
+    // and calls its animation events.
+    class Clips : MonoBehaviour
+    {
+        static readonly Dictionary<string, string[]> Events = new Dictionary<string, string[]>
+        {
+            ["Jump"] = new[] { "JumpEvent" }, ["Attack"] = new[] { "AttackEvent" }, ["A_Attack_03"] = new[] { "ShootEvent" },
+            ["NearSkill"] = new[] { "SkillEffect", "SkillHit" }, ["SkillAction"] = new[] { "SkillEffect", "SkillHit" },
+            ["Hurt"] = new[] { "HurtEnd" }, ["Dead"] = new[] { "DeadEvent" },
+        };
+        public List<string> playing = new List<string>();
+        void Update()
+        {
+            var a = GetComponent<Animator>();
+            foreach (var c in Events)
+                if (!a.GetBool(c.Key)) playing.Remove(c.Key);
+                else if (!playing.Contains(c.Key)) { playing.Add(c.Key); foreach (var e in c.Value) gameObject.SendMessage(e); }
+        }
+    }
+
+    // The physics' part: a flying effect that reaches its target enters the target's trigger.
+    class Hits : MonoBehaviour
+    {
+        void Update()
+        {
+            var fly = GetComponent<SkillFlyPath>();
+            if (fly.target != null && Vector3.Distance(transform.position, fly.targetPos) < 0.5f) gameObject.SendMessage("OnTriggerEnter", fly.target.GetComponent<Collider>());
+        }
     }
 
     // A reward slot as the win and sweep screens hold them: ItemInfo with its name and count labels.
@@ -60,13 +91,28 @@ public class BattleTests : IDisposable
         foreach (var f in new[] { "Command_Hp", "Command_Mp", "Command_MoreMp", "Command_Name", "HpBg" })
             typeof(Hp_barContrl).GetField(f).SetValue(bar, Go(f, bar.gameObject));
         bar.FaBaoDec = Go("FaBaoDec", bar.gameObject).AddComponent<UILabel>();
+        foreach (var hud in new[] { "HUDText", "HUDTextBig" }) Engine.NewPrefab(GameGlobal.GamePrefabPath + "FloatingText/" + hud).AddComponent<HUDText>();
         Directory.CreateDirectory(Application.persistentDataPath);
         foreach (var m in MachineParser.MachineDefInfos.Values)
         {
             var model = Engine.NewPrefab(m.PrefabName);
             model.AddComponent<Animator>();
             model.AddComponent<CharacterStatus>();
+            model.AddComponent<BoxCollider>();
+            model.AddComponent<Clips>();
+            foreach (var slot in new[] { "WeaponSlot", "EffectSlot" }) Go(slot, model);
             File.WriteAllBytes(Path.Combine(Application.persistentDataPath, m.PrefabName + ".assetbundle"), new byte[0]);
+        }
+        // The effects: a skill's opening one resolves the skill (EffectEvent), its flying one flies to the target.
+        var skills = SkillParser.SkillDefInfos.Values;
+        foreach (var name in skills.SelectMany(sd => new[] { sd.SkillPrefab_Begin, sd.SkillPrefab_Fly, sd.SkillPrefab_Hit }).Concat(new[] { "Effect_Begin", "Effect_Nuqi", "Effect_Death" }).Where(n => n != "0").Distinct())
+        {
+            var effect = Engine.NewPrefab(name);
+            effect.AddComponent<EffectPos>();
+            effect.AddComponent<AudioSource>();
+            if (skills.Any(sd => sd.SkillPrefab_Begin == name)) effect.AddComponent<EffectEvent>();
+            if (skills.Any(sd => sd.SkillPrefab_Fly == name)) { effect.AddComponent<SkillFlyPath>(); effect.AddComponent<Hits>(); }
+            File.WriteAllBytes(Path.Combine(Application.persistentDataPath, name + ".assetbundle"), new byte[0]);
         }
     }
 
@@ -74,12 +120,12 @@ public class BattleTests : IDisposable
     // target orders, the cameras and the music.
     internal static UiCtrl Scene()
     {
-        GameCtrl(true);
+        GameCtrl(true).GetComponent<GameCtrl>().MapScene = Go("MapScene");
         var root = Go("UI_Root");
         Go("UI_Anchor_Center", root);
         Go("HUDRoot", root).AddComponent<HUDRoot>();
         var ui = Go("UiCtrl", root).AddComponent<UiCtrl>();
-        foreach (var f in new[] { "SkipBtn", "RoundCount", "ChangeSpeedBtn", "MagicUI", "KaiZhanText", "TeachBtn", "MyTeam", "OtherTeam", "TeingEndUI" })
+        foreach (var f in new[] { "SkipBtn", "RoundCount", "ChangeSpeedBtn", "MagicUI", "KaiZhanText", "TeachBtn", "MyTeam", "OtherTeam", "TeingEndUI", "UI_MaxSkill" })
             typeof(UiCtrl).GetField(f).SetValue(ui, Go(f, ui.gameObject, false));
         ui.RoundCount.AddComponent<UILabel>();
         ui.KaiZhanText.AddComponent<UILabel>();
@@ -112,7 +158,9 @@ public class BattleTests : IDisposable
         for (int i = 0; i < 3; i++) Slot("BattleRewardItem_" + i, win);
         Go("OK", win).AddComponent<BoxCollider>().enabled = false;
         Go("BGM").AddComponent<AudioSource>();
+        Go("SkillManager");
         Go("CameraRoot").AddComponent<Camera>().gameObject.tag = "MainCamera";
+        GameObject.Find("CameraRoot").AddComponent<WHCameraShake>();
         return ui;
     }
 
@@ -232,6 +280,30 @@ public class BattleTests : IDisposable
         Recv(new PK_BattleFinish_ACK { BattleID = floor, BattleTestingNum = wave });
         Assert.True(ui.TeingEndUI.activeSelf);
         Assert.Equal(wave, p.battleData.BattleTestingNum);
+    }
+
+    // Stage 121 played out on the frame loop with the clips' events: 法师 (2002) casts its melee rage
+    // skill 斩击 with its opening effect, 牧师 (2003) heals with its normal attack; the win ends it.
+    [Fact]
+    public void Stage121RunsAnimatedToItsResult()
+    {
+        var p = Hero.playerData;
+        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
+        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+        p.battleData.CanAttackBattleIDList.Add(121);
+        Prefabs();
+        GameGlobal.EnterBattleID = 121;
+        GameGlobal.EnterBattleType = GameGlobal.BattleType.PVE;
+        GameGlobal.GoBattle();
+        Scene();
+        Until(() => GameGlobal.IsSkipBattleEnd);
+        Object.FindObjectOfType<CameraEvent>().CameraPathEnd();
+        Click("ChangeSpeed");
+        Click("ChangeSpeed");
+        Until(() => GameObject.Find("BattleEndCamera") != null);
+        Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath();
+        Until(() => Sent<PK_BattleFinish_SYN>().Count > 0);
+        Assert.Equal(121, Sent<PK_BattleFinish_SYN>().Last().BattleID);
     }
 
     [Fact]
