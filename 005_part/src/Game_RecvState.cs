@@ -342,6 +342,7 @@ public static class Game_RecvState
         GameGlobal.OtherMachinePosList = PosList;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.PVP_UnLine;
         GameGlobal.IsVsOtherPlayer = true;
+        GameGlobal.EnterBattleID = 1; // 竞技场: 战斗1的地图
         if (BattleParser.BattleDefInfos.ContainsKey(1))
         {
             GameGlobal.LoadLevel(BattleParser.BattleDefInfos[1].MapName);

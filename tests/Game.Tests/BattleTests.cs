@@ -33,6 +33,7 @@ public class BattleTests : IDisposable
         GameGlobal.IsGoTestingBattle = GameGlobal.IsSkipBattleEnd = false;
         GameGlobal.TestingType = 0;
         GameGlobal.BattleSpeed = 1;
+        GameGlobal.IsVsOtherPlayer = false;
         GameGlobal.TesingBattleID = GameGlobal.SkipBattleId = 100000;
         GameGlobal.BattleRewardItem.Clear();
         GameGlobal.AttackPosList.Clear();
@@ -304,6 +305,29 @@ public class BattleTests : IDisposable
         Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath();
         Until(() => Sent<PK_BattleFinish_SYN>().Count > 0);
         Assert.Equal(121, Sent<PK_BattleFinish_SYN>().Last().BattleID);
+    }
+
+    // The arena against a real player: the server's answer with the rival's 牧师 and 法师 loads the
+    // arena map, where the fight plays out on the frame loop and its win goes back to the server.
+    [Fact]
+    public void ArenaAgainstAPlayerStartsFromTheServersAnswer()
+    {
+        var p = Hero.playerData;
+        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
+        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+        Prefabs();
+        Recv(new PK_PVP_UnLineSports_BattleBegin_ACK { SportID = 7, OtherMachineDataList = new List<MachineData> { GlobalFunc.GetMachine(2003), GlobalFunc.GetMachine(2002) }, OtherMachinePosList = new List<int> { 0, 2 } });
+        Assert.Equal("Map_1", GameGlobal.WillChangeScene);
+        var ui = Scene();
+        ui.UI_SnatchEndUI = Screen<UI_SnatchEnd>(ui.gameObject, "UI_SnatchEndUI", false).gameObject;
+        Until(() => GameGlobal.IsSkipBattleEnd);
+        Object.FindObjectOfType<CameraEvent>().CameraPathEnd();
+        Click("ChangeSpeed");
+        Click("ChangeSpeed");
+        Until(() => GameObject.Find("BattleEndCamera") != null);
+        Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath();
+        Until(() => Sent<PK_PVP_UnLineSports_BattleFinish_SYN>().Count > 0);
+        Assert.Equal(7, Sent<PK_PVP_UnLineSports_BattleFinish_SYN>().Last().TargetSportID);
     }
 
     [Fact]
