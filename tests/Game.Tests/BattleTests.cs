@@ -11,8 +11,9 @@ using static Host;
 using Object = UnityEngine.Object;
 
 // Battle results as the program reaches them: a table battle from GoBattle through the skipped
-// simulation to its BattleFinish_SYN and the answer; the sweep answer; the end of a battle-testing run.
-// The battle map is engine content: the test puts its scripts on objects as the scene holds them.
+// simulation to its BattleFinish_SYN and the answer; the sweep answer; the end of a battle-testing run;
+// fights played out on the frame loop. The battle map, its models and effects are engine content: the
+// test puts their scripts on objects as the scene holds them, and plays the clips' events.
 [Collection("statics")]
 public class BattleTests : IDisposable
 {
@@ -50,7 +51,7 @@ public class BattleTests : IDisposable
             ["NearSkill"] = new[] { "SkillEffect", "SkillHit" }, ["SkillAction"] = new[] { "SkillEffect", "SkillHit" },
             ["Hurt"] = new[] { "HurtEnd" }, ["Dead"] = new[] { "DeadEvent" },
         };
-        public List<string> playing = new List<string>();
+        readonly List<string> playing = new List<string>();
         void Update()
         {
             var a = GetComponent<Animator>();
@@ -82,7 +83,8 @@ public class BattleTests : IDisposable
 
     static string Shown(ItemInfo slot) { return slot.transform.FindChild("NameLabel").GetComponent<UILabel>().text + slot.transform.FindChild("NumLabel").GetComponent<UILabel>().text; }
 
-    // The prefabs and bundles the battle loads: the loading screen, HP bar and each machine's model.
+    // The prefabs and bundles the battle loads: the loading screen, HP bar, floating texts, each
+    // machine's model with its clips and slots, and the effects.
     internal static void Prefabs()
     {
         var loading = Engine.NewPrefab(GameGlobal.GameUIPath + "UI_Loading");
@@ -117,8 +119,8 @@ public class BattleTests : IDisposable
         }
     }
 
-    // The battle map: GameCtrl, the battle UI with its win screen, twelve robot slots with their
-    // target orders, the cameras and the music.
+    // The battle map: GameCtrl, the battle UI with its win screen and skill cut-in, twelve robot
+    // slots with their target orders, the cameras, the music and the skill manager.
     internal static UiCtrl Scene()
     {
         GameCtrl(true).GetComponent<GameCtrl>().MapScene = Go("MapScene");
@@ -160,8 +162,10 @@ public class BattleTests : IDisposable
         Go("OK", win).AddComponent<BoxCollider>().enabled = false;
         Go("BGM").AddComponent<AudioSource>();
         Go("SkillManager");
-        Go("CameraRoot").AddComponent<Camera>().gameObject.tag = "MainCamera";
-        GameObject.Find("CameraRoot").AddComponent<WHCameraShake>();
+        var camera = Go("CameraRoot");
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        camera.AddComponent<WHCameraShake>();
         return ui;
     }
 
