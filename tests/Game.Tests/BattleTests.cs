@@ -169,14 +169,32 @@ public class BattleTests : IDisposable
         return ui;
     }
 
+    // The role and 剑士 at level 10, in the first team.
+    static void Team(PlayerData p)
+    {
+        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
+        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+    }
+
+    // A started fight played out on the frame loop at speed x3: the map's camera path ends, the
+    // fight runs to its end camera, whose path ends.
+    static void PlayOut()
+    {
+        Until(() => GameGlobal.IsSkipBattleEnd);
+        Object.FindObjectOfType<CameraEvent>().CameraPathEnd();
+        Click("ChangeSpeed");
+        Click("ChangeSpeed");
+        Until(() => GameObject.Find("BattleEndCamera") != null);
+        Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath();
+    }
+
     [Fact]
     public void TableBattleRunsToItsEndAndTheAnswerShowsAndKeepsTheWin()
     {
         var p = Hero.playerData;
         p.vipData.Level = 1;
         p.battleData.CanAttackBattleIDList.Add(111);
-        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
-        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+        Team(p);
         Prefabs();
         GameGlobal.EnterBattleID = 111;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.PVE;
@@ -266,8 +284,7 @@ public class BattleTests : IDisposable
     {
         var p = Hero.playerData;
         p.vipData.Level = 1;
-        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
-        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+        Team(p);
         Prefabs();
         GameGlobal.TestingType = type;
         Click("GoTestingBattle");
@@ -293,20 +310,14 @@ public class BattleTests : IDisposable
     public void Stage121RunsAnimatedToItsResult()
     {
         var p = Hero.playerData;
-        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
-        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+        Team(p);
         p.battleData.CanAttackBattleIDList.Add(121);
         Prefabs();
         GameGlobal.EnterBattleID = 121;
         GameGlobal.EnterBattleType = GameGlobal.BattleType.PVE;
         GameGlobal.GoBattle();
         Scene();
-        Until(() => GameGlobal.IsSkipBattleEnd);
-        Object.FindObjectOfType<CameraEvent>().CameraPathEnd();
-        Click("ChangeSpeed");
-        Click("ChangeSpeed");
-        Until(() => GameObject.Find("BattleEndCamera") != null);
-        Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath();
+        PlayOut();
         Until(() => Sent<PK_BattleFinish_SYN>().Count > 0);
         Assert.Equal(121, Sent<PK_BattleFinish_SYN>().Last().BattleID);
     }
@@ -317,19 +328,13 @@ public class BattleTests : IDisposable
     public void ArenaAgainstAPlayerStartsFromTheServersAnswer()
     {
         var p = Hero.playerData;
-        foreach (int id in new[] { 1991, 2001 }) { var m = GlobalFunc.GetMachine(id); m.Level = 10; p.MachineDataList.Add(m); }
-        p.TeamManager.CreateTeam(p.MachineDataList, new List<TeamPos> { new TeamPos { MachineIndex = 0, pos = 1 }, new TeamPos { MachineIndex = 1, pos = 3 } }, "a", 1);
+        Team(p);
         Prefabs();
         Recv(new PK_PVP_UnLineSports_BattleBegin_ACK { SportID = 7, OtherMachineDataList = new List<MachineData> { GlobalFunc.GetMachine(2003), GlobalFunc.GetMachine(2002) }, OtherMachinePosList = new List<int> { 0, 2 } });
         Assert.Equal("Map_1", GameGlobal.WillChangeScene);
         var ui = Scene();
         ui.UI_SnatchEndUI = Screen<UI_SnatchEnd>(ui.gameObject, "UI_SnatchEndUI", false).gameObject;
-        Until(() => GameGlobal.IsSkipBattleEnd);
-        Object.FindObjectOfType<CameraEvent>().CameraPathEnd();
-        Click("ChangeSpeed");
-        Click("ChangeSpeed");
-        Until(() => GameObject.Find("BattleEndCamera") != null);
-        Object.FindObjectOfType<BattleEndCamera>().BattleEndCameraPath();
+        PlayOut();
         Until(() => Sent<PK_PVP_UnLineSports_BattleFinish_SYN>().Count > 0);
         Assert.Equal(7, Sent<PK_PVP_UnLineSports_BattleFinish_SYN>().Last().TargetSportID);
     }
