@@ -137,7 +137,7 @@ public static class GameServer
                 PlayerData pd = Users.Values.FirstOrDefault(u => u._id == p.userID && u.playername == "") ?? Users.Values.LastOrDefault(u => u.playername == "");
                 if (pd == null || p.playername == "")
                 {
-                    answer.Add(Pack(new PK_Reg_2_ACK { message = "请先注册账号" }, p.userID));
+                    answer.Add(Pack(new PK_Reg_2_ACK { message = p.playername == "" ? "请输入昵称" : "请先注册账号" }, p.userID));
                     break;
                 }
                 pd.playername = p.playername;
@@ -165,7 +165,9 @@ public static class GameServer
             {
                 string username = Read<PK_Login_SYN>(jp).username;
                 PlayerData pd = Users.GetValueOrDefault(username);
-                bool ok = pd != null && pd.playername != "";
+                if (pd != null && pd.playername == "")
+                    break; // an account whose role is not yet created: nothing to say
+                bool ok = pd != null;
                 string message = ok ? "" : "用户不存在";
                 int id = ok ? pd._id : 0;
                 if ((PacketType)jp.type == PacketType.Login_SYN)

@@ -122,7 +122,7 @@ public static class Player
         return g;
     }
 
-    // The prefabs Resources.Load gives the start path: the loading screen, a server list row and the city's interface.
+    // The prefabs Resources.Load gives the start path: the loading screen, a server list row, the reminder and the city's interface.
     public static void Prefabs()
     {
         var loading = Engine.NewPrefab(GameGlobal.GameUIPath + "UI_Loading");
@@ -141,6 +141,9 @@ public static class Player
         item.ServerName = Label("ServerName", row);
         item.ServerState = Label("ServerState", row);
         item.ServerQuNum = Label("ServerQuNum", row);
+
+        var remind = Engine.NewPrefab(GameGlobal.GameUIPath + "UI_Remind");
+        remind.AddComponent<UI_Remind>().DesLabel = Label("DesLabel", remind);
 
         var city = Engine.NewPrefab(GameGlobal.GameUIPath + "UI_City");
         var main = Go("UI_MainCity", city);

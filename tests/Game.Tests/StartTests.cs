@@ -203,7 +203,8 @@ public class StartTests : IDisposable
         var shown = new[] { 7, 1, 3, 4, 5 }.Select(i => GameObject.Find("RobotPos_" + i).GetComponent<CameraPos>().MyObj.GetComponent<CharacterStatus>().MachineData.MachineDefID);
         Assert.Equal(new[] { 1005, 1001, 1002, 1003, 1004 }, shown);
         Tap("click SkipExhibition");
-        Until(() => GameObject.Find("PlayerName") != null);
+        Until(() => GameObject.Find("PlayerName") != null && GameObject.Find("UI_Send") == null); // the game's login sent and answered
         Assert.Null(GameObject.Find("CurUI_Login"));
+        Assert.Null(GameObject.Find("UI_Remind"));
     }
 }
