@@ -189,6 +189,8 @@ namespace Common
 			foreach (int channel in keys)
 			{
 				// Channels left empty are dropped here, one tick after they drain.
+				if (!actions.ContainsKey(channel))
+					continue;
 				if (actions[channel].Count == 0)
 					removeList.Add(channel);
 				else
@@ -197,7 +199,7 @@ namespace Common
 					if (handler.Run(timeDelta))
 					{
 						// Dequeues only when the handler that ran is still at the head.
-						if (actions[channel].Peek() == handler)
+						if (actions.ContainsKey(channel) && actions[channel].Count > 0 && actions[channel].Peek() == handler)
 							actions[channel].Dequeue();
 					}
 				}
