@@ -94,7 +94,7 @@ namespace Common
             {
                 // Reset puts the item at the parent's origin with unit scale.
                 item.transform.localPosition = new Vector3();
-                item.transform.localRotation = new Quaternion();
+                item.transform.localRotation = Quaternion.identity;
                 item.transform.localScale = new Vector3(1, 1, 1);
             }
         }
