@@ -413,8 +413,8 @@ namespace Robot
 
                         int NeedNum = 0;
 
-                        // Copies needed by the next level: 1 for levels 1-3, 2 for 4-6, 3 for 7.
-                        // Levels 8 and 9 match no branch and need 0 copies.
+                        // Copies needed by the next level: 1 for levels 1-3, 2 for 4-6, 3 for 7-9,
+                        // 5 for 10.
                         int temp = curMachineData.PhaseUpNum + 1;
                         if (1 <= temp && temp <= 3)
                         {
@@ -424,7 +424,7 @@ namespace Robot
                         {
                             NeedNum = 2;
                         }
-                        else if (7 <= temp && temp <= 7)
+                        else if (7 <= temp && temp <= 9)
                         {
                             NeedNum = 3;
                         }
@@ -459,15 +459,14 @@ namespace Robot
                             ID_List.Add(i);
 
                             NeedNum--;
-                            // With NeedNum 0 this never equals 0 after the decrement, so every
-                            // matching copy is taken.
+                            // The loop stops once the needed number of copies is found.
                             if (NeedNum == 0)
                             {
                                 break;
                             }
                         }
-                        // Even one matching copy is accepted when more were needed.
-                        if (ID_List.Count == 0)
+                        // Fewer matching copies than needed are refused.
+                        if (ID_List.Count == 0 || NeedNum > 0)
                         {
                             return false;
                         }
@@ -503,18 +502,22 @@ namespace Robot
                     {
                         return false;
                     }
-                    // Assumes the slot is filled; an empty slot throws here.
+                    // An empty slot is refused.
                     ItemData curItemData = curMachineData.EquipBag.items[ItemIndex];
+                    if (curItemData == null)
+                    {
+                        return false;
+                    }
                     if (curItemData.PhaseUpNum >= Common.GlobalDefine.PhaseUpMaxNum)//是否满级
                     {
                         return false;
                     }
                     List<int> ID_List = new List<int>();
-                    // Needs exactly one inventory item with the same DefId. The skip of ItemIndex
-                    // compares an equipment slot number with an inventory position.
+                    // Needs exactly one inventory item with the same DefId. The worn item is not
+                    // in the inventory, so no inventory position is skipped by index.
                     for (int i = 0; i < InventoryBag.items.Count; i++)
                     {
-                        if (i == ItemIndex)
+                        if (InventoryBag.items[i] == curItemData)
                         {
                             continue;
                         }
@@ -589,8 +592,8 @@ namespace Robot
         }
 
         /// <summary>
-        /// Moves a copy of the slot into the inventory and empties the slot. The slot is not
-        /// checked for being filled before Copy is called.
+        /// Moves a copy of the slot into the inventory and empties the slot. An empty slot is
+        /// refused.
         /// </summary>
         public static bool UnEquipItem(int MachineIndex, List<MachineData> MachineDataList, List<ItemData> ItemDataList, EquipPos curEquipPos)
         {
@@ -611,6 +614,10 @@ namespace Robot
                 return false;
             }
 
+            if (curMachineData.EquipBag.items[(int)curEquipPos] == null)
+            {
+                return false;
+            }
             ItemData tempItemData = new ItemData();
             tempItemData.Copy(curMachineData.EquipBag.items[(int)curEquipPos]);
             ItemDataList.Add(tempItemData);
@@ -853,6 +860,10 @@ namespace Robot
                     return false;
                 }
                 curItemData = curMachineData.EquipBag.items[ItemIndex];
+                if (curItemData == null)
+                {
+                    return false;
+                }
 
             }
             else//否则是从背包里找到

@@ -174,6 +174,23 @@ public class GlobalFuncTests
     }
 
     [Fact]
+    public void PhaseUpOfAUnitTakesAsManyCopiesAsItsStepNeeds()
+    {
+        MachineParser.MachineDefInfos[100].itemLevel = ItemLevel.ItemLevel_6;
+        p.TeamManager.CreateTeam(units, new List<TeamPos> { new TeamPos { MachineIndex = 0 } }, "a", 1);
+        units.AddRange(new[] { GlobalFunc.GetMachine(100), GlobalFunc.GetMachine(100) });
+        p.Money[0] = 5000;
+        // Step 8 takes three of the four spare copies
+        units[1].PhaseUpNum = 7;
+        Assert.True(GlobalFunc.PhaseUp(p.Money, 1, units, -1, p.InventoryBag, p.TeamManager));
+        Assert.Equal((8, 3), (units[1].PhaseUpNum, units.Count));
+        // Step 5 needs two copies; one is refused
+        units[1].PhaseUpNum = 4;
+        Assert.False(GlobalFunc.PhaseUp(p.Money, 1, units, -1, p.InventoryBag, p.TeamManager));
+        Assert.Equal(3, units.Count);
+    }
+
+    [Fact]
     public void LevelUpChecksLevelAndMoney()
     {
         bag.Add(Have(1));
