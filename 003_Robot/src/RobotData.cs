@@ -242,7 +242,7 @@ namespace Robot
                             {
                                 int MachineID1 = cur_TeamData.TeamPosList[j].MachineIndex;
                                 int MachineID2 = TeamPosList[j].MachineIndex;
-                                if (MachineID1 == MachineID2)
+                                if (MachineID1 == MachineID2 || MachineID1 < 0 || MachineID2 < 0)
                                 {
                                     continue;
                                 }
@@ -409,6 +409,8 @@ namespace Robot
             {
                 // The search stops with false at the first out-of-range slot, even if a later slot
                 // would match.
+                if (cur_TeamPos.MachineIndex < 0)
+                    continue;
                 if (cur_TeamPos.MachineIndex >= MachineList.Count)
                     return false;
                 MachineData curMachineData = MachineList[cur_TeamPos.MachineIndex];
