@@ -50,7 +50,7 @@ namespace Robot
 		}
 		
 		/// <summary>
-		/// Picks ShowNum positions by drawing without replacement. Each returned number indexes the
+		/// Picks up to ShowNum positions by drawing without replacement. Each returned number indexes the
 		/// shrinking copy, not the original shop list: with items A,B,C, picks 2 then 0 mean C then
 		/// A. Returns null when the shop index is unknown.
 		/// </summary>
@@ -64,10 +64,9 @@ namespace Robot
 			curList.AddRange(ShopDefInfos[ShopIndex]);
 			
 			List<int> returnList = new List<int>();
-			for(int i = 0; i < ShowNum; i++)
+			for(int i = 0; i < ShowNum && curList.Count > 0; i++)
 			{
-				// If ShowNum exceeds the shop's item count, the list empties and Next(0,0) returns
-				// 0, so RemoveAt then throws.
+				// If ShowNum exceeds the shop's item count, picking stops once the list empties.
 				int returnIndex = Common.GlobalDefine.rand.Next(0, curList.Count);
 				returnList.Add (returnIndex);
 				
