@@ -41,8 +41,9 @@ namespace Common
             catch(WebException ex)
             {
                 // ex.Response is null when no response arrived (e.g. timeout, DNS failure), and
-                // this line then throws.
+                // the original exception is then rethrown.
                 WebResponse errorResponse = ex.Response;
+                if (errorResponse == null) throw;
                 Stream dataStream = errorResponse.GetResponseStream();
                 StreamReader reader = new StreamReader(dataStream);
                 string err = reader.ReadToEnd();
@@ -83,6 +84,7 @@ namespace Common
             catch (WebException ex)
             {
                 WebResponse errorResponse = ex.Response;
+                if (errorResponse == null) throw;
                 Stream dataStream = errorResponse.GetResponseStream();
                 StreamReader reader = new StreamReader(dataStream);
                 string err = reader.ReadToEnd();
@@ -113,6 +115,7 @@ namespace Common
             catch (WebException ex)
             {
                 WebResponse errorResponse = ex.Response;
+                if (errorResponse == null) throw;
                 Stream dataStream = errorResponse.GetResponseStream();
                 StreamReader reader = new StreamReader(dataStream);
                 string err = reader.ReadToEnd();
