@@ -91,6 +91,7 @@ public class AchievementItem : MonoBehaviour {
 
         //初始化项
         bGetRewards = false;
+        bFinish = false;
         isCouldHit = false;
         //清空信息
         if (GameGlobal.curAchievementItem == null || GameGlobal.curAchievementItem != this)
