@@ -31,7 +31,12 @@ public class Activity_4 : MonoBehaviour
         GameGlobal.UpdateCornerList(AchieveView, GameGlobal.CameraObj);
 
         GameObject VIP_Reward = GameObject.Find("VIP_Reward");
-        if (VIP_Reward == null) yield return VIP_Reward;
+        while (VIP_Reward == null && this.VIP_Reward == null)
+        {
+            yield return null;
+            VIP_Reward = GameObject.Find("VIP_Reward");
+        }
+        if (VIP_Reward == null) VIP_Reward = this.VIP_Reward;
 
         AchievementItem curAchievementItem = VIP_Reward.GetComponent<AchievementItem>();
         // The item is cleared first so icons from an earlier state are not left behind when the ID
