@@ -36,7 +36,11 @@ public class Activity_7 : MonoBehaviour
     IEnumerator OpenAchievement_MonthCard()
     {
         GameObject VIP_Reward = GameObject.Find("VIP_Reward");
-        if (VIP_Reward == null) yield return VIP_Reward;
+        while (VIP_Reward == null)
+        {
+            yield return null;
+            VIP_Reward = GameObject.Find("VIP_Reward");
+        }
         int AchievementID = 5000;
         if (!AchievementParser.AchievementInfos.ContainsKey(AchievementID))
             yield break;
