@@ -15,6 +15,10 @@ public class Bullet : MonoBehaviour {
 	{
 		if(target == null)
 		{
+			if (GameGlobal.IsSkipBattle == false) {
+				GameGlobal.SetGameState("TurnNextPlayer");
+			}
+            Destroy(gameObject);
             return;
 		}
 	 	transform.LookAt(targetPos);
