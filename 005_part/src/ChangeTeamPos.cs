@@ -412,7 +412,7 @@ public class ChangeTeamPos : MonoBehaviour
     public List<int> SetTeamOrder()
     {
         List<TeamPos> teamposList = Hero.playerData.TeamManager.TeamDataList[0].TeamPosList;
-        SortedDictionary<int, int> dic = new SortedDictionary<int, int>();
+        List<KeyValuePair<int, int>> dic = new List<KeyValuePair<int, int>>();
         for (int i = 0; i < teamposList.Count; i++)
         {
             int curIndex = teamposList[i].MachineIndex;
@@ -420,12 +420,11 @@ public class ChangeTeamPos : MonoBehaviour
             int Def= curMachine.GetDef(Hero.playerData.TeamManager);
             int Mdef = curMachine.GetDefMagic(Hero.playerData.TeamManager);
             int DefStatistics = Def + Mdef;
-            // SortedDictionary.Add throws on duplicate keys, so two machines with the same Def
-            // plus Mdef make this throw.
-            dic.Add(DefStatistics, curIndex);
+            // Machines with the same Def plus Mdef keep their team order after sorting.
+            dic.Add(new KeyValuePair<int, int>(DefStatistics, curIndex));
         }
         List<int> posList = new List<int>();
-        foreach (KeyValuePair<int, int> item in dic)
+        foreach (KeyValuePair<int, int> item in dic.OrderBy(p => p.Key))
         {
             posList.Add(item.Value);
         }

@@ -185,5 +185,10 @@ public class TableJobTests : IDisposable
         // Formation 0 puts the highest defence (牧师) in front, then 剑士, the role and 法师.
         Assert.Equal(new[] { (0, 3), (1, 2), (2, 4), (3, 0) }, cmd.TeamPosList.Select(t => (t.MachineIndex, t.pos)));
         Assert.Equal("[ffffff]牧师", GameObject.Find("CommandName_0").GetComponent<UILabel>().text);
+
+        // 法师 swapped for a second 剑士: the two equal defences keep their team order
+        p.MachineDataList[2] = GlobalFunc.GetMachine(2001);
+        UICamera.Notify(btn.gameObject, "OnClick", null);
+        Assert.Equal(new[] { (0, 4), (1, 3), (2, 2), (3, 0) }, Sent<PK_EditTeam_CMD>().Last().TeamPosList.Select(t => (t.MachineIndex, t.pos)));
     }
 }
