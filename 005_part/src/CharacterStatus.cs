@@ -561,11 +561,11 @@ public class CharacterStatus : MonoBehaviour
                     FlySkillEffect.GetComponent<SkillFlyPath>().targetPos = t.transform.position;
                     FlySkillEffect.GetComponent<SkillFlyPath>().IsManyTarget = true;
                     GameObject target3 = Common.Helper.FindChildWithoutLog(t, "EffectSlot");
-                    // If any target lacks an EffectSlot the method returns here, so the bundle is
-                    // not unloaded and later targets get no projectile.
+                    // If a target lacks an EffectSlot its projectile keeps aiming at the target's
+                    // position.
                     if (target3 == null)
                     {
-                        return;
+                        continue;
                     }
                     FlySkillEffect.GetComponent<SkillFlyPath>().targetPos = target3.transform.position;
                 }
@@ -578,11 +578,10 @@ public class CharacterStatus : MonoBehaviour
                 FlySkillEffect.GetComponent<SkillFlyPath>().SkillID = SkillID;
                 FlySkillEffect.GetComponent<SkillFlyPath>().target = GameGlobal.TargetObj;
                 FlySkillEffect.GetComponent<SkillFlyPath>().targetPos = GameGlobal.TargetObj.transform.position;
-                if (target2 == null)
+                if (target2 != null)
                 {
-                    return;
+                    FlySkillEffect.GetComponent<SkillFlyPath>().targetPos = target2.transform.position;
                 }
-                FlySkillEffect.GetComponent<SkillFlyPath>().targetPos = target2.transform.position;
             }
 
             FlyEffectAssetBundle.Unload(false);
