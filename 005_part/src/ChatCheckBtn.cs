@@ -21,6 +21,10 @@ public class ChatCheckBtn : MonoBehaviour
             {
                 this.transform.GetComponent<BoxCollider>().enabled = false;
             }
+            else
+            {
+                this.transform.GetComponent<BoxCollider>().enabled = true;
+            }
         }
     }
 
