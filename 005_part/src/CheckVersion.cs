@@ -29,6 +29,8 @@ public class CheckVersion : MonoBehaviour {
 			bool IsSame = response.DataAsText=="IsSame";
 			Debug.Log("CheckVersion:"+IsSame);
 			Check(IsSame);
+		} else {
+			HTTPManager.SendRequest("http://"+Global.Config.Download_IP+"/ashx/CheckVersion.ashx?ClientVersion="+GlobalDefine.Version,CheckFinish);
 		}
 	}
 
