@@ -21,7 +21,11 @@ public class CloseInterface : MonoBehaviour {
         if (CloaseInterface == null)
             return;
         if (!OpenMainCity)
+        {
+            CloaseInterface.SetActive(false);
+            Destroy(CloaseInterface);
             return;
+        }
         
 		 // If either main city object is null, the method returns here and CloaseInterface stays
 		 // open.
