@@ -294,8 +294,6 @@ public class CommandItemSlot : MonoBehaviour
 
         Common.ExpDef MachineExpDef = Common.ExpParser.ExpDefInfos[machineData.Level];
 
-        // Both values are divided before any float conversion, so the result is whole-number
-        // division of the raw values.
         float newExpValue = machineData.Exp / MachineExpDef.maxExp;
         ((ExpSprite as Component)as UISprite).GetComponent<UISprite>().fillAmount = newExpValue;
         Level.text = machineData.Level.ToString();
