@@ -49,18 +49,15 @@ public class CommandSkill : MonoBehaviour
 			}
 			//设置下一等级
 			int nextID = SkillID_1 + 1;
-			if( !SkillParser.SkillDefInfos.ContainsKey( nextID ) )
+			if( SkillParser.SkillDefInfos.ContainsKey( nextID ) )
 			{
-                // This return also skips all of skill 2 when skill 1 has no next level.
-                return;
-			}
+				SkillDef nextSkillDef = SkillParser.SkillDefInfos[nextID];
 
-			SkillDef nextSkillDef = SkillParser.SkillDefInfos[nextID];
-
-			GameObject NextSkillLvDec_1 = GameObject.Find( "NextSkillLvDec_1" );
-			if( NextSkillLvDec_1 )
-			{
-				NextSkillLvDec_1.GetComponent<UILabel>().text = "下一级:" + nextSkillDef.Desc;
+				GameObject NextSkillLvDec_1 = GameObject.Find( "NextSkillLvDec_1" );
+				if( NextSkillLvDec_1 )
+				{
+					NextSkillLvDec_1.GetComponent<UILabel>().text = "下一级:" + nextSkillDef.Desc;
+				}
 			}
 
 		}
