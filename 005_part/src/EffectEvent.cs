@@ -64,6 +64,7 @@ public class EffectEvent : MonoBehaviour
                         {
                             GameGlobal.ResetCameraPos();
                             GameGlobal.BattleWin();
+                            Destroy(gameObject);
                             return;
                         }
 					}
@@ -71,6 +72,7 @@ public class EffectEvent : MonoBehaviour
 					{
 						GameGlobal.ResetCameraPos();
 						GameGlobal.BattleWin();
+						Destroy(gameObject);
 						return;
 					}
 				}
@@ -197,6 +199,7 @@ public class EffectEvent : MonoBehaviour
 	                        {
 	                            GameGlobal.ResetCameraPos();
 	                            GameGlobal.BattleWin();
+	                            Destroy(gameObject);
 	                            return;
 	                        }
 						}
@@ -204,6 +207,7 @@ public class EffectEvent : MonoBehaviour
 						{
 							GameGlobal.ResetCameraPos();
 							GameGlobal.BattleWin();
+							Destroy(gameObject);
 							return;
 						}
 					}
