@@ -81,10 +81,6 @@ public class EnterLevelMap : MonoBehaviour {
 			MachineDef addMachineDef = MachineParser.MachineDefInfos[oneBattleDef.AddMachineID];
 			tEquAndItem += addMachineDef.MachineName + "\n";
 		}
-		// With no item rewards the method returns here, so the award label, description, enemy
-		// lineup and formation are left as they were.
-		if(oneBattleDef.BattleItemList.Length<=0)
-			return;
 		foreach(BattleItem item in oneBattleDef.BattleItemList)
 		{
 			// Item IDs of zero or below and items with no definition are skipped.
