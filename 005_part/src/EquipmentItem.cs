@@ -167,9 +167,8 @@ public class EquipmentItem : MonoBehaviour {
 				ItemDef itemDef = ItemParser.ItemDefInfos[curItemData.DefId];
 				
 				PK_ItemEquip_CMD sendValue = new PK_ItemEquip_CMD();
-				// The packet takes the global selected machine, not SelectMachineIndex, which is
-				// only used for the checks above.
-				sendValue.MachineIndex = GameGlobal.SelectMachineIndex;
+				// The packet takes SelectMachineIndex, the same machine index checked above.
+				sendValue.MachineIndex = SelectMachineIndex;
 				sendValue.ItemIndex = EquipmentItemIndex;
 				sendValue.EquipPos = curEquipPos;
 				Game_RecvState.ItemEquip_CMD(sendValue);
