@@ -8,6 +8,7 @@ public class FBReward : MonoBehaviour {
 
 	public GameObject OKBtn;
 	public int AchievementID;
+	private string okLabelText;
 	void OnEnable()
 	{
 		UpdateFBReward();
@@ -80,6 +81,10 @@ public class FBReward : MonoBehaviour {
 		}else
 		{
 			OKBtn.SetActive(true);
+			UILabel okLabel = Common.Helper.FindChild(OKBtn,"Label").GetComponent<UILabel>();
+			if(okLabelText == null) okLabelText = okLabel.text;
+			okLabel.text = okLabelText;
+			OKBtn.GetComponent<BoxCollider>().enabled = true;
 			//是否存在ID唯一的成就信息
 			foreach(AchievementData temp in Hero.playerData.MyAchevementInfo.AchievementList)
 			{
