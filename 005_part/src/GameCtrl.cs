@@ -586,7 +586,7 @@ public class GameCtrl : SceneScript
                            GameGlobal.LoadingHide();
                            GameGlobal.ClearMemory();
                            GameObject BgMusic = GameObject.Find("BGM");
-                           AudioSource Aus = BgMusic.GetComponent<AudioSource>();
+                           AudioSource Aus = BgMusic != null ? BgMusic.GetComponent<AudioSource>() : null;
                            if (Aus != null) //当原来为静态的启动游戏的时候BGM为空
                            {
                                Aus.enabled = GameGlobal.IsMusicBg;
@@ -619,7 +619,7 @@ public class GameCtrl : SceneScript
                     GameGlobal.LoadingHide();
                     GameGlobal.ClearMemory();
                     GameObject BgMusic = GameObject.Find("BGM");
-                    AudioSource Aus = BgMusic.GetComponent<AudioSource>();
+                    AudioSource Aus = BgMusic != null ? BgMusic.GetComponent<AudioSource>() : null;
                     if(Aus != null) //当原来为静态的启动游戏的时候BGM为空
                     {
                         Aus.enabled = GameGlobal.IsMusicBg;
@@ -681,7 +681,7 @@ public class GameCtrl : SceneScript
                             GameGlobal.ClearMemory();
 
                             GameObject BgMusic = GameObject.Find("BGM");
-                            AudioSource Aus = BgMusic.GetComponent<AudioSource>();
+                            AudioSource Aus = BgMusic != null ? BgMusic.GetComponent<AudioSource>() : null;
                             if(Aus != null)//当原来为静态的启动游戏的时候BGM为空
                             {
                                 Aus.enabled = GameGlobal.IsMusicBg;
@@ -729,7 +729,7 @@ public class GameCtrl : SceneScript
                             GameGlobal.ClearMemory();
 
                             GameObject BgMusic = GameObject.Find("BGM");
-                            AudioSource Aus = BgMusic.GetComponent<AudioSource>();
+                            AudioSource Aus = BgMusic != null ? BgMusic.GetComponent<AudioSource>() : null;
                             if (Aus != null) //当原来为静态的启动游戏的时候BGM为空
                             {
                                 Aus.enabled = GameGlobal.IsMusicBg;
@@ -1019,7 +1019,8 @@ public class GameCtrl : SceneScript
                 float oneValue = Hp * (bd.BattleMonsterList[i].MonsterAddHP / 1000.0f - 1.0f);
                 if (oneValue > 0)
                 {
-                    oGJigu.GetComponent<CharacterStatus>().HP = Hp + (int)oneValue;
+                    Hp += (int)oneValue;
+                    oGJigu.GetComponent<CharacterStatus>().HP = Hp;
                 }
                  
                 
@@ -1236,6 +1237,11 @@ public class GameCtrl : SceneScript
                 Debug.Log(ShowString);                
                 GameGlobal.DestorySendingUI(); 
             }
+        }
+        else
+        {
+            Debug.LogError("Request failed: " + request.Uri);
+            GameGlobal.DestorySendingUI();
         }
     }
 

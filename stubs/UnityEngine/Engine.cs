@@ -242,7 +242,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        internal static void LogError(object message) => Console.WriteLine("Error: " + message);
+        public static void LogError(object message) => Console.WriteLine("Error: " + message);
         internal static void LogException(Exception e) => Console.WriteLine("Exception: " + e);
     }
 }

@@ -201,6 +201,7 @@ public class BattleTests : IDisposable
         GameGlobal.GoBattle();
         Assert.Equal("Map_1", GameGlobal.WillChangeScene);
         var ui = Scene();
+        GameObject.Find("BGM").SetActive(false); // a scene without music still ends its battle
         // GameCtrl starts the battle and SkipBattle decides it before the map's camera path plays.
         Until(() => GameGlobal.IsSkipBattleEnd);
         Assert.True(GameGlobal.IsWin);
