@@ -31,7 +31,7 @@ public static partial class GameGlobal
 					continue;
 				obj.GetComponent<SkipTestingData>().TeamRankDef = 0;
 				obj.GetComponent<SkipTestingData>().TeamRankAttackPower = 0;
-				obj.GetComponent<SkipTestingData>().TeamRankDef = 0;
+				obj.GetComponent<SkipTestingData>().TeamRankCriticalRate = 0;
 				obj.GetComponent<SkipTestingData>().TeamRankDodgeRate = 0;
 				obj.GetComponent<SkipTestingData>().TeamRankMagicDef = 0;
 			}
@@ -69,7 +69,7 @@ public static partial class GameGlobal
 					continue;
 				obj.GetComponent<SkipTestingData>().TeamRankDef = 0;
 				obj.GetComponent<SkipTestingData>().TeamRankAttackPower = 0;
-				obj.GetComponent<SkipTestingData>().TeamRankDef = 0;
+				obj.GetComponent<SkipTestingData>().TeamRankCriticalRate = 0;
 				obj.GetComponent<SkipTestingData>().TeamRankDodgeRate = 0;
 				obj.GetComponent<SkipTestingData>().TeamRankMagicDef = 0;
 			}
