@@ -807,8 +807,8 @@ public static partial class GameGlobal
         // 类似以 Panel 的位置为坐标中心，设置左下角和右上角坐标(可以理解为对相对坐标中心点的偏移后的坐标在加上mPanel的坐标)
         GameObject go = new GameObject();
         // A temporary child of the panel converts panel-local points to world space, so the
-        // panel's own scale and position are taken into account. It is not destroyed afterwards,
-        // so each call leaves one more empty object under mPanel.
+        // panel's own scale and position are taken into account. It is destroyed once the four
+        // corners have been converted.
         go.transform.parent = mPanel.transform;
         go.transform.localScale = Vector3.one;
         
@@ -833,6 +833,7 @@ public static partial class GameGlobal
         go.transform.localPosition = v2;
         v2 = CameraObj.GetComponent<Camera>().WorldToViewportPoint(go.transform.position);
         CornerList[3]  = v2;
+        MonoBehaviour.Destroy(go);
     }
 
     /// <summary>
