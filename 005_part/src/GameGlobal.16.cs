@@ -55,8 +55,8 @@ public static partial class GameGlobal
         }
         // When the list is no longer than StartNum pages, StartNum steps back one page so the loop
         // below still starts at an existing entry; with ListNum 10, StartNum 2 and 20 strangers
-        // the view drops to page 1 (entries 10 to 19). StartNum is not clamped at zero.
-        if (GameGlobal.NotFriend.Count <= GameGlobal.StartNum * GameGlobal.ListNum)
+        // the view drops to page 1 (entries 10 to 19). StartNum does not go below zero.
+        if (GameGlobal.StartNum > 0 && GameGlobal.NotFriend.Count <= GameGlobal.StartNum * GameGlobal.ListNum)
         {
             GameGlobal.StartNum--;
         }
@@ -780,9 +780,8 @@ public static partial class GameGlobal
         }
         if (!IsExhibition)
         {
-            // The living-player count is taken from the first team in TeamDataList, not from the
-            // selected team used to place robots.
-            int LifeNum = Hero.playerData.TeamManager.TeamDataList[0].TeamPosList.Count;
+            // The living-player count is taken from the selected team used to place robots.
+            int LifeNum = Hero.playerData.TeamManager.GetOtherTeam(Hero.playerData.TeamManager.SelectTeamID).TeamPosList.Count;
             curUictrl.LifePlayerNum = LifeNum;
             GameObject GameCtrlObj = GameObject.Find("GameCtrl");
 
