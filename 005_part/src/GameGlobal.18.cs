@@ -438,6 +438,7 @@ public static partial class GameGlobal
 	{
 		//判断处于前面或后面
 		bool isFrontPos = true;
+		bool isInTeam = false;
 		Dictionary<string,float> curAddValueDic = new Dictionary<string, float>();
 		
 		// Bonuses are always read from the first team in TeamDataList, not from SelectTeamID, so
@@ -453,8 +454,9 @@ public static partial class GameGlobal
 		{
 			if(Hero.playerData.TeamManager.TeamDataList[0].TeamPosList[i].MachineIndex == curCouldAddMachineIndex)
 			{
-				// Positions above 2 count as back row. A robot that is not in the team keeps
-				// isFrontPos true and so gets the front-row bonus.
+				// Positions above 2 count as back row. A robot that is not in the team gets
+				// no bonus.
+				isInTeam = true;
 				if(Hero.playerData.TeamManager.TeamDataList[0].TeamPosList[i].pos > 2)
 				{
 					isFrontPos = false;
@@ -462,6 +464,8 @@ public static partial class GameGlobal
 				break;
 			}
 		}
+		if(!isInTeam)
+			return curAddValueDic;
 		
 		switch (curTeamKindId) 
 		{
