@@ -83,7 +83,7 @@ using Robot;
             if (MachineName == null) return;
             GameObject RobotPos = GameObject.Find("OriginalRobotPos");
             if (RobotPos == null) return ;
-            LoadMachine(SelectMachineIndex,true,"RobotPos");
+            LoadMachine(SelectMachineIndex,true,"OriginalRobotPos");
             MachineName.GetComponent<UILabel>().text = Hero.playerData.MachineDataList[SelectMachineIndex].name;
 
             GameObject AdvancedMachineName = GameObject.Find("UpgradeMachineName");
