@@ -43,7 +43,7 @@ public static partial class GameGlobal
 			if(MachineIndex >= Hero.playerData.MachineDataList.Count)
 				return null;
 			MachineData curMachineData = Hero.playerData.MachineDataList[MachineIndex];
-			if(ItemIndex >= curMachineData.EquipBag.items.Length)
+			if(ItemIndex < 0 || ItemIndex >= curMachineData.EquipBag.items.Length)
 				return null;
 			data = curMachineData.EquipBag.items[ItemIndex];
 		}
@@ -194,7 +194,7 @@ public static partial class GameGlobal
 			SkillAbility ability = GetAbilityByAttributeTypeTest(Targeter,AttributeType.Dodge);
 			float ratevalue = 0;
 			ratevalue = ability.curAbilityDef.DamageRate/1000.0f * DodgeValue;
-			DodgeRate = (int)ratevalue + ability.curAbilityDef.DamageValue;
+			DodgeRate += (int)ratevalue + ability.curAbilityDef.DamageValue;
 		}
 		
 		AttackRate += AttackValue;
@@ -290,7 +290,7 @@ public static partial class GameGlobal
 			SkillAbility ability = GetAbilityByAttributeType(Targeter,AttributeType.Dodge);
 			float ratevalue = 0;
 			ratevalue = ability.curAbilityDef.DamageRate/1000.0f * DodgeValue;
-			DodgeRate = (int)ratevalue + ability.curAbilityDef.DamageValue;
+			DodgeRate += (int)ratevalue + ability.curAbilityDef.DamageValue;
 		}
 		
 		AttackRate += AttackValue;
