@@ -571,12 +571,12 @@ public static partial class GameGlobal
 			}
 			if (list.Count > 2) {
 				// This is the int overload of UnityEngine.Random.Range, whose upper bound is
-				// exclusive. For example, with 4 alive, Range(0, 3) returns 0, 1 or 2.
-				int index = UnityEngine.Random.Range (0, list.Count - 1);	
+				// exclusive. For example, with 4 alive, Range(0, 4) returns 0, 1, 2 or 3.
+				int index = UnityEngine.Random.Range (0, list.Count);	
 				GameObject target = list [index];
 				SkillTargetsList.Add (target);
 				list.Remove (target);
-				int index1 = UnityEngine.Random.Range (0, list.Count - 1);	
+				int index1 = UnityEngine.Random.Range (0, list.Count);	
 				SkillTargetsList.Add (list [index1]);
 
 			} else if (list.Count == 2) {
@@ -680,7 +680,7 @@ public static partial class GameGlobal
 				}
 			}
 			if (list.Count > 0) {
-				int index = UnityEngine.Random.Range (0, list.Count - 1);
+				int index = UnityEngine.Random.Range (0, list.Count);
 				SkillTargetsList.Add (list [index]);
 			} else {
 				SkillTargetsList.Add (SkillTarget);
@@ -710,11 +710,11 @@ public static partial class GameGlobal
 				}
 			}
 			if (list.Count > 2) {
-				int index = UnityEngine.Random.Range (0, list.Count - 1);
+				int index = UnityEngine.Random.Range (0, list.Count);
 				GameObject target = list [index];
 				SkillTargetsList.Add (target);
 				list.Remove (target);
-				int index1 = UnityEngine.Random.Range (0, list.Count - 1);
+				int index1 = UnityEngine.Random.Range (0, list.Count);
 				SkillTargetsList.Add (list [index1]);
 
 			} else if (list.Count == 2) {
@@ -750,7 +750,7 @@ public static partial class GameGlobal
 				}
 			}
 			if (list.Count > 0) {
-				int index = UnityEngine.Random.Range (0, list.Count - 1);
+				int index = UnityEngine.Random.Range (0, list.Count);
 				SkillTargetsList.Add (list [index]);
 			} else {
 				SkillTargetsList.Add (SkillTarget);
