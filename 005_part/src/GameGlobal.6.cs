@@ -743,8 +743,15 @@ public static partial class GameGlobal
                         NokillList.Add( Obj );
                     }
                 }
-                int index = Random.Range( 0, NokillList.Count );
-                SkillTargets.Add( NokillList[ index ] );
+                if( NokillList.Count > 0 )
+                {
+                    int index = Random.Range( 0, NokillList.Count );
+                    SkillTargets.Add( NokillList[ index ] );
+                }
+                else
+                {
+                    SkillTargets.Add( SkillTarget );
+                }
                 break;
             // Up to two distinct living foes. With three or more, the first pick is removed before
             // the second draw, so one object cannot be chosen twice. Two or one living foes are
@@ -961,8 +968,15 @@ public static partial class GameGlobal
                         SliectList.Add( Obj );
                     }
                 }
-                int index2 = Random.Range( 0, SliectList.Count );
-                SkillTargets.Add( SliectList[ index2 ] );
+                if( SliectList.Count > 0 )
+                {
+                    int index2 = Random.Range( 0, SliectList.Count );
+                    SkillTargets.Add( SliectList[ index2 ] );
+                }
+                else
+                {
+                    SkillTargets.Add( SkillTarget );
+                }
                 break;
         }
         return SkillTargets;
