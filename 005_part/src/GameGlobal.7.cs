@@ -397,7 +397,7 @@ public static partial class GameGlobal
             }
             else
             {                
-                if (MyTeamXianGong != null)
+                if (MyTeamXianGong != null && SecondAttackTeam != null)
                 {
                     SecondAttackTeam.GetComponent<UILabel>().text = "先手";
                     MyTeamXianGong.GetComponent<UILabel>().text = "先攻:" + Playerspeed.ToString();
