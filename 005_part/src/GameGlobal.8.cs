@@ -1039,7 +1039,12 @@ public static partial class GameGlobal
 
             
 
-            MachineData machdata = Hero.playerData.MachineDataList[i];
+            int machineIndex = i + ShowGroupNum * ShowRobotCount;
+            if (machineIndex >= Hero.playerData.MachineDataList.Count)
+            {
+                continue;
+            }
+            MachineData machdata = Hero.playerData.MachineDataList[machineIndex];
             if (!MachineParser.MachineDefInfos.ContainsKey(machdata.MachineDefID))
             {
                 continue;
@@ -1056,7 +1061,7 @@ public static partial class GameGlobal
             tempMachine.AddComponent<MachineClick>();
             // The stored index is global across pages. For example, page 2 with 3 per page and i =
             // 1 gives 7.
-            tempMachine.GetComponent<CharacterStatus>().MachineIndex = i + ShowGroupNum * ShowRobotCount;
+            tempMachine.GetComponent<CharacterStatus>().MachineIndex = machineIndex;
         }
     }
 
