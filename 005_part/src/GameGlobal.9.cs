@@ -44,7 +44,7 @@ public static partial class GameGlobal
 						if(Obj.GetComponent<CharacterStatus>().HP <= 150 && Obj.GetComponent<CharacterStatus>().HP > 0)
 						{
 								float AlphaNum = 0.2f;
-						}else if(Obj.GetComponent<CharacterStatus>().HP < 0)
+						}else if(Obj.GetComponent<CharacterStatus>().HP <= 0)
 						{
 								Obj.GetComponent<CharacterStatus>().Dead();				
 						}	

@@ -384,5 +384,8 @@ public class BattleTests : IDisposable
         Assert.True(theirs.GetAnimation("Dead"));
         Assert.False(mine.GetAnimation("Dead"));
         Assert.NotSame(mine.TalentAttributeList, theirs.TalentAttributeList);
+        // A hit that leaves exactly 0 HP kills
+        GameGlobal.ManageFanShang(mine.gameObject, -mine.HP);
+        Assert.True(mine.GetAnimation("Dead"));
     }
 }
