@@ -12,13 +12,15 @@ public class GoToMapDec : MonoBehaviour {
 	public List<int> MonsterPosList=new List<int>();
 	public List<string> LabelPosList=new List<string>();
     /// <summary>
-    /// CurStr and MonsterPosList are never cleared, so every click appends the lineup again.
+    /// CurStr and MonsterPosList are cleared on each click before the lineup is built.
     /// </summary>
     public string curStr=string.Empty;
 	void OnClick () {
 		if(!BattleParser.BattleDefInfos.ContainsKey(MapID))
 			return;
         
+		MonsterPosList.Clear();
+		curStr=string.Empty;
 		BattleDef BD=BattleParser.BattleDefInfos[MapID];
 		for (int i = 0; i < BD.BattleMonsterList.Length; i++) {
 			if(BD.BattleMonsterList[i].MonsterID == 0)
@@ -39,10 +41,10 @@ public class GoToMapDec : MonoBehaviour {
 		for (int i = 0; i < MonsterPosList.Count; i++) {
 			
 			GameObject.Find("Button"+((MonsterPosList[i])+1)).GetComponent<UIToggle>().value=true;
-			foreach(var one in SpriteList)
+			if(i < SpriteList.Count)
 			{
-				Sprite.SetActive(true);
-				Sprite.GetComponent<UISprite>().spriteName="num_red_"+((MonsterPosList[i])+1);
+				SpriteList[i].SetActive(true);
+				SpriteList[i].GetComponent<UISprite>().spriteName="num_red_"+((MonsterPosList[i])+1);
 			}
 			GameObject.Find("Label_Explain").GetComponent<UILabel>().text=curStr;
 		}
