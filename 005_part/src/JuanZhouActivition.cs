@@ -72,6 +72,8 @@ public class JuanZhouActivition : MonoBehaviour
 
     int moveDir;
 
+    bool isWaitingNextMap;
+
     /// <summary>
     /// A side with no linked map has no button. Each enable re-checks both sides.
     /// </summary>
@@ -137,14 +139,17 @@ public class JuanZhouActivition : MonoBehaviour
 
         mUIPanel.clipOffset = new Vector2(curXOffset, 0);
 
-        // When the close animation ends, this page is hidden. When the open animation ends, camera
+        // When the close animation ends and the linked page has started, this page is hidden. When the open animation ends, camera
         // input comes back and the moving flag is cleared.
         if (!isMove)
         {
             //动画结束;
             if (curJuanZhouType == JuanZhouType.Close)
             {
-                MapShow();
+                if (!isWaitingNextMap)
+                {
+                    MapShow();
+                }
             }
             else if (curJuanZhouType == JuanZhouType.Open)
             {
@@ -218,6 +223,7 @@ public class JuanZhouActivition : MonoBehaviour
         curJuanZhouType = JuanZhouType.Close;
 
         // The next page is started before the current one finishes, so the two animations overlap.
+        isWaitingNextMap = true;
         StartCoroutine(WaitNextMapOpen());
 
         isMove = true;
@@ -237,12 +243,21 @@ public class JuanZhouActivition : MonoBehaviour
     IEnumerator WaitNextMapOpen()
     {
         yield return new WaitForSeconds(0.3f);
+        isWaitingNextMap = false;
         if (ConnectMap == null)
         {
+            if (!isMove && curJuanZhouType == JuanZhouType.Close)
+            {
+                MapShow();
+            }
             yield break;
         }
         //开启;
         ConnectMap.GetComponent<JuanZhouActivition>().StartKai(moveDir);
+        if (!isMove && curJuanZhouType == JuanZhouType.Close)
+        {
+            MapShow();
+        }
     }
 
     //开启卷轴进入地图动画;
