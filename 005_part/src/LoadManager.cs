@@ -133,6 +133,9 @@ public class LoadManager : MonoBehaviour
 				if (GetMD5(fileData) != def.MD5_Code)
 				{
 					Debug.Log(PrefabName + "---MD5 mismatch");
+					BackLoaderList.RemoveAt(0);
+					LoadList.Clear();
+					IsLoad = false;
 					yield break;
 				}
 				File.WriteAllBytes(Application.persistentDataPath + "/" + PrefabName , fileData);
@@ -157,8 +160,11 @@ public class LoadManager : MonoBehaviour
 						CheckDownDownloadFile();
 					}
 				}
-			}else
+			}else{
 				Debug.Log(PrefabName+"---"+baseAsset.error);
+				LoadList.Clear();
+				IsLoad = false;
+			}
 		}
 	}
 
