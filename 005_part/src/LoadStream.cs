@@ -75,6 +75,7 @@ public class LoadStream : MonoBehaviour {
                     Directory.CreateDirectory(targetFile);
 				continue;
             }
+            Directory.CreateDirectory(Path.GetDirectoryName(targetFile));
             using (var output = File.Create(targetFile))
             {
                 while (true)
