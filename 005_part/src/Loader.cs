@@ -153,6 +153,11 @@ public class Loader : MonoBehaviour {
         string path = "http://" + Global.Config.Download_IP + "/" + Global.Config.Download_Path + "/Android/DownloadInfo.txt";
         WWW asset = new WWW(path);
         yield return asset;
+        if (asset.error != null) {
+            Debug.Log("DownloadInfo.txt---" + asset.error);
+            StartCoroutine(DownloadFile());
+            yield break;
+        }
         if (asset.isDone) {
             Common.DownloadParser.DownloadDefInfos.Clear();
             string txtContent = System.Text.Encoding.UTF8.GetString(asset.bytes);
@@ -183,7 +188,7 @@ public class Loader : MonoBehaviour {
             string PrefabName = DownloadList[i];
             if (!Common.DownloadParser.DownloadDefInfos.ContainsKey(PrefabName)) {
                 Debug.Log(PrefabName);
-                return;
+                continue;
             }
             Common.DownloadDef MyDownloadDef = Common.DownloadParser.DownloadDefInfos[PrefabName];
             string fileName = Application.persistentDataPath + "/" + PrefabName;
@@ -260,6 +265,8 @@ public class Loader : MonoBehaviour {
             }
             else {
                 Debug.Log(PrefabName + "---" + baseAsset.error);
+                LoadNum--;
+                StartCoroutine(LoadAssetBundle());
             }
         }
     }
