@@ -18,7 +18,9 @@ public class MachineBodyClick : MonoBehaviour {
     public void OnClick()
     {
 		// The item tooltip is closed first so it is not left over the team edit screen.
-		UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<UI_ItemTool>().gameObject);
+		UI_ItemTool itemTool=UnityEngine.Object.FindObjectOfType<UI_ItemTool>();
+		if(itemTool!=null)
+			UnityEngine.Object.Destroy(itemTool.gameObject);
 		
 		GameGlobal.isChangeEquipInTeam = true ;
 		GameGlobal.isEquipInTeam = true;
