@@ -73,9 +73,10 @@ public class MailItem : MonoBehaviour
 			MailNameTxt.text = info.MailName;
 			SendPlayerNameTxt.text = info.MailStringInfo;
 			// The age counts calendar days rather than whole 24-hour spans: the fraction of today
-			// already elapsed is added to the raw difference. Sent yesterday at 23:00 and read
-			// today at 01:00 gives about 0.04 + 0.08 = 0.12, so "today"; read at 13:00 it gives
-			// 0.54 + 0.58 = 1.12, so "1 day ago".
+			// already elapsed is subtracted from the raw difference and the result rounded up.
+			// Sent yesterday at 23:00 and read today at 01:00 gives about 0.08 - 0.04 = 0.04,
+			// rounded up to 1, so "1 day ago"; sent today at 01:00 and read at 23:00 gives
+			// 0.92 - 0.96 below zero, so "today".
 			System.TimeSpan ts2 = new System.TimeSpan(System.DateTime.Now.Ticks);
 			System.TimeSpan ts1 = new System.TimeSpan(info.BornTime.Ticks);
 			System.TimeSpan ts = ts2.Subtract(ts1);
@@ -83,7 +84,7 @@ public class MailItem : MonoBehaviour
 			int curInt = ts2.Days;
 			double curDecimal = curDouble - curInt;
 			double compareDecimal = ts.TotalDays;
-			double totalDay = curDecimal + compareDecimal;
+			double totalDay = System.Math.Ceiling(compareDecimal - curDecimal);
 			if(totalDay < 1.0)
 			{
 				TimeTxt.text = "今天";

@@ -58,6 +58,9 @@ public class SocialTests : System.IDisposable
         Add<UILabel>("Num", slot);
         m.Items.Add(slot);
         p.MyMailList.AddRange(new[] { Mail(1, "A", 100), Mail(2, "B", 0, true) });
+        // Ages count calendar days: sent a minute before midnight is a day old, a minute after is today
+        p.MyMailList[0].BornTime = System.DateTime.Today.AddMinutes(-1);
+        p.MyMailList[1].BornTime = System.DateTime.Today.AddMinutes(1);
         var ui = Go("UI_Mail");
         Add<UIScrollView>("MailUIDrag", ui);
         var offset = Add<UIGrid>("MailOffset", ui).gameObject;
@@ -65,6 +68,7 @@ public class SocialTests : System.IDisposable
         Engine.RunFrame();
         var rows = GameGlobal.BagItems.Where(g => g.activeSelf).Select(g => g.GetComponent<MailItem>()).ToArray();
         Assert.Equal(new[] { "B", "A" }, rows.Select(r => r.MailNameTxt.text));
+        Assert.Equal(new[] { "今天", "1天前" }, rows.Select(r => r.TimeTxt.text));
         Assert.True(rows[1].GetCurrMail.activeSelf);
 
         // The row's collect button; the answer redraws that row
