@@ -26,8 +26,8 @@ public class NeedItemSlot : MonoBehaviour
 			return ;
 		ItemDef itemDef = (ItemDef)ItemParser.ItemDefInfos[curComposeItem.NeedItem];
 		ItemData curItemData = null;
-		// The running total is never reset, so every call adds to the previous count; a second
-		// refresh doubles the shown amount.
+		// The running total starts from zero on every call and sums the stacks of the needed item.
+		num = 0;
 		for(int i = 0; i < Hero.playerData.InventoryBag.items.Count; i++)
 		{
 			if(!Hero.playerData.InventoryBag.IsHave(curComposeItem.NeedItem))
