@@ -612,7 +612,7 @@ public class SkillAbility : MonoBehaviour
                         return 0;
                     }
 
-                    if (GameGlobal.IsHaveBuffStateTest(TargetObj, AbilityState.Hide))
+                    if (GameGlobal.IsHaveBuffState(TargetObj, AbilityState.Hide))
                     {
                         SkillAbility AbilityTemp = GameGlobal.GetAbilityByType(TargetObj, AbilityState.Hide);
                         TargetObj.GetComponent<CharacterStatus>().BuffList.Remove(AbilityTemp);
