@@ -21,8 +21,16 @@ public class SkillFlyPath : MonoBehaviour
 
     void Update()
     {
+        // An effect with no target leaves the flight list; the last one out passes the turn.
         if (target == null)
         {
+            var curFlyList = FindObjectOfType<UiCtrl>().FlyEffctList;
+            curFlyList.Remove(gameObject);
+            if (curFlyList.Count == 0 && !GameGlobal.IsSkipBattle)
+            {
+                GameGlobal.SetGameState("TurnNextPlayer");
+            }
+            Destroy(gameObject);
             return;
         }
 
