@@ -20,7 +20,7 @@ public class TeamBtnItem : MonoBehaviour {
 
         //向服务器发条信息
         PK_SelectUnLineSports_SYN send_data = new PK_SelectUnLineSports_SYN();
-        send_data.TeamID = 0;
+        send_data.TeamID = TeamBtnIndex;
         Global.Send(send_data, true);
     }
 
