@@ -70,8 +70,8 @@ public class TurnNextPlayer : ClientState
         }
         if (GameGlobal.AttackObj == null)
         {
-            // This keeps the last living unit without RoundEnd, not the first, because the loop
-            // does not break.
+            // This picks the first living unit without RoundEnd, because the loop
+            // breaks on it.
             for (int i = 0; i < 6; i++)
             {
                 GameObject myObj = GameGlobal.AttackPosList[i].GetComponent<CameraPos>().MyObj;
@@ -80,6 +80,7 @@ public class TurnNextPlayer : ClientState
                 if (!myObj.GetComponent<CharacterStatus>().RoundEnd)//先行动机器得行动
                 {
                     GameGlobal.AttackObj = myObj;
+                    break;
                 }
             }
             // When every living unit has acted, all flags are cleared, the first living unit
