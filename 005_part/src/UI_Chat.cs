@@ -53,9 +53,10 @@ public class UI_Chat : MonoBehaviour
         }
 
         GameObject ChatOffset = GameObject.Find("ChatOffset");
-        if (ChatOffset == null)
+        while (ChatOffset == null)
         {
-            yield return ChatOffset;
+            yield return null;
+            ChatOffset = GameObject.Find("ChatOffset");
         }
         GameGlobal.DoSomethingBeforeLoadMore(0, false);
         GameGlobal.AddSomeItem("ChatOffset", "ChatSlot");
@@ -78,13 +79,14 @@ public class UI_Chat : MonoBehaviour
             yield return curUI_Chat;
         }
 
-        GameObject ChatUIDrag = GameObject.Find("ChatUIDrag");
-
         GameObject ChatOffset = GameObject.Find("ChatOffset");
-        if (ChatOffset == null)
+        while (ChatOffset == null)
         {
-            yield return ChatOffset;
+            yield return null;
+            ChatOffset = GameObject.Find("ChatOffset");
         }
+
+        GameObject ChatUIDrag = GameObject.Find("ChatUIDrag");
         
         foreach (var curChat in GameGlobal.NowChatList)
         {            
