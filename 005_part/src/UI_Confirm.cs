@@ -281,6 +281,7 @@ public class UI_Confirm : MonoBehaviour
             // second argument.
             Game_RecvState.EditTeam_CMD(cmd);
             Global.Send(cmd, false);
+            return;
         }
         #endregion
         #region 如果更改的是皮带战队
