@@ -169,7 +169,9 @@ public class UI_ItemDetail :MonoBehaviour {
             
             CurLv.text = ("Lv：" + curItemData.PhaseUpNum.ToString());
             Name.text = curItemDef.ItemName;
-        } else if (curItemDef.itemType == ItemType.IT_Money) {
+        } else if (curItemDef.itemType == ItemType.IT_Money ||
+                   curItemDef.itemType == ItemType.IT_CardPiece ||
+                   curItemDef.itemType == ItemType.IT_TalismanPart) {
             // Types not matched by any branch fall through with the labels of the previously shown
             // item, apart from the fields reset above.
             ItemTypeInfo.text = string.Empty;
