@@ -142,8 +142,8 @@ public class UI_Picture : MonoBehaviour
 		}
 
 
-		// If more than one machine shares the def ID, the last one in the list wins. The labels
-		// below expect at least one match.
+		// If more than one machine shares the def ID, the last one in the list wins. The stat
+		// labels below stay empty when there is no match.
 		Robot.MachineData machineData= null;
 		foreach ( var machine in Robot.Hero.playerData.MachineDataList)
 		{
@@ -152,11 +152,18 @@ public class UI_Picture : MonoBehaviour
 				machineData = machine;
 			}
 		}
-		SpeedLabel.text = "先攻+"+machineData.Speed;
-		DefLabel.text = "物防+" + machineData.Def;
-		DefMagicLabel.text = "法防+" + machineData.DefMagic;
-		LifeLabel.text = "生命+" + machineData.Life;
-		AttackLabel.text = "攻击+" + machineData.Attack;
+		if (machineData != null)
+		{
+			SpeedLabel.text = "先攻+"+machineData.Speed;
+			DefLabel.text = "物防+" + machineData.Def;
+			DefMagicLabel.text = "法防+" + machineData.DefMagic;
+			LifeLabel.text = "生命+" + machineData.Life;
+			AttackLabel.text = "攻击+" + machineData.Attack;
+		}
+		else
+		{
+			SpeedLabel.text = DefLabel.text = DefMagicLabel.text = LifeLabel.text = AttackLabel.text = string.Empty;
+		}
 
 		RobotName.text = curMachineDef.MachineName;
 	}
