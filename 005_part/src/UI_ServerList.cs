@@ -29,7 +29,7 @@ public class UI_ServerList : MonoBehaviour {
         WWW asset = new WWW(url);
         yield return asset;
 		
-		if (asset.isDone == true)
+		if (asset.isDone == true && string.IsNullOrEmpty(asset.error))
         {
             // The shared table is cleared before parsing, so it holds only the newest download.
             ServerListParser.ServerListDefInfos.Clear();
@@ -56,6 +56,10 @@ public class UI_ServerList : MonoBehaviour {
             // DontRequireReceiver keeps this from logging an error if the login screen lacks the
             // handler. The Find itself still expects UI_Login to exist.
             GameObject.Find("UI_Login").SendMessage("ShowServerList",SendMessageOptions.DontRequireReceiver);
+        }
+        else
+        {
+            Debug.LogError("ServerList download failed: " + asset.error);
         }
 	}
 	
