@@ -30,8 +30,8 @@ public class UseMagicSkill : ClientState
                         GameGlobal.SetGameState("SelectMyCtrl");
                     }
                     // With no target, the entry stays in the dictionary and the list and is tried
-                    // again on the next pass.
-                    continue;
+                    // again on the next pass; the turn goes on to SelectMyCtrl.
+                    return;
                 }
                 GameGlobal.DoSkill(magicData.MagicSkillId, magicData.UseMagicObj, targetObj, false, true);
                 List<GameObject> magicList = GameObject.FindObjectOfType<UiCtrl>().MagicList;
@@ -55,6 +55,7 @@ public class UseMagicSkill : ClientState
                 GameObject.Find("FlyImage_" + GameGlobal.MagicIndexList[0]).GetComponent<TweenColor>().Play();
                 GameGlobal.MagicDict.Remove(GameGlobal.MagicIndexList[0]);
                 GameGlobal.MagicIndexList.RemoveAt(0);
+                i--;
             }     
         }
         GameGlobal.IsUseMagicSkill = false;
