@@ -33,7 +33,7 @@ public class UseMagicSkillTime : ClientState
             {               
                 GameGlobal.SetGameState("UseMagicSkill");
             }
-            if (!GameGlobal.IsSkipBattle)
+            else if (!GameGlobal.IsSkipBattle)
             {
                 GameGlobal.SetGameState("SelectMyCtrl");
             }
