@@ -24,7 +24,12 @@ public class ZipTest : MonoBehaviour {
 			ZipInputStream decompressStream = new ZipInputStream(ms);
 			ZipEntry curZipEntry = decompressStream.GetNextEntry();
 			byte[] bytes = new byte[curZipEntry.UncompressedSize];
-			decompressStream.Read(bytes, 0, bytes.Length);
+			int offset = 0;
+			while (offset < bytes.Length) {
+				int read = decompressStream.Read(bytes, offset, bytes.Length - offset);
+				if (read <= 0) break;
+				offset += read;
+			}
 			System.IO.File.WriteAllBytes(Application.persistentDataPath + "/aa.assetbundle", bytes);
 			string loadpath = Application.persistentDataPath + "/aa.assetbundle";
 			AssetBundle bundle = AssetBundle.CreateFromFile(loadpath);
