@@ -750,7 +750,7 @@ public static partial class GameGlobal
                 // On this side the reset runs even when the team kind is -1.
                 curObj.GetComponent<CharacterStatus>().TeamRankDef = 0;
                 curObj.GetComponent<CharacterStatus>().TeamRankAttackPower = 0;
-                curObj.GetComponent<CharacterStatus>().TeamRankMagicDef = 0;
+                curObj.GetComponent<CharacterStatus>().TeamRankCriticalRate = 0;
                 curObj.GetComponent<CharacterStatus>().TeamRankDodgeRate = 0;
                 curObj.GetComponent<CharacterStatus>().TeamRankMagicDef = 0;
             }
@@ -800,7 +800,7 @@ public static partial class GameGlobal
 
                 curObj.GetComponent<CharacterStatus>().TeamRankDef = 0;
                 curObj.GetComponent<CharacterStatus>().TeamRankAttackPower = 0;
-                curObj.GetComponent<CharacterStatus>().TeamRankDef = 0;
+                curObj.GetComponent<CharacterStatus>().TeamRankCriticalRate = 0;
                 curObj.GetComponent<CharacterStatus>().TeamRankDodgeRate = 0;
                 curObj.GetComponent<CharacterStatus>().TeamRankMagicDef = 0;
                 
@@ -955,8 +955,7 @@ public static partial class GameGlobal
 
                     foreach (GameObject Obj in SecondLineObjList)
                     {
-                        // Kind 5 gives the back row a crit rate bonus. TeamRankCriticalRate is not
-                        // cleared by the reset loops above.
+                        // Kind 5 gives the back row a crit rate bonus.
                         int MyAttackValue = Obj.GetComponent<CharacterStatus>().MachineData.GetCriticalRate();
                         double Val = (float)MyAttackValue * 0.2;
                         Obj.GetComponent<CharacterStatus>().TeamRankCriticalRate = (int)Val;
