@@ -683,7 +683,7 @@ public class SkillAbility : MonoBehaviour
                     {
                         TargetObj.GetComponent<CharacterStatus>().HP -= curAbilityDef.DamageValue;
                         TargetObj.GetComponent<CharacterStatus>().AddFloatingText(curAbilityDef.DamageValue, Color.red);
-                        if (TargetObj.GetComponent<CharacterStatus>().HP < 0)
+                        if (TargetObj.GetComponent<CharacterStatus>().HP <= 0)
                         {
                             TargetObj.GetComponent<CharacterStatus>().HP = 0;
                             TargetObj.GetComponent<CharacterStatus>().Dead();
