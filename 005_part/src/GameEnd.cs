@@ -68,7 +68,7 @@ public class GameEnd : ClientState
                             else
                             {
                                 GameObject objBGM = Object.FindObjectOfType<GameCtrl>().WinBGM;
-                                GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
+                                if (GameObject.Find("BGM") != null) GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                                 if (objBGM != null)
                                 {
                                     objBGM.SetActive(true);
@@ -96,7 +96,7 @@ public class GameEnd : ClientState
                     else
                     {
                         GameObject objBGM = Object.FindObjectOfType<GameCtrl>().WinBGM;
-                        GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
+                        if (GameObject.Find("BGM") != null) GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                         if (objBGM != null)
                         {
                             objBGM.SetActive(true);
@@ -121,7 +121,7 @@ public class GameEnd : ClientState
                 else
                 {
                     GameObject objBGM = Object.FindObjectOfType<GameCtrl>().WinBGM;
-                    GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
+                    if (GameObject.Find("BGM") != null) GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                     if (objBGM != null)
                     {
                         objBGM.SetActive(true);
@@ -182,7 +182,7 @@ public class GameEnd : ClientState
                 {
                     // The lose music is not played in testing battles.
                     GameObject objBGM = Object.FindObjectOfType<GameCtrl>().LoseBGM;
-                    GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
+                    if (GameObject.Find("BGM") != null) GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                     if (objBGM != null)
                     {
                         objBGM.SetActive(true);

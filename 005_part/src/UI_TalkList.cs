@@ -102,7 +102,7 @@ public class UI_TalkList : MonoBehaviour
                
                 case TalkItemType.EndAttack:
                     GameObject itTemp = FindObjectOfType<GameCtrl>().WinBGM;
-                    GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
+                    if (GameObject.Find("BGM") != null) GameObject.Find("BGM").GetComponent<AudioSource>().Pause();
                     if (itTemp != null)
                     {
                         itTemp.SetActive(true); 
