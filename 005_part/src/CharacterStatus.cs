@@ -1194,9 +1194,9 @@ public class CharacterStatus : MonoBehaviour
     }
     void BombRandom()
     {
-        // Random.Range with int bounds excludes the upper bound, so the last entry is never
-        // picked, and an empty list fails.
-        int index = Random.Range(0, BombList.Count - 1);
+        // Random.Range with int bounds excludes the upper bound, so any entry can be picked; an
+        // empty list fails.
+        int index = Random.Range(0, BombList.Count);
         string invest = BombList[index];
         BombArmourIndex(invest);
         BombList.RemoveAt(index);
