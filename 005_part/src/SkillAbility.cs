@@ -612,7 +612,7 @@ public class SkillAbility : MonoBehaviour
                         return 0;
                     }
 
-                    if (GameGlobal.IsHaveBuffStateTest(TargetObj, AbilityState.Hide))
+                    if (GameGlobal.IsHaveBuffState(TargetObj, AbilityState.Hide))
                     {
                         SkillAbility AbilityTemp = GameGlobal.GetAbilityByType(TargetObj, AbilityState.Hide);
                         TargetObj.GetComponent<CharacterStatus>().BuffList.Remove(AbilityTemp);
@@ -683,7 +683,7 @@ public class SkillAbility : MonoBehaviour
                     {
                         TargetObj.GetComponent<CharacterStatus>().HP -= curAbilityDef.DamageValue;
                         TargetObj.GetComponent<CharacterStatus>().AddFloatingText(curAbilityDef.DamageValue, Color.red);
-                        if (TargetObj.GetComponent<CharacterStatus>().HP < 0)
+                        if (TargetObj.GetComponent<CharacterStatus>().HP <= 0)
                         {
                             TargetObj.GetComponent<CharacterStatus>().HP = 0;
                             TargetObj.GetComponent<CharacterStatus>().Dead();
