@@ -8,7 +8,7 @@ using Xunit;
 using static Host;
 using Object = UnityEngine.Object;
 
-// Issue 12: answers after a win, ore and snatch, achievements, sign-in, activities and rename, each
+// Answers after a win, ore and snatch, achievements, sign-in, activities and rename, each
 // fed through Game_RecvState.OnRecvPacket to the screen script that shows it.
 [Collection("statics")]
 public class ActivityTests : IDisposable

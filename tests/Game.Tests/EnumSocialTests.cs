@@ -8,7 +8,7 @@ using Xunit;
 using static Host;
 using Object = UnityEngine.Object;
 
-// Issue 8, social screens: the values the table rows and the server hold reach the screens'
+// Social screens: the values the table rows and the server hold reach the screens'
 // branches (achievement pages, ranking tabs, guild ranks).
 [Collection("statics")]
 public class EnumSocialTests : IDisposable
