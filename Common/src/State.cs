@@ -169,13 +169,13 @@ namespace Common
 		{
 			// Works on a copy, so states may push or pop during their update; the order is bottom
 			// to top.
-			State[] arr = (State[])stateStack.ToArray();
+			State[] arr = stateStack.ToArray();
 			foreach (var s in arr)
 				s.Update(elapsedTime);
 		}
 
 		public void DoEvent(State sender, int eventid, object context) {
-			State[] arr = (State[])stateStack.ToArray();
+			State[] arr = stateStack.ToArray();
 			// Goes from bottom to top, skips the sender and stops at the first state that handles
 			// the event.
 			foreach (var s in arr) {

@@ -89,7 +89,7 @@ public class Activity_5 : MonoBehaviour
                 break;
             case CardPlayType.CardPlayType_Machine:
                 // ObjRandomNum is used as the machine key here.
-                MachineDef info = MachineParser.MachineDefInfos[(int)GameGlobal.newCardPlayData[0].curCardPlayData.ObjRandomNum];
+                MachineDef info = MachineParser.MachineDefInfos[GameGlobal.newCardPlayData[0].curCardPlayData.ObjRandomNum];
                 
                 NameLabel.text = info.MachineName;
 

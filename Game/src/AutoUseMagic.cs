@@ -18,7 +18,7 @@ public class AutoUseMagic : MonoBehaviour {
 				}
 			}
 			if(UseMagicList.Count > 0 && GameGlobal.BattleSpeed > 1) {
-				int Index = (UseMagicList[0].GetComponent<MaigcFlayPath>() as MaigcFlayPath).FlyImageIndex;
+				int Index = UseMagicList[0].GetComponent<MaigcFlayPath>().FlyImageIndex;
 				if(GameGlobal.MagicIndexList.Contains(Index)) {
 					return;
 				}

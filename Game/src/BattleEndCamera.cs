@@ -7,10 +7,10 @@ public class BattleEndCamera : MonoBehaviour {
 	public void BattleEndCameraPath () {
 		for(int i = 0;i < 6;i++) {
     		GameObject curMyObj = GameGlobal.AttackPosList[i].GetComponent<CameraPos>().MyObj;
-			if(curMyObj == null || (curMyObj.GetComponent<CharacterStatus>() as CharacterStatus).IsDead()) {
+			if(curMyObj == null || curMyObj.GetComponent<CharacterStatus>().IsDead()) {
 				continue;
 			}
-			(curMyObj.GetComponent<CharacterStatus>() as CharacterStatus).SetAnimation("Victory", true);
+			curMyObj.GetComponent<CharacterStatus>().SetAnimation("Victory", true);
 		}
 		IsShowVictory = true;
 	}

@@ -38,13 +38,13 @@ public class Bullet : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-		if(GameGlobal.AttackObj == null || (GameGlobal.AttackObj.GetComponent<CharacterStatus>() as CharacterStatus).WeaponSelect == null) {
+		if(GameGlobal.AttackObj == null || GameGlobal.AttackObj.GetComponent<CharacterStatus>().WeaponSelect == null) {
 			return;
 		}
         if(target == other.gameObject)
         {
-			(GameGlobal.AttackObj.GetComponent<CharacterStatus>() as CharacterStatus).AttackEvent();
-			(GameGlobal.AttackObj.GetComponent<CharacterStatus>() as CharacterStatus).SetAnimation("A_Attack_03", false);
+			GameGlobal.AttackObj.GetComponent<CharacterStatus>().AttackEvent();
+			GameGlobal.AttackObj.GetComponent<CharacterStatus>().SetAnimation("A_Attack_03", false);
 			if (GameGlobal.IsSkipBattle == false) {
 				GameGlobal.SetGameState("TurnNextPlayer");
 			}

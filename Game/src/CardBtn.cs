@@ -20,7 +20,7 @@ public class CardBtn : MonoBehaviour
         GameGlobal.curCardSelectBtn = mCardSelectBtn;
         CloseBtn.SetActive(true);
         // Assumes a UI_Card is present in the scene; a missing one makes the next line throw.
-        UI_Card curCardUI = (UI_Card)UnityEngine.Object.FindObjectOfType<UI_Card>();
+        UI_Card curCardUI = UnityEngine.Object.FindObjectOfType<UI_Card>();
         curCardUI.SelectCardItems.SetActive(false);
     }
 }

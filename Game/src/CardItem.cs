@@ -58,7 +58,7 @@ public class CardItem : MonoBehaviour
         {
             return;
         }
-        UI_Card curCardUI = (UI_Card)UnityEngine.Object.FindObjectOfType<UI_Card>();
+        UI_Card curCardUI = UnityEngine.Object.FindObjectOfType<UI_Card>();
         // CardIndex is copied onto the card UI before opening, since the draw uses that index.
         curCardUI.CardIndex = CardIndex;
         curCardUI.OpenOneCardUI();
@@ -76,7 +76,7 @@ public class CardItem : MonoBehaviour
         {
             return;
         }
-        UI_Card curCardUI = (UI_Card)UnityEngine.Object.FindObjectOfType<UI_Card>();
+        UI_Card curCardUI = UnityEngine.Object.FindObjectOfType<UI_Card>();
         curCardUI.CardIndex = CardIndex;
         curCardUI.OpenTenCardUI();
         curCardUI.GetTenCard();

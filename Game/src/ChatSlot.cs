@@ -73,7 +73,7 @@ public class ChatSlot : MonoBehaviour
             return;
         }
         // Assumes a UI_Chat exists; its ChatFriend object must carry a ChatFriend component.
-        UI_Chat curChat = (UI_Chat)UnityEngine.Object.FindObjectOfType<UI_Chat>();
+        UI_Chat curChat = UnityEngine.Object.FindObjectOfType<UI_Chat>();
         GameObject mFriend = curChat.ChatFriend;
         mFriend.GetComponent<ChatFriend>().mChatItem = item;
         // Activated before filling so the popup's components are live when the labels are set.

@@ -11,7 +11,7 @@ public class ClickOneTime : MonoBehaviour
 {
 	void OnClick()
     {
-		ClickOneTime[] oneTimeScript = (ClickOneTime[])UnityEngine.Object.FindObjectsOfType<ClickOneTime>();
+		ClickOneTime[] oneTimeScript = UnityEngine.Object.FindObjectsOfType<ClickOneTime>();
 		foreach(ClickOneTime oneTime in oneTimeScript)
 		{
 			if(oneTime.transform == transform)

@@ -40,7 +40,7 @@ public class CloseAllGUI : MonoBehaviour
             Destroy(UI_StarLevel);
         }
         // Assumes a UiCtrl exists in the scene; a missing one makes the next line throw.
-        UiCtrl curUiCtrl = (UiCtrl)UnityEngine.Object.FindObjectOfType<UiCtrl>();
+        UiCtrl curUiCtrl = UnityEngine.Object.FindObjectOfType<UiCtrl>();
         GameObject Planet_3D = curUiCtrl.Planet_3D;
         if (Planet_3D != null)
         {
@@ -48,15 +48,15 @@ public class CloseAllGUI : MonoBehaviour
         }
         if (UnityEngine.Object.FindObjectOfType<UI_LevelMap>() != null)
         {
-            UI_LevelMap curLevelMap = (UI_LevelMap)UnityEngine.Object.FindObjectOfType<UI_LevelMap>();
+            UI_LevelMap curLevelMap = UnityEngine.Object.FindObjectOfType<UI_LevelMap>();
             GameObject mObj = curLevelMap.gameObject;
             if (mObj != null)
             {
                 Destroy(mObj);
             }
         }
-        MainCityRotation curRotation = (MainCityRotation)UnityEngine.Object.FindObjectOfType<MainCityRotation>();
-        MainCityChangeCameraPos curChangePos = (MainCityChangeCameraPos)UnityEngine.Object.FindObjectOfType<MainCityChangeCameraPos>();
+        MainCityRotation curRotation = UnityEngine.Object.FindObjectOfType<MainCityRotation>();
+        MainCityChangeCameraPos curChangePos = UnityEngine.Object.FindObjectOfType<MainCityChangeCameraPos>();
         if (curRotation != null)
         {
             // The main city camera scripts are only disabled, so they can be re-enabled when the

@@ -1715,7 +1715,7 @@ public class CloseAndOpen : MonoBehaviour {
 			if(mrotation != null)
 			{
 				mrotation.Camera_3D = GameObject.Find("Camera_3D");
-				GameObject changePosInterface = (GameObject)Instantiate( Resources.Load(GameGlobal.GameScene + "ChangePos",typeof(GameObject))) as GameObject;
+				GameObject changePosInterface = (GameObject)Instantiate( Resources.Load(GameGlobal.GameScene + "ChangePos",typeof(GameObject)));
 				GameObject temp = changePosInterface.transform.FindChild("OrginalCameraPos").gameObject;
 				temp.transform.position = mrotation.Camera_3D.transform.position;
 				temp.transform.rotation = mrotation.Camera_3D.transform.rotation;
@@ -1753,7 +1753,7 @@ public class CloseAndOpen : MonoBehaviour {
 			else
 			{
 				mChange.Camera_3D = GameObject.Find("Camera_3D");
-				GameObject changePosInterface = (GameObject)Instantiate( Resources.Load(GameGlobal.GameScene + "ChangePos",typeof(GameObject))) as GameObject;
+				GameObject changePosInterface = (GameObject)Instantiate( Resources.Load(GameGlobal.GameScene + "ChangePos",typeof(GameObject)));
 				GameObject temp= changePosInterface.transform.FindChild("OrginalCameraPos").gameObject;
 				temp.transform.position = mChange.Camera_3D.transform.position;
 				temp.transform.rotation = mChange.Camera_3D.transform.rotation;

@@ -549,7 +549,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<SkipTestingData>().curBuff.Count; i++)
 				{
-						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAbilityState == (AbilityState)State)
+						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAbilityState == State)
 						{
 								return true;
 						}
@@ -569,7 +569,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<CharacterStatus>().BuffList.Count; i++)
 				{
-						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAbilityState == (AbilityState)State)
+						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAbilityState == State)
 						{
 								return true;
 						}
@@ -589,7 +589,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<SkipTestingData>().curBuff.Count; i++)
 				{
-						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAbilityState == (AbilityState)State)
+						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAbilityState == State)
 						{
 								return true;
 						}
@@ -609,7 +609,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<SkipTestingData>().curBuff.Count; i++)
 				{
-						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAttributeType == (AttributeType)State)
+						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAttributeType == State)
 						{
 								return true;
 						}
@@ -629,7 +629,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<CharacterStatus>().BuffList.Count; i++)
 				{
-						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAttributeType == (AttributeType)State)
+						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAttributeType == State)
 						{
 								return true;
 						}
@@ -966,7 +966,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<SkipTestingData>().curBuff.Count; i++)
 				{
-						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAttributeType == (AttributeType)State)
+						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAttributeType == State)
 						{
 								return true;
 						}
@@ -990,7 +990,7 @@ public static partial class GameGlobal
 				} 
 				for(int i =0; i < Obj.GetComponent<CharacterStatus>().BuffList.Count; i++)
 				{
-						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAttributeType == (AttributeType)State)
+						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAttributeType == State)
 						{
 								Obj.GetComponent<CharacterStatus>().BuffList.RemoveAt(i);
 								i--;
@@ -1010,7 +1010,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<SkipTestingData>().curBuff.Count; i++)
 				{
-						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAttributeType == (AttributeType)State)
+						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAttributeType == State)
 						{
 								Obj.GetComponent<SkipTestingData>().curBuff.RemoveAt(i);
 								i--;
@@ -1034,7 +1034,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<CharacterStatus>().BuffList.Count; i++)
 				{
-						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAbilityState == (AbilityState)State)
+						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAbilityState == State)
 						{
 								return Obj.GetComponent<CharacterStatus>().BuffList[i];
 						}
@@ -1054,7 +1054,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<SkipTestingData>().curBuff.Count; i++)
 				{
-						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAbilityState == (AbilityState)State)
+						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAbilityState == State)
 						{
 								return Obj.GetComponent<SkipTestingData>().curBuff[i];
 						}
@@ -1074,7 +1074,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<SkipTestingData>().curBuff.Count; i++)
 				{
-						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAbilityState == (AbilityState)State)
+						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAbilityState == State)
 						{
 								return Obj.GetComponent<SkipTestingData>().curBuff[i];
 						}
@@ -1094,7 +1094,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<CharacterStatus>().BuffList.Count; i++)
 				{
-						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAttributeType == (AttributeType)State)
+						if(Obj.GetComponent<CharacterStatus>().BuffList[i].curAbilityDef.curAttributeType == State)
 						{
 								return Obj.GetComponent<CharacterStatus>().BuffList[i];
 						}
@@ -1114,7 +1114,7 @@ public static partial class GameGlobal
 				}
 				for(int i =0; i < Obj.GetComponent<SkipTestingData>().curBuff.Count; i++)
 				{
-						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAttributeType == (AttributeType)State)
+						if(Obj.GetComponent<SkipTestingData>().curBuff[i].curAbilityDef.curAttributeType == State)
 						{
 								return Obj.GetComponent<SkipTestingData>().curBuff[i];
 						}

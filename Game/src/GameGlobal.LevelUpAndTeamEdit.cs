@@ -617,7 +617,7 @@ public static partial class GameGlobal
         Robot.MachineData curMachineData = null;
         Common.Helper.DestroyChildren(EditTeamOffset);
         MachineIndex = -1;
-        ((GameObject.FindObjectOfType(typeof(UiCtrl)) as UiCtrl) as UiCtrl).SelectMachineList.Clear();
+        (GameObject.FindObjectOfType(typeof(UiCtrl)) as UiCtrl).SelectMachineList.Clear();
         int addCount = 0;
         for (int i = 0; i < Robot.Hero.playerData.MachineDataList.Count; i++)
         {
@@ -733,7 +733,7 @@ public static partial class GameGlobal
         TeamSlotObj.GetComponent<MechineSlot>().MechianeIndex = MachineIndex;
         TeamSlotObj.GetComponent<MechineSlot>().UpdateItem(curMachineData);
         TeamSlotObj.GetComponent<MechineSlot>().TeamIdex = TeamIndex;
-        ((GameObject.FindObjectOfType(typeof(UiCtrl)) as UiCtrl) as UiCtrl).SelectMachineList.Add(TeamSlotObj);
+        (GameObject.FindObjectOfType(typeof(UiCtrl)) as UiCtrl).SelectMachineList.Add(TeamSlotObj);
         MechineSlotList.Add(TeamSlotObj.GetComponent<MechineSlot>());
     }
 

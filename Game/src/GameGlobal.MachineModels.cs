@@ -153,7 +153,7 @@ public static partial class GameGlobal
 		if (!MachineParser.MachineDefInfos.ContainsKey(curMachineData.MachineDefID))
 			return;
 		var machineDef = MachineParser.MachineDefInfos[curMachineData.MachineDefID];
-		var pre = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(GameGlobal.GameNpcPrefabPath + machineDef.PrefabName, typeof(GameObject))) as GameObject;
+		var pre = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(GameGlobal.GameNpcPrefabPath + machineDef.PrefabName, typeof(GameObject)));
 		Common.Helper.Bind(robotPos.transform, pre);
 		pre.GetComponent<CharacterStatus>().MachineData = curMachineData; // 读取职业
 		pre.GetComponent<CharacterStatus>().EquipAllItem(); // 读取装备
@@ -221,7 +221,7 @@ public static partial class GameGlobal
 			if (!MachineParser.MachineDefInfos.ContainsKey(curMachineData.MachineDefID))
 				continue;
 			var machineDef = MachineParser.MachineDefInfos[curMachineData.MachineDefID];
-			var pre = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(GameGlobal.GameNpcPrefabPath + machineDef.PrefabName, typeof(GameObject))) as GameObject;
+			var pre = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(GameGlobal.GameNpcPrefabPath + machineDef.PrefabName, typeof(GameObject)));
 			Common.Helper.Bind(robotObj.transform, pre);
 			pre.GetComponent<CharacterStatus>().MachineData = curMachineData; // 读取职业
 			pre.GetComponent<CharacterStatus>().EquipAllItem(); // 读取装备

@@ -332,7 +332,7 @@ public static partial class GameGlobal
 						if(fetterArray[i] == 0)
 							continue;
 						
-						int curFettersId = (int)fetterArray[i];
+						int curFettersId = fetterArray[i];
 						if(!FettersParser.FettersDefInfos.ContainsKey(curFettersId))
 							continue;
 						
@@ -369,7 +369,7 @@ public static partial class GameGlobal
 							if(skillArray[i] == 0)
 								continue;
 							
-							int curSkillId = (int)skillArray[i];
+							int curSkillId = skillArray[i];
 							if(!SkillParser.SkillDefInfos.ContainsKey(curSkillId))
 								continue;
 							

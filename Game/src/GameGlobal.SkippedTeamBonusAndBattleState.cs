@@ -214,7 +214,7 @@ public static partial class GameGlobal
 		int AddValue = 0;
 		foreach(var curTalentData in curTalentDataList)
 		{
-			if((TalentType)curTalentType != TalentType.AllDef)
+			if(curTalentType != TalentType.AllDef)
 			{
 				if(curTalentData.curTalentType == curTalentType)
 					AddValue+= (int)curTalentData.TalentValue_0;
@@ -576,7 +576,7 @@ public static partial class GameGlobal
 			AchievementDef curDef = AchievementParser.AchievementInfos[curID];
 			// Types other than Basic and Day leave both counts at 0, and 0 >= 0 puts them in the
 			// met group.
-			switch((AchievementType)curDef.achievementType)
+			switch(curDef.achievementType)
 			{
 			case AchievementType.Basic:
 				needcount = Hero.playerData.MyAchevementInfo.AchievementNum[(int)curDef.LimitDef.LimitType];

@@ -137,7 +137,7 @@ public class MailItem : MonoBehaviour
 				// Items whose definition is unknown are skipped and take no slot.
 				if(!ItemParser.ItemDefInfos.ContainsKey(itemData.DefId))
 					continue;
-				ItemDef itemDef = (ItemDef)ItemParser.ItemDefInfos[itemData.DefId];
+				ItemDef itemDef = ItemParser.ItemDefInfos[itemData.DefId];
 				
 				GameGlobal.SetItemIcon(Items[currUseItemCount].transform.FindChild("Background").gameObject, itemDef.ImageName);
 			

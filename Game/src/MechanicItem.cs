@@ -46,7 +46,7 @@ public class MechanicItem : MonoBehaviour {
 			}
 			if(!MachineParser.MachineDefInfos.ContainsKey(currMachineData.MachineDefID))
 				return ;
-			MachineDef machinedef = (MachineDef)MachineParser.MachineDefInfos[currMachineData.MachineDefID];
+			MachineDef machinedef = MachineParser.MachineDefInfos[currMachineData.MachineDefID];
 			string nameStr = string.Empty;
 			// The name falls back to a placeholder when the machine has none.
 			if(MachineIndex != -1)

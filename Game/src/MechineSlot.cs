@@ -58,7 +58,7 @@ public class MechineSlot : MonoBehaviour
 		// An unknown machine definition leaves the slot unchanged.
 		if(!MachineParser.MachineDefInfos.ContainsKey(curMachineData.MachineDefID))
 			return ;
-		MachineDef machinedef = (MachineDef)MachineParser.MachineDefInfos[curMachineData.MachineDefID];
+		MachineDef machinedef = MachineParser.MachineDefInfos[curMachineData.MachineDefID];
 		
 		if(MechianeIndex == -1)
 			return ;

@@ -42,7 +42,7 @@ public class MemberListItem : MonoBehaviour
         ContributeValue.GetComponent<UILabel>().text = "个人贡献值：" + MemberData.Exp.ToString();
 
         // This lookup is not checked, so an unknown machine id throws here.
-        MachineDef machineDef = (MachineDef)MachineParser.MachineDefInfos[MemberData.MachineDefID];
+        MachineDef machineDef = MachineParser.MachineDefInfos[MemberData.MachineDefID];
         
 		HeadIcon.GetComponent<UISprite>().spriteName = machineDef.ImageName;
 		

@@ -17,14 +17,14 @@ public class NeedItemSlot : MonoBehaviour
 		if(!ItemParser.ItemDefInfos.ContainsKey(curComposeItem.NeedItem))
 			return ;
 		
-		ItemDef itemDef = (ItemDef)ItemParser.ItemDefInfos[curComposeItem.NeedItem];
+		ItemDef itemDef = ItemParser.ItemDefInfos[curComposeItem.NeedItem];
 	}
 	
 	public void UpdateItem()
 	{
 		if(!ItemParser.ItemDefInfos.ContainsKey(curComposeItem.NeedItem))
 			return ;
-		ItemDef itemDef = (ItemDef)ItemParser.ItemDefInfos[curComposeItem.NeedItem];
+		ItemDef itemDef = ItemParser.ItemDefInfos[curComposeItem.NeedItem];
 		ItemData curItemData = null;
 		// The running total starts from zero on every call and sums the stacks of the needed item.
 		num = 0;

@@ -14,7 +14,7 @@ public class NewPlayerEnable : MonoBehaviour
 		{
 				if(GameGlobal.NewPlayerHideList.ContainsKey(NewPlayerID))
 				{
-						List<GameObject> tempGo = GameGlobal.NewPlayerHideList[NewPlayerID] as List<GameObject>;
+						List<GameObject> tempGo = GameGlobal.NewPlayerHideList[NewPlayerID];
 						
 						tempGo.Add(gameObject);
 				}

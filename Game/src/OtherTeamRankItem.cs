@@ -49,7 +49,7 @@ public class OtherTeamRankItem : MonoBehaviour
         // previous image.
         if (!MachineParser.MachineDefInfos.ContainsKey(MachineDefID))
             return;
-        MachineDef machinedef = (MachineDef)MachineParser.MachineDefInfos[MachineDefID];
+        MachineDef machinedef = MachineParser.MachineDefInfos[MachineDefID];
         GameGlobal.SetItemIcon(HeadIcon, machinedef.ImageName);
     }
 }

@@ -708,7 +708,7 @@ public class SkillAbility : MonoBehaviour
         {
             level = AttackObj.GetComponent<CharacterStatus>().MachineData.Level;
         }
-        int v = (int)Random.Range(90, 111);
+        int v = Random.Range(90, 111);
         float fm = Damage * ((float)v / 100f);
         Damage = (int)fm;
 
@@ -764,7 +764,7 @@ public class SkillAbility : MonoBehaviour
         {
             level = AttackPos.GetComponent<SkipTestingData>().curData.Level;
         }
-        int v = (int)Random.Range(90, 111);
+        int v = Random.Range(90, 111);
         float fm = Damage * ((float)v / 100f);
         Damage = (int)fm;
 
