@@ -1452,7 +1452,7 @@ public class CloseAndOpen : MonoBehaviour {
 			{
 				// Worked example: curFloor 7 loads floors 8–12 with battle IDs 100007–100011 into
 				// rows 0–4.
-				int battleID = 100000 + index - 1;
+				int battleID = GlobalDefine.BattleTestingBeginID + index - 1;
 				int floorIndex = index - (curFloor + 1);
 				if(index > 120)
 				{
@@ -1497,14 +1497,14 @@ public class CloseAndOpen : MonoBehaviour {
 							}
 						}
 						floorValue = index + 1;
-						battleId = 100000 + index;
+						battleId = GlobalDefine.BattleTestingBeginID + index;
 					}
 					else
 					{
 						// Otherwise the page starts one floor below depth. For example, depth 6
 						// gives floors 5–9 with battle IDs 100005–100009.
 						floorValue = (depth - 1) + index;
-						battleId = floorValue + 100000;
+						battleId = floorValue + GlobalDefine.BattleTestingBeginID;
 					}
 					GameGlobal.LoadTestRewardUI(battleId, floorValue, index);
 				}
@@ -1553,7 +1553,7 @@ public class CloseAndOpen : MonoBehaviour {
 			// TestingType 1 starts at battle 100000; any other value starts at 101000.
 			if(GameGlobal.TestingType == 1)
 			{
-				GameGlobal.TesingBattleID = 100000;
+				GameGlobal.TesingBattleID = GlobalDefine.BattleTestingBeginID;
 			}
 			else
 			{

@@ -91,7 +91,7 @@ public class GameCtrl : SceneScript
                      GameGlobal.IsUseMagicSkill = false;
                      GameGlobal.IsGoTestingBattle = false;
                      GameGlobal.SkipRound = 0;
-                     GameGlobal.SkipBattleId = 100000;
+                     GameGlobal.SkipBattleId = GlobalDefine.BattleTestingBeginID;
                      GameGlobal.AllMachineList.Clear();
                      GameGlobal.AllMachineListTest.Clear();
                      ResetBattleInfo();
@@ -113,7 +113,7 @@ public class GameCtrl : SceneScript
                      GameGlobal.IsUseMagicSkill = false;
                      GameGlobal.IsGoTestingBattle = false;
                      GameGlobal.SkipRound = 0;
-                     GameGlobal.SkipBattleId = 100000;
+                     GameGlobal.SkipBattleId = GlobalDefine.BattleTestingBeginID;
                      GameGlobal.AllMachineList.Clear();
                      GameGlobal.AllMachineListTest.Clear();
                      ResetBattleInfo();
@@ -133,7 +133,7 @@ public class GameCtrl : SceneScript
                      GameGlobal.SkipRound = 0;
                     if (GameGlobal.TestingType == 1)
                     {
-                        GameGlobal.SkipBattleId = 100000;
+                        GameGlobal.SkipBattleId = GlobalDefine.BattleTestingBeginID;
                     }
                     else
                     {
@@ -163,7 +163,7 @@ public class GameCtrl : SceneScript
                      GameGlobal.IsGoTestingBattle = false;
                      GameGlobal.IsUseMagicSkill = false;
                      GameGlobal.SkipRound = 0;
-                     GameGlobal.SkipBattleId = 100000;
+                     GameGlobal.SkipBattleId = GlobalDefine.BattleTestingBeginID;
                      GameGlobal.AllMachineList.Clear();
                      GameGlobal.AllMachineListTest.Clear();
                      ResetBattleInfo();
@@ -330,7 +330,7 @@ public class GameCtrl : SceneScript
         }
 
         // main level
-        else if ((GameGlobal.EnterBattleID > 100 ) && (GameGlobal.EnterBattleID < 100000 ) )
+        else if ((GameGlobal.EnterBattleID > 100 ) && (GameGlobal.EnterBattleID < GlobalDefine.BattleTestingBeginID ) )
         {
             GameGlobal.UI_MainCity.SetActive(false);
             if (GameGlobal.CityObj != null)
@@ -358,7 +358,7 @@ public class GameCtrl : SceneScript
             }
         }
         // test level
-        else if ((GameGlobal.EnterBattleID >= 100000) && (GameGlobal.EnterBattleID < 103000))
+        else if ((GameGlobal.EnterBattleID >= GlobalDefine.BattleTestingBeginID) && (GameGlobal.EnterBattleID < 103000))
         {
             GameGlobal.UI_MainCity.SetActive(false);
             if (GameGlobal.CityObj != null)

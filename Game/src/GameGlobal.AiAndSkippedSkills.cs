@@ -392,7 +392,7 @@ public static partial class GameGlobal
 					// The wave number shown is TesingBattleID minus a base that depends on
 					// TestingType.
 					if (TestingType == 1)
-						BTest = TesingBattleID - 100000;
+						BTest = TesingBattleID - Common.GlobalDefine.BattleTestingBeginID;
 					else
 						BTest = TesingBattleID - 101000;	
 					

@@ -618,7 +618,7 @@ public static partial class GameGlobal
         // calls.
         if (TestingType == 1)
         {
-            if (TesingBattleID > 100000)
+            if (TesingBattleID > GlobalDefine.BattleTestingBeginID)
             {
                 IsShuaGuai = true;
             }
@@ -765,7 +765,7 @@ public static partial class GameGlobal
             int CurTotleIndex = 0;
             if (TestingType == 1)
             {
-                CurTotleIndex = TesingBattleID - 100000;
+                CurTotleIndex = TesingBattleID - GlobalDefine.BattleTestingBeginID;
             }else
             {
                 CurTotleIndex = TesingBattleID - 101000;

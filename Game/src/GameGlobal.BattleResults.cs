@@ -532,8 +532,8 @@ public static partial class GameGlobal
                     // Progress is the battle ID minus the base for the trial type: 100000 for type
                     // 1, 101000 otherwise. For example, 100012 gives 12. When skipping, the larger
                     // of the current and skip progress is used.
-                    int MaxCanSkip = TesingBattleID - 100000;
-                    int MaxSkip = SkipBattleId - 100000;
+                    int MaxCanSkip = TesingBattleID - Common.GlobalDefine.BattleTestingBeginID;
+                    int MaxSkip = SkipBattleId - Common.GlobalDefine.BattleTestingBeginID;
                     cur = Mathf.Max(MaxCanSkip, MaxSkip);
                 }
                 else
@@ -548,7 +548,7 @@ public static partial class GameGlobal
             {
                 if (TestingType == 1)
                 {
-                    cur = TesingBattleID - 100000;
+                    cur = TesingBattleID - Common.GlobalDefine.BattleTestingBeginID;
                 }
                 else
                 {
@@ -575,7 +575,7 @@ public static partial class GameGlobal
             {
                 if (TestingType == 1)
                 {
-                    Netmsg.BattleID = 100000;
+                    Netmsg.BattleID = Common.GlobalDefine.BattleTestingBeginID;
                    
                     Global.Send(Netmsg, true);
 
@@ -1078,14 +1078,14 @@ public static partial class GameGlobal
             int skip=0;
             if (TestingType == 1)
             {
-                skip = SkipBattleId - 100000;
+                skip = SkipBattleId - Common.GlobalDefine.BattleTestingBeginID;
             }
             else
             {
                 skip = SkipBattleId - 101000;
             }
             // Progress and the skip value both use the fixed base for the trial type.
-            int cur1 = TesingBattleID - (TestingType == 1 ? 100000 : 101000);
+            int cur1 = TesingBattleID - (TestingType == 1 ? Common.GlobalDefine.BattleTestingBeginID : 101000);
             
             if (IsSkipBattle)
             {
@@ -1156,7 +1156,7 @@ public static partial class GameGlobal
         {
             if (TestingType == 1)
             {
-                Netmsg.BattleID = 100000;
+                Netmsg.BattleID = Common.GlobalDefine.BattleTestingBeginID;
                 Global.Send(Netmsg, true);
 
             }

@@ -239,11 +239,11 @@ public static partial class GameGlobal
             // battle's map is not used in this branch.
             if (TestingType == 1)
             {
-                if (!BattleParser.BattleDefInfos.ContainsKey(100000))
+                if (!BattleParser.BattleDefInfos.ContainsKey(GlobalDefine.BattleTestingBeginID))
                 {
                     return;
                 }
-                battleMdef = BattleParser.BattleDefInfos[100000];
+                battleMdef = BattleParser.BattleDefInfos[GlobalDefine.BattleTestingBeginID];
             }
             else
             {

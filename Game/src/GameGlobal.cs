@@ -635,7 +635,7 @@ public static partial class GameGlobal {
 	/// Uses the same value, 100000, as SkipBattleId. Code that compares a battle ID against either
 	/// field gets the same match for both.
 	/// </summary>
-	public static int TesingBattleID=100000;//虚拟战斗
+	public static int TesingBattleID=GlobalDefine.BattleTestingBeginID;//虚拟战斗
 	public static int SnatchTargetUserID=0;//猎龙者机师ID
 	public static int SnatchComposeID=0;//猎龙者零件ID
 	public static bool IsSnatchWin=false;//是否猎龙者战斗胜利
@@ -1129,7 +1129,7 @@ public static partial class GameGlobal {
     /// <summary>
     /// Equal to TesingBattleID, so both skip and testing runs use battle ID 100000.
     /// </summary>
-    public static int SkipBattleId = 100000;//跳过回合数对应的怪物
+    public static int SkipBattleId = GlobalDefine.BattleTestingBeginID;//跳过回合数对应的怪物
     /// <summary>
     /// A battle counts as lost by comparing these death counts. They start at zero and must be
     /// reset before each battle, or counts from an earlier fight carry over.

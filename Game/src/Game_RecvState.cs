@@ -390,7 +390,7 @@ public static class Game_RecvState
         // 每场战斗开始时的重置, 同GameCtrl里其他战斗的开始
         GameGlobal.IsSkipBattleEnd = GameGlobal.IsLose = GameGlobal.IsWin = GameGlobal.IsSkipBattle = GameGlobal.IsGoTestingBattle = GameGlobal.IsUseMagicSkill = false;
         GameGlobal.BattleRound = GameGlobal.SkipRound = 0;
-        GameGlobal.SkipBattleId = 100000;
+        GameGlobal.SkipBattleId = GlobalDefine.BattleTestingBeginID;
         GameGlobal.AllMachineList.Clear();
         GameGlobal.AllMachineListTest.Clear();
         UI<GameCtrl>(ctrl => { ctrl.ResetBattleInfo(); ctrl.LoadAllBundleFinish("UnLinePVP"); });

@@ -107,7 +107,7 @@ public class TurnNextPlayer : ClientState
                 // 100003 minus 100000 gives wave 3.
                 if (GameGlobal.TestingType == 1)
                 {
-                    countNum = GameGlobal.TesingBattleID - 100000;
+                    countNum = GameGlobal.TesingBattleID - GlobalDefine.BattleTestingBeginID;
                 }
                 else
                 {

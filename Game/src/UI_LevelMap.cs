@@ -63,7 +63,7 @@ public class UI_LevelMap : MonoBehaviour {
         foreach (int BattleID in Hero.playerData.battleData.BattleList.Keys)
         {
             // Ids below 111 or at 100000 and above are not stage battles and are skipped.
-            if (BattleID < 111 || BattleID >= 100000)
+            if (BattleID < 111 || BattleID >= Common.GlobalDefine.BattleTestingBeginID)
                 continue;
             // Below 6000 the stage is id/100 (e.g. 512 -> 5); from 6000 it is id/1000 (e.g. 12005
             // -> 12).
