@@ -139,8 +139,8 @@ public class JuanZhouActivition : MonoBehaviour
 
         mUIPanel.clipOffset = new Vector2(curXOffset, 0);
 
-        // When the close animation ends and the linked page has started, this page is hidden. When the open animation ends, camera
-        // input comes back and the moving flag is cleared.
+        // When the close animation ends and the linked page has started, this page is hidden. When
+        // the open animation ends, camera input comes back and the moving flag is cleared.
         if (!isMove)
         {
             //动画结束;
