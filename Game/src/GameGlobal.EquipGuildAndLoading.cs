@@ -114,11 +114,13 @@ public static partial class GameGlobal {
             if (curItemDef.itemType == Robot.ItemType.Book || curItemDef.itemType == Robot.ItemType.magic) {
                 continue;
             }
-            if (curEquip.CanLevelUp(maxLevel, (byte)1) == false) { continue; }
+            if (curEquip.CanLevelUp(maxLevel, (byte)1) == false) {
+                continue;
+            }
             NowItemDataList.Add(curEquip);
-            // Called for every non-book, non-magic equip that CanLevelUp accepts, so
-            // allMoney is drawn down across those equips in bag order and isMoneyEnough turns true
-            // as soon as any one level is affordable.
+            // Called for every non-book, non-magic equip that CanLevelUp accepts, so allMoney is
+            // drawn down across those equips in bag order and isMoneyEnough turns true as soon as
+            // any one level is affordable.
             curPowerNum = GetCouldPowerNum(ref allMoney, ref isMoneyEnough, curEquip);
             // Dictionary.Add throws on a duplicate key, so the same ItemData must not appear twice
             // in one EquipBag.

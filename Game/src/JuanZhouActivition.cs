@@ -244,16 +244,11 @@ public class JuanZhouActivition : MonoBehaviour
     {
         yield return new WaitForSeconds(0.3f);
         isWaitingNextMap = false;
-        if (ConnectMap == null)
+        if (ConnectMap != null)
         {
-            if (!isMove && curJuanZhouType == JuanZhouType.Close)
-            {
-                MapShow();
-            }
-            yield break;
+            //开启;
+            ConnectMap.GetComponent<JuanZhouActivition>().StartKai(moveDir);
         }
-        //开启;
-        ConnectMap.GetComponent<JuanZhouActivition>().StartKai(moveDir);
         if (!isMove && curJuanZhouType == JuanZhouType.Close)
         {
             MapShow();

@@ -70,8 +70,7 @@ public class TurnNextPlayer : ClientState
         }
         if (GameGlobal.AttackObj == null)
         {
-            // This picks the first living unit without RoundEnd, because the loop
-            // breaks on it.
+            // This picks the first living unit without RoundEnd; the loop breaks on it.
             for (int i = 0; i < 6; i++)
             {
                 GameObject myObj = GameGlobal.AttackPosList[i].GetComponent<CameraPos>().MyObj;

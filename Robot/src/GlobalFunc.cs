@@ -513,14 +513,10 @@ namespace Robot
                         return false;
                     }
                     List<int> ID_List = new List<int>();
-                    // Needs exactly one inventory item with the same DefId. The worn item is not
-                    // in the inventory, so no inventory position is skipped by index.
+                    // Needs exactly one inventory item with the same DefId; the worn item is not
+                    // in the inventory.
                     for (int i = 0; i < InventoryBag.items.Count; i++)
                     {
-                        if (InventoryBag.items[i] == curItemData)
-                        {
-                            continue;
-                        }
                         ItemData tempData = InventoryBag.items[i];
                         if (curItemData.DefId != tempData.DefId)
                         {

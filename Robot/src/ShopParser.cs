@@ -50,9 +50,9 @@ namespace Robot
 		}
 		
 		/// <summary>
-		/// Picks up to ShowNum positions by drawing without replacement. Each returned number indexes the
-		/// shrinking copy, not the original shop list: with items A,B,C, picks 2 then 0 mean C then
-		/// A. Returns null when the shop index is unknown.
+		/// Picks up to ShowNum positions by drawing without replacement. Each returned number indexes
+		/// the shrinking copy, not the original shop list: with items A,B,C, picks 2 then 0 mean C
+		/// then A. Returns null when the shop index is unknown.
 		/// </summary>
 		public static List<int> GetSecretShop(int ShopIndex, int ShowNum)
 		{
