@@ -119,10 +119,11 @@ public static partial class GameGlobal
 
 				}
 			}
-			// If that row is empty or dead, it falls back to slots 6-8 whichever side was
-			// searched, so a non-monster can end up with its own row here.
+			// If that row is empty or dead, it falls back to the enemy front row: slots 0-2 for a
+			// monster, 6-8 otherwise, as FindSkillTargets does in the live battle.
 			if (SkillTargetsList.Count == 0) {//目标不存在，再找对面的
-				for (int i = 6; i < 9; i++) {
+				int front = isMonster ? 0 : 6;
+				for (int i = front; i < front + 3; i++) {
 					GameObject target = AttackPosList [i];
 					if (target == null || target.GetComponent<SkipTestingData> ().Hp <= 0) {
 						continue;
