@@ -359,9 +359,9 @@ public static partial class GameGlobal
         }
         else if (curTalentData.TalentAttributeType == Robot.AttributeType.Life)
         {
-            // Life is the one attribute that overwrites MaxHP directly instead of going into
-            // TalentAttributeList. The new MaxHP is MaxHp * TalentValue_1 + TalentValue_0, so
-            // TalentValue_1 = 1.1 with TalentValue_0 = 0 raises 1000 to 1100. Applying it twice
+            // Life is the one attribute that changes MaxHP directly instead of going into
+            // TalentAttributeList. MaxHP grows by MaxHp * TalentValue_1 + TalentValue_0, so
+            // TalentValue_1 = 0.1 with TalentValue_0 = 0 raises 1000 to 1100. Applying it twice
             // compounds the change.
             if (curTalentData.TalentValue_0 < 0.0f || curTalentData.TalentValue_1 < 0.0f)
             {
@@ -374,16 +374,16 @@ public static partial class GameGlobal
                 {
                     MaxHp = curTarget.GetComponent<SkipTestingData>().MaxHp;
                 }
-                // For a debuff this is the target's new MaxHP, not an amount taken away.
-                // TalentValue_1 = -0.1 on 1000 gives -100.
+                // For a debuff this is the amount taken away: TalentValue_1 = -0.1 on 1000 gives
+                // -100, leaving 900.
                 AttributeValue = (int)(MaxHp * curTalentData.TalentValue_1 + curTalentData.TalentValue_0);
                 if (!IsSkip)
                 {
-                    curTarget.GetComponent<CharacterStatus>().MaxHP = AttributeValue;
+                    curTarget.GetComponent<CharacterStatus>().MaxHP += AttributeValue;
                 }
                 else
                 {
-                    curTarget.GetComponent<SkipTestingData>().MaxHp = AttributeValue;
+                    curTarget.GetComponent<SkipTestingData>().MaxHp += AttributeValue;
                 }
             }
             else
@@ -400,11 +400,11 @@ public static partial class GameGlobal
                 AttributeValue = (int)(MaxHp * curTalentData.TalentValue_1 + curTalentData.TalentValue_0);
                 if (!IsSkip)
                 {
-                    UseSkillObj.GetComponent<CharacterStatus>().MaxHP = AttributeValue;
+                    UseSkillObj.GetComponent<CharacterStatus>().MaxHP += AttributeValue;
                 }
                 else
                 {
-                    UseSkillObj.GetComponent<SkipTestingData>().MaxHp = AttributeValue;
+                    UseSkillObj.GetComponent<SkipTestingData>().MaxHp += AttributeValue;
                 }
             }
         }
