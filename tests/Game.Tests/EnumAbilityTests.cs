@@ -51,7 +51,8 @@ public class EnumAbilityTests : System.IDisposable
         Ability(6, 0, a, b).UpdateItem();
         Assert.Empty(b.curBuff);
 
-        // A life talent of -10% takes a tenth off the target's MaxHP; one of +10% adds a tenth to the caster's.
+        // A life talent of -10% takes a tenth off the target's MaxHP; one of +10% adds a tenth to
+        // the caster's.
         b.MaxHp = 1000;
         GameGlobal.TalentAddAttribute(new GameGlobal.TalentData { TalentAttributeType = AttributeType.Life, TalentValue_1 = -0.1f }, a.gameObject, b.gameObject, true);
         Assert.Equal(900, b.MaxHp);

@@ -42,7 +42,8 @@ public class EnumSkillTests
             GameGlobal.AttackPosList.AddRange(units);
             foreach (var (id, idx) in want)
                 Assert.Equal(idx.Select(i => units[i]), GameGlobal.FindSkillTargetsTest(id, Target(id), units[0], units[7]));
-            // A monster's back-row strike with the player's back row empty falls back to the player's front row.
+            // A monster's back-row strike with the player's back row empty falls back to the
+            // player's front row.
             Assert.Equal(new[] { 0, 1, 2 }.Select(i => units[i]), GameGlobal.FindSkillTargetsTest(101, AbilityTargetType.ALL_ENEMY_SCOPE1, units[7], units[0]));
         }
         finally
